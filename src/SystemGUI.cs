@@ -116,7 +116,7 @@ public class SystemGUI : MonoBehaviour
         }
     }
 
-    public static void SetStateStack(string[] newStack)
+    public static void SetStateStack(params string[] newStack)
     {
         if ((bool)s_instance)
         {

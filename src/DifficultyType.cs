@@ -1,0 +1,6 @@
+public enum DifficultyType
+{
+	Casual,
+	Advanced,
+	Custom
+}

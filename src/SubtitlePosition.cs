@@ -1,0 +1,5 @@
+public enum SubtitlePosition
+{
+	Bottom,
+	Top
+}

@@ -1,0 +1,319 @@
+// Stand-in for the Unity engine (UnityEngine), which cannot be had here: the maths types the game's scripts use.
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Float maths as Unity gives it: System.Math in single precision, and Unity's clamped helpers.
+	/// </summary>
+	public struct Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public const float Deg2Rad = PI * 2f / 360f;
+		public const float Rad2Deg = 1f / Deg2Rad;
+		public static readonly float Epsilon = float.Epsilon;
+
+		public static float Abs(float f)
+		{
+			return Math.Abs(f);
+		}
+
+		public static int Abs(int value)
+		{
+			return Math.Abs(value);
+		}
+
+		public static float Sin(float f)
+		{
+			return (float)Math.Sin(f);
+		}
+
+		public static float Cos(float f)
+		{
+			return (float)Math.Cos(f);
+		}
+
+		public static float Tan(float f)
+		{
+			return (float)Math.Tan(f);
+		}
+
+		public static float Asin(float f)
+		{
+			return (float)Math.Asin(f);
+		}
+
+		public static float Acos(float f)
+		{
+			return (float)Math.Acos(f);
+		}
+
+		public static float Atan(float f)
+		{
+			return (float)Math.Atan(f);
+		}
+
+		public static float Atan2(float y, float x)
+		{
+			return (float)Math.Atan2(y, x);
+		}
+
+		public static float Sqrt(float f)
+		{
+			return (float)Math.Sqrt(f);
+		}
+
+		public static float Pow(float f, float p)
+		{
+			return (float)Math.Pow(f, p);
+		}
+
+		public static float Exp(float power)
+		{
+			return (float)Math.Exp(power);
+		}
+
+		public static float Log(float f)
+		{
+			return (float)Math.Log(f);
+		}
+
+		public static float Floor(float f)
+		{
+			return (float)Math.Floor(f);
+		}
+
+		public static float Ceil(float f)
+		{
+			return (float)Math.Ceiling(f);
+		}
+
+		/// <summary>Rounds half to even, as Unity does.</summary>
+		public static float Round(float f)
+		{
+			return (float)Math.Round(f);
+		}
+
+		public static int FloorToInt(float f)
+		{
+			return (int)Math.Floor(f);
+		}
+
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
+		/// <summary>Rounds half to even, as Unity does.</summary>
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f);
+		}
+
+		/// <summary>1 for zero and positive values, -1 for negative ones.</summary>
+		public static float Sign(float f)
+		{
+			return f >= 0f ? 1f : -1f;
+		}
+
+		public static float Min(float a, float b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static float Min(params float[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0f;
+			}
+			float result = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] < result)
+				{
+					result = values[i];
+				}
+			}
+			return result;
+		}
+
+		public static int Min(int a, int b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static int Min(params int[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0;
+			}
+			int result = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] < result)
+				{
+					result = values[i];
+				}
+			}
+			return result;
+		}
+
+		public static float Max(float a, float b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static float Max(params float[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0f;
+			}
+			float result = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] > result)
+				{
+					result = values[i];
+				}
+			}
+			return result;
+		}
+
+		public static int Max(int a, int b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static int Max(params int[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0;
+			}
+			int result = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] > result)
+				{
+					result = values[i];
+				}
+			}
+			return result;
+		}
+
+		public static float Clamp(float value, float min, float max)
+		{
+			if (value < min)
+			{
+				value = min;
+			}
+			else if (value > max)
+			{
+				value = max;
+			}
+			return value;
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			if (value < min)
+			{
+				value = min;
+			}
+			else if (value > max)
+			{
+				value = max;
+			}
+			return value;
+		}
+
+		public static float Clamp01(float value)
+		{
+			if (value < 0f)
+			{
+				return 0f;
+			}
+			if (value > 1f)
+			{
+				return 1f;
+			}
+			return value;
+		}
+
+		/// <summary>Interpolates from a to b; t is clamped to [0, 1].</summary>
+		public static float Lerp(float from, float to, float t)
+		{
+			return from + (to - from) * Clamp01(t);
+		}
+
+		/// <summary>Like Lerp, but goes the short way round when the values are angles in degrees.</summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = Repeat(b - a, 360f);
+			if (delta > 180f)
+			{
+				delta -= 360f;
+			}
+			return a + delta * Clamp01(t);
+		}
+
+		/// <summary>Where value lies between from and to, clamped to [0, 1]; 0 when from equals to.</summary>
+		public static float InverseLerp(float from, float to, float value)
+		{
+			if (from == to)
+			{
+				return 0f;
+			}
+			return Clamp01((value - from) / (to - from));
+		}
+
+		public static float SmoothStep(float from, float to, float t)
+		{
+			t = Clamp01(t);
+			t = -2f * t * t * t + 3f * t * t;
+			return to * t + from * (1f - t);
+		}
+
+		public static float MoveTowards(float current, float target, float maxDelta)
+		{
+			if (Abs(target - current) <= maxDelta)
+			{
+				return target;
+			}
+			return current + Sign(target - current) * maxDelta;
+		}
+
+		/// <summary>Loops t so that it is never larger than length and never smaller than 0.</summary>
+		public static float Repeat(float t, float length)
+		{
+			return Clamp(t - Floor(t / length) * length, 0f, length);
+		}
+
+		public static float PingPong(float t, float length)
+		{
+			t = Repeat(t, length * 2f);
+			return length - Abs(t - length);
+		}
+
+		/// <summary>The shortest difference between two angles in degrees, in (-180, 180].</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			if (delta > 180f)
+			{
+				delta -= 360f;
+			}
+			return delta;
+		}
+
+		public static bool Approximately(float a, float b)
+		{
+			return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), Epsilon * 8f);
+		}
+	}
+}

@@ -1,0 +1,247 @@
+// Stand-in for the Unity engine (UnityEngine), which cannot be had here: the maths types the game's scripts use.
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector3
+	{
+		public const float kEpsilon = 0.00001f;
+
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = 0f;
+		}
+
+		public static Vector3 zero
+		{
+			get { return new Vector3(0f, 0f, 0f); }
+		}
+
+		public static Vector3 one
+		{
+			get { return new Vector3(1f, 1f, 1f); }
+		}
+
+		public static Vector3 forward
+		{
+			get { return new Vector3(0f, 0f, 1f); }
+		}
+
+		public static Vector3 back
+		{
+			get { return new Vector3(0f, 0f, -1f); }
+		}
+
+		public static Vector3 up
+		{
+			get { return new Vector3(0f, 1f, 0f); }
+		}
+
+		public static Vector3 down
+		{
+			get { return new Vector3(0f, -1f, 0f); }
+		}
+
+		public static Vector3 right
+		{
+			get { return new Vector3(1f, 0f, 0f); }
+		}
+
+		public static Vector3 left
+		{
+			get { return new Vector3(-1f, 0f, 0f); }
+		}
+
+		public float magnitude
+		{
+			get { return Mathf.Sqrt(x * x + y * y + z * z); }
+		}
+
+		public float sqrMagnitude
+		{
+			get { return x * x + y * y + z * z; }
+		}
+
+		/// <summary>This vector with a magnitude of 1, or zero when it is too small to normalize.</summary>
+		public Vector3 normalized
+		{
+			get
+			{
+				Vector3 result = this;
+				result.Normalize();
+				return result;
+			}
+		}
+
+		public void Normalize()
+		{
+			float length = magnitude;
+			if (length > kEpsilon)
+			{
+				x /= length;
+				y /= length;
+				z /= length;
+			}
+			else
+			{
+				x = 0f;
+				y = 0f;
+				z = 0f;
+			}
+		}
+
+		public void Set(float new_x, float new_y, float new_z)
+		{
+			x = new_x;
+			y = new_y;
+			z = new_z;
+		}
+
+		public void Scale(Vector3 scale)
+		{
+			x *= scale.x;
+			y *= scale.y;
+			z *= scale.z;
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude;
+		}
+
+		public static float Dot(Vector3 lhs, Vector3 rhs)
+		{
+			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
+		}
+
+		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
+		{
+			return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
+		}
+
+		/// <summary>Interpolates from a to b; t is clamped to [0, 1].</summary>
+		public static Vector3 Lerp(Vector3 from, Vector3 to, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
+		}
+
+		/// <summary>Projects a vector onto another; zero when onNormal is zero.</summary>
+		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+		{
+			float sqrLength = Dot(onNormal, onNormal);
+			if (sqrLength < Mathf.Epsilon)
+			{
+				return zero;
+			}
+			return onNormal * Dot(vector, onNormal) / sqrLength;
+		}
+
+		/// <summary>The angle in degrees between two vectors, in [0, 180].</summary>
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
+		}
+
+		/// <summary>Moves current towards target by at most maxDistanceDelta, never past it.</summary>
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 toTarget = target - current;
+			float distance = toTarget.magnitude;
+			if (distance <= maxDistanceDelta || distance == 0f)
+			{
+				return target;
+			}
+			return current + toTarget / distance * maxDistanceDelta;
+		}
+
+		public static Vector3 Min(Vector3 lhs, Vector3 rhs)
+		{
+			return new Vector3(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y), Mathf.Min(lhs.z, rhs.z));
+		}
+
+		public static Vector3 Max(Vector3 lhs, Vector3 rhs)
+		{
+			return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a)
+		{
+			return new Vector3(-a.x, -a.y, -a.z);
+		}
+
+		public static Vector3 operator *(Vector3 a, float d)
+		{
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator *(float d, Vector3 a)
+		{
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator /(Vector3 a, float d)
+		{
+			return new Vector3(a.x / d, a.y / d, a.z / d);
+		}
+
+		/// <summary>Approximate, as Unity's: true when the vectors are closer than kEpsilon.</summary>
+		public static bool operator ==(Vector3 lhs, Vector3 rhs)
+		{
+			return (lhs - rhs).sqrMagnitude < kEpsilon * kEpsilon;
+		}
+
+		public static bool operator !=(Vector3 lhs, Vector3 rhs)
+		{
+			return !(lhs == rhs);
+		}
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Vector3))
+			{
+				return false;
+			}
+			Vector3 v = (Vector3)other;
+			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+		}
+
+		public override int GetHashCode()
+		{
+			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
+	}
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test is a run of the program with its own saved-data folder; Restart ends the run and
+/// starts a new one on the same data, as quitting and starting again does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	private static List<KeyValuePair<FieldInfo, object>> s_fresh;
+
+	protected string m_data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Restart();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "game-test-ended"));
+		Directory.Delete(m_data, true);
+	}
+
+	/// <summary>
+	/// A new process would start with every static of the game as its initializer left it: a copy of
+	/// those first values is taken once and given back at each start.
+	/// </summary>
+	protected void Restart()
+	{
+		EngineHost.Reset(m_data);
+		EngineHost.EchoLog = false;
+		if (s_fresh == null)
+		{
+			s_fresh = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Assembly assembly in new Assembly[] { typeof(SystemGUI).Assembly, typeof(TitleScene).Assembly })
+			{
+				foreach (Type type in assembly.GetTypes())
+				{
+					if (type.IsGenericTypeDefinition)
+					{
+						continue;
+					}
+
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!field.IsLiteral && !field.IsInitOnly)
+						{
+							s_fresh.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+						}
+					}
+				}
+			}
+
+			s_fresh = (List<KeyValuePair<FieldInfo, object>>)Copy(s_fresh, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+		}
+
+		Dictionary<object, object> copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+		foreach (KeyValuePair<FieldInfo, object> fresh in s_fresh)
+		{
+			fresh.Key.SetValue(null, Copy(fresh.Value, copies));
+		}
+	}
+
+	private static object Copy(object value, Dictionary<object, object> copies)
+	{
+		if (value == null || value is string || value is MemberInfo || value is Delegate || value.GetType().IsPrimitive || value.GetType().IsEnum)
+		{
+			return value;
+		}
+
+		object copy;
+		if (copies.TryGetValue(value, out copy))
+		{
+			return copy;
+		}
+
+		Array array = value as Array;
+		if (array != null)
+		{
+			Array arrayCopy = (Array)array.Clone();
+			copies[value] = arrayCopy;
+			for (int i = 0; i < array.Length; i++)
+			{
+				arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
+			}
+
+			return arrayCopy;
+		}
+
+		copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+		if (!value.GetType().IsValueType)
+		{
+			copies[value] = copy;
+		}
+
+		for (Type type = value.GetType(); type != null; type = type.BaseType)
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.FieldType.IsPrimitive && !field.FieldType.IsEnum)
+				{
+					field.SetValue(copy, Copy(field.GetValue(value), copies));
+				}
+			}
+		}
+
+		return copy;
+	}
+
+	protected void StartTitle()
+	{
+		TitleScene.Register();
+		Application.LoadLevel(TitleScene.kName);
+		EngineHost.RunSeconds(2f);
+	}
+
+	/// <summary>
+	/// Clicks a GUI control by name and lets the menus settle.
+	/// </summary>
+	protected void Click(string name)
+	{
+		Assert.True(EngineHost.ClickControl(name), "no control " + name + " in:\n" + EngineHost.DescribeControls());
+		EngineHost.RunSeconds(1f);
+	}
+
+	protected bool Shows(string name)
+	{
+		foreach (EngineHost.GuiControl control in EngineHost.Controls)
+		{
+			if (control.Name == name || control.Text == name || control.Style == name)
+			{
+				return true;
+			}
+		}
+
+		return false;
+	}
+
+	protected void CreateProfile(string name)
+	{
+		Assert.True(EngineHost.TypeInto(name));
+		Click("General_OK_Button");
+	}
+}
