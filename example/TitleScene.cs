@@ -35,7 +35,7 @@ public static class TitleScene
 			return;
 		}
 
-		s_locationVar = MakeAsset<StateString>("CurrentLocation");
+		s_locationVar = MakeAsset<StateString>(StateManager.kCurrentLocationName);
 		s_standardEditionComplete = MakeAsset<StateBool>("StandardEditionComplete");
 		s_demoComplete = MakeAsset<StateBool>("DemoComplete");
 		s_demoOption = MakeAsset<OptionBool>("DemoOption");

@@ -20,10 +20,16 @@ public static class StateManager
 
 		public string[] SaveToStrings()
 		{
-			List<string> lines = new List<string>();
+			Dictionary<string, string> values = new Dictionary<string, string>(s_saved);
 			foreach (StateVariable v in s_variables)
 			{
-				lines.Add(v.name + "=" + v.Serialize());
+				values[v.name] = v.Serialize();
+			}
+
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, string> pair in values)
+			{
+				lines.Add(pair.Key + "=" + pair.Value);
 			}
 
 			return lines.ToArray();
@@ -38,6 +44,7 @@ public static class StateManager
 			s_loading = true;
 			try
 			{
+				s_saved.Clear();
 				ResetAll();
 				foreach (string line in strings)
 				{
@@ -47,11 +54,12 @@ public static class StateManager
 						throw new FormatException("Invalid state line: " + line);
 					}
 
-					StateVariable v = FindVariable(line.Substring(0, split));
-					if (v != null)
-					{
-						v.Deserialize(line.Substring(split + 1));
-					}
+					s_saved[line.Substring(0, split)] = line.Substring(split + 1);
+				}
+
+				foreach (StateVariable v in s_variables.ToArray())
+				{
+					Restore(v);
 				}
 			}
 			finally
@@ -64,6 +72,20 @@ public static class StateManager
 	private static List<StateVariable> s_variables = new List<StateVariable>();
 	private static Dictionary<StateVariable, List<IStateListener>> s_listeners = new Dictionary<StateVariable, List<IStateListener>>();
 	private static bool s_loading;
+
+	/// <summary>
+	/// The current profile's saved values by variable name, for variables that register later
+	/// (a scene's assets) and those no longer loaded.
+	/// </summary>
+	private static Dictionary<string, string> s_saved = new Dictionary<string, string>();
+
+	/// <summary>
+	/// The unique name of the location the player is in: set when a game scene loads, resumed
+	/// by the main menu's Play and where hints start from.
+	/// </summary>
+	public const string kCurrentLocationName = "CurrentLocation";
+
+	private const string kSeedName = "HOSeed";
 
 	public static IProfileData ProfileData = new StateData();
 
@@ -80,12 +102,44 @@ public static class StateManager
 		if (!s_variables.Contains(v))
 		{
 			s_variables.Add(v);
+			s_loading = true;
+			try
+			{
+				Restore(v);
+			}
+			finally
+			{
+				s_loading = false;
+			}
 		}
 	}
 
 	public static void Unregister(StateVariable v)
 	{
-		s_variables.Remove(v);
+		if (s_variables.Remove(v))
+		{
+			s_saved[v.name] = v.Serialize();
+		}
+	}
+
+	public static StateString CurrentLocationVar()
+	{
+		return (StateString)FindVariable(kCurrentLocationName);
+	}
+
+	/// <summary>
+	/// The profile's seed for shuffles, made the first time a fresh profile asks for it.
+	/// </summary>
+	public static int HOSeed()
+	{
+		string seed;
+		if (!s_saved.TryGetValue(kSeedName, out seed))
+		{
+			seed = UnityEngine.Random.Range(1, int.MaxValue).ToString();
+			s_saved[kSeedName] = seed;
+		}
+
+		return int.Parse(seed);
 	}
 
 	public static StateVariable FindVariable(string name)
@@ -134,6 +188,15 @@ public static class StateManager
 			{
 				l.OnStateChange();
 			}
+		}
+	}
+
+	private static void Restore(StateVariable v)
+	{
+		string value;
+		if (s_saved.TryGetValue(v.name, out value))
+		{
+			v.Deserialize(value);
 		}
 	}
 

@@ -16,6 +16,7 @@ namespace UnityEngine
 	public static partial class EngineHost
 	{
 		internal static List<Component> s_components = new List<Component>();
+		internal static List<ScriptableObject> s_pendingAssets = new List<ScriptableObject>();
 		private static List<Coroutine> s_coroutines = new List<Coroutine>();
 		private static List<KeyValuePair<Object, float>> s_pendingDestroys = new List<KeyValuePair<Object, float>>();
 		private static Dictionary<string, System.Action> s_sceneBuilders = new Dictionary<string, System.Action>();
@@ -72,6 +73,7 @@ namespace UnityEngine
 
 			Object.s_live.Clear();
 			s_components.Clear();
+			s_pendingAssets.Clear();
 			s_coroutines.Clear();
 			s_pendingDestroys.Clear();
 			s_sceneBuilders.Clear();
@@ -303,8 +305,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Builds objects as a loaded scene holds them: all of them are made and their fields set
-		/// before any gets Awake and OnEnable.
+		/// Builds objects as a loaded scene holds them: all of them (assets too) are made and their
+		/// fields set before any gets Awake and OnEnable.
 		/// </summary>
 		public static void BuildScene(System.Action build)
 		{
@@ -321,6 +323,12 @@ namespace UnityEngine
 
 			if (!s_loading)
 			{
+				foreach (ScriptableObject asset in s_pendingAssets.ToArray())
+				{
+					ScriptableObject.Wake(asset);
+				}
+
+				s_pendingAssets.Clear();
 				foreach (Component component in s_components.ToArray())
 				{
 					component.Wake();

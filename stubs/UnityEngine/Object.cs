@@ -289,11 +289,24 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject instance = (ScriptableObject)Activator.CreateInstance(type, true);
-			// Assets live across scene loads.
+			// Assets live across scene loads; a scene's assets wake once it is loaded, named.
 			instance.m_keepOnLoad = true;
+			if (EngineHost.Loading)
+			{
+				EngineHost.s_pendingAssets.Add(instance);
+			}
+			else
+			{
+				Wake(instance);
+			}
+
+			return instance;
+		}
+
+		internal static void Wake(ScriptableObject instance)
+		{
 			Lifecycle.Invoke(instance, "Awake");
 			Lifecycle.Invoke(instance, "OnEnable");
-			return instance;
 		}
 
 		public static T CreateInstance<T>() where T : ScriptableObject
