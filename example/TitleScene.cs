@@ -18,6 +18,8 @@ public static class TitleScene
 	private static StateBool s_demoComplete;
 	private static OptionBool s_demoOption;
 	private static OptionBool s_extrasOption;
+	private static OptionBool s_fullVersionOption;
+	private static ScriptableRect s_menuArea;
 
 	public static void Register()
 	{
@@ -41,6 +43,10 @@ public static class TitleScene
 		s_demoOption = MakeAsset<OptionBool>("DemoOption");
 		s_extrasOption = MakeAsset<OptionBool>("ExtrasOption");
 		EngineHost.SetField(s_extrasOption, "m_value", true);
+		s_fullVersionOption = MakeAsset<OptionBool>("FullVersionOption");
+		s_menuArea = MakeAsset<ScriptableRect>("MenuArea");
+		s_menuArea.width = 300f;
+		s_menuArea.height = 768f;
 	}
 
 	public static T MakeAsset<T>(string name) where T : ScriptableObject
@@ -110,9 +116,89 @@ public static class TitleScene
 		AddModule<DifficultyMenu>(guiObject, "Difficulty");
 		AddModule<InGameMenu>(guiObject, "In-Game Menu");
 		AddModule<NoWindowedMode>(guiObject, "No Windowed Mode");
+		BuildSignupMenus(guiObject);
+
+		GameObject cursor = new GameObject("Cursor");
+		CursorController cursorController = cursor.AddComponent<CursorController>();
+		cursorController.m_graphic = new Texture2D(32, 32);
+		cursorController.m_graphic.name = "Cursor";
+		cursorController.m_dimensions = new Vector2(32f, 32f);
+
+		GameObject teaser = new GameObject("Rating Teaser", typeof(MeshRenderer));
+		teaser.renderer.sharedMaterial = new Material(Shader.Find("Teaser"));
+		teaser.renderer.enabled = false;
+		RatingTeaser rating = teaser.AddComponent<RatingTeaser>();
+		rating.m_teaserText = MakeAsset<TaggedText>("TeaserText");
+		rating.m_teaserText.text = "Would you like to rate this game?";
+		rating.m_skin = gui.m_guiSkin;
+		rating.m_boxRect = new Rect(312f, 284f, 400f, 200f);
 
 		GameObject title = new GameObject("Title Screen");
 		EngineHost.SetField(title.AddComponent<TitleScreenLauncher>(), "m_delayBeforeMenuAppears", 1f);
+	}
+
+	/// <summary>
+	/// The sign-up buttons: "More" on the main menu opens the menu that holds the others.
+	/// </summary>
+	private static void BuildSignupMenus(GameObject gui)
+	{
+		SystemGUIFlexBoxMenu main = AddModule<SystemGUIFlexBoxMenu>(gui, "Main Sign-ups");
+		EngineHost.SetField(main, "m_menuName", "main");
+		EngineHost.SetField(main, "m_area", s_menuArea);
+		SystemGUIMenu more = AddModule<SystemGUIMenu>(gui, "More Menu");
+		EngineHost.SetField(more, "m_menuName", "more");
+		EngineHost.SetField(more, "m_area", s_menuArea);
+
+		AddStateButton<StateChangeButton>(gui, main, 0f, "More", "more");
+		PlayButton play = AddSignup<PlayButton>(gui, more, 0f);
+		EngineHost.SetField(play, "m_startScene", kStartScene);
+		EngineHost.SetField(play, "m_profileLocationVar", s_locationVar);
+		AddSignup<ResumeButton>(gui, more, 1f);
+		EngineHost.SetField(AddSignup<CreditsButton>(gui, more, 2f), "m_creditsScene", kCreditsScene);
+		AddSignup<ToTitleButton>(gui, more, 3f);
+		SettingsMenu settings = AddModule<SettingsMenu>(gui, "Settings");
+		EngineHost.SetField(settings, "m_menus", new SystemGUIMenuSignup[] { Signup(more, 4f) });
+		EngineHost.SetField(settings, "m_sliderSound", AudioClip.Create("Slider", 4410, 1, 44100, false, false));
+		StateChangeButtonWithFlags difficulty = AddStateButton<StateChangeButtonWithFlags>(gui, more, 5f, "Difficulty", "difficulty");
+		EngineHost.SetField(difficulty, "m_showOnDesktop", true);
+		EngineHost.SetField(difficulty, "m_BFGOnly", true);
+		AddSignup<TellFriendButton>(gui, more, 6f);
+		AddSignup<SupportButton>(gui, more, 7f);
+		AddSignup<MoreGamesButton>(gui, more, 8f);
+		EngineHost.SetField(AddSignup<PurchaseButton>(gui, more, 9f), "m_fullVersionOption", s_fullVersionOption);
+		AddSignup<QuitButton>(gui, more, 10f);
+		AddStateButton<StateChangeButton>(gui, more, 11f, "Back", string.Empty);
+		NewsletterButton newsletter = AddModule<NewsletterButton>(gui, "Newsletter");
+		EngineHost.SetField(newsletter, "m_activeModes", new string[] { "more" });
+		EngineHost.SetField(newsletter, "m_area", s_menuArea);
+		RatingTeaserButton rate = AddModule<RatingTeaserButton>(gui, "Rating Teaser Button");
+		EngineHost.SetField(rate, "m_activeModes", new string[] { "more" });
+		EngineHost.SetField(rate, "m_area", s_menuArea);
+	}
+
+	private static SystemGUIMenuSignup Signup(SystemGUIMenu menu, float drawOrder)
+	{
+		SystemGUIMenuSignup signup = new SystemGUIMenuSignup();
+		signup.menu = menu;
+		signup.drawOrder = drawOrder;
+		return signup;
+	}
+
+	private static T AddSignup<T>(GameObject gui, SystemGUIMenu menu, float drawOrder) where T : Component
+	{
+		T button = AddModule<T>(gui, typeof(T).Name);
+		EngineHost.SetField(button, "m_menu", Signup(menu, drawOrder));
+		return button;
+	}
+
+	private static T AddStateButton<T>(GameObject gui, SystemGUIMenu menu, float drawOrder, string label, string state) where T : StateChangeButton
+	{
+		T button = AddSignup<T>(gui, menu, drawOrder);
+		TaggedText text = MakeAsset<TaggedText>(label + "Label");
+		text.text = label;
+		EngineHost.SetField(button, "m_buttonLabel", text);
+		EngineHost.SetField(button, "m_statePushed", state);
+		return button;
 	}
 
 	private static T AddModule<T>(GameObject gui, string name) where T : Component

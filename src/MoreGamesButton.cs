@@ -14,10 +14,6 @@ public class MoreGamesButton : MonoBehaviour
 	[SerializeField]
 	protected SystemGUIMenuSignup m_menu;
 
-	/// <summary>
-	/// Nothing in this class registers this method with m_menu, so it is drawn only if something
-	/// else calls it.
-	/// </summary>
 	protected void Button()
 	{
 		if (GUILayout.Button(LocalText.Get(kMoreGamesKey)))
@@ -34,5 +30,10 @@ public class MoreGamesButton : MonoBehaviour
 				BFGLib.ShowMoreGames();
 			}
 		}
+	}
+
+	protected void Awake()
+	{
+		m_menu.menu.AddButton(Button, m_menu.drawOrder);
 	}
 }

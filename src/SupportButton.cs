@@ -38,4 +38,9 @@ public class SupportButton : MonoBehaviour
 			}
 		}
 	}
+
+	protected void Awake()
+	{
+		m_menu.menu.AddButton(Button, m_menu.drawOrder);
+	}
 }

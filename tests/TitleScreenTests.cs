@@ -13,7 +13,7 @@ public class TitleScreenTests : GameTest
 		TitleScene.Register();
 		Application.LoadLevel(TitleScene.kName);
 		EngineHost.RunSeconds(0.5f);
-		Assert.Empty(EngineHost.Controls);
+		Assert.False(Shows("EnterName_CasualOver_AlwaysOn"));
 		EngineHost.RunSeconds(1.5f);
 		Assert.True(Shows("EnterName_CasualOver_AlwaysOn"));
 		Assert.False(Shows("EnterName_Cancel"));

@@ -187,6 +187,7 @@ namespace UnityEngine
 			s_loadedLevel = 0;
 			s_loadedLevelName = string.Empty;
 			s_persistentDataPath = persistentDataPath;
+			internetReachability = NetworkReachability.NotReachable;
 			Directory.CreateDirectory(persistentDataPath);
 		}
 	}
