@@ -76,7 +76,8 @@ public static class TitleScene
 		difficulty.m_customCursorDefault = true;
 		difficulty.m_customCursorAdvanced = true;
 		difficulty.m_altSubtitles = new SubtitledAudio[0];
-		managers.AddComponent<AudioManager>();
+		// The audio manager keeps its own object across loads; the difficulty manager is the scene's.
+		new GameObject("Audio Manager").AddComponent<AudioManager>();
 
 		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
 		((BoxCollider)blocker.collider).size = new Vector3(1024f, 768f, 1f);
