@@ -71,6 +71,7 @@ public static class TitleScene
 		difficulty.m_customCursorAdvanced = true;
 		difficulty.m_altSubtitles = new SubtitledAudio[0];
 		managers.AddComponent<AudioManager>();
+		managers.AddComponent<HybridInput>();
 
 		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
 		((BoxCollider)blocker.collider).size = new Vector3(1024f, 768f, 1f);

@@ -210,6 +210,17 @@ namespace UnityEngine
 	}
 
 	/// <summary>
+	/// The machine the game runs on. Nothing is drawn here, so there is no graphics device.
+	/// </summary>
+	public sealed class SystemInfo
+	{
+		public static string graphicsDeviceVersion
+		{
+			get { return "NULL Device"; }
+		}
+	}
+
+	/// <summary>
 	/// The game window: 1024x768 full screen at the start; the desktop's size is the host's to set.
 	/// </summary>
 	public sealed class Screen
