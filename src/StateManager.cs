@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Knows every state variable by its unique name, tells subscribers when one is set, and saves
-/// all their values as one of the profile's files ("name=value" lines).
+/// all their values as one of the profile's files ("name=value" lines), with the profile's seed;
+/// a variable loaded later (a scene's asset) gets its saved value when it registers.
 /// </summary>
 public static class StateManager
 {
@@ -56,6 +57,8 @@ public static class StateManager
 
 					s_saved[line.Substring(0, split)] = line.Substring(split + 1);
 				}
+
+				HOSeed();
 
 				foreach (StateVariable v in s_variables.ToArray())
 				{
@@ -128,7 +131,8 @@ public static class StateManager
 	}
 
 	/// <summary>
-	/// The profile's seed for shuffles, made the first time a fresh profile asks for it.
+	/// The profile's seed for shuffles, made when a fresh profile loads (or, with no profile, when
+	/// first asked for).
 	/// </summary>
 	public static int HOSeed()
 	{

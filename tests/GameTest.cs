@@ -116,6 +116,30 @@ public abstract class GameTest : IDisposable
 		return copy;
 	}
 
+	/// <summary>
+	/// A game scene's main camera (one world unit a pixel) with the input and sound a scene has.
+	/// </summary>
+	protected static void MakeCamera()
+	{
+		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(HybridInput), typeof(AudioManager));
+		camera.tag = "MainCamera";
+		camera.camera.orthographic = true;
+		camera.camera.orthographicSize = 384f;
+		camera.transform.position = new Vector3(0f, 0f, -100f);
+	}
+
+	/// <summary>
+	/// A world object with a renderer and a square box collider.
+	/// </summary>
+	protected static GameObject Box(string name, Vector3 position, float size)
+	{
+		GameObject box = new GameObject(name, typeof(BoxCollider), typeof(MeshRenderer));
+		box.transform.position = position;
+		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
+		box.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		return box;
+	}
+
 	protected void StartTitle()
 	{
 		TitleScene.Register();

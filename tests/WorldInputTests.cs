@@ -26,24 +26,6 @@ public class InputRecorder : MonoBehaviour
 /// </summary>
 public class WorldInputTests : GameTest
 {
-	private static void MakeCamera()
-	{
-		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(HybridInput), typeof(AudioManager));
-		camera.tag = "MainCamera";
-		camera.camera.orthographic = true;
-		camera.camera.orthographicSize = 384f;
-		camera.transform.position = new Vector3(0f, 0f, -100f);
-	}
-
-	private static GameObject Box(string name, Vector3 position, float size)
-	{
-		GameObject box = new GameObject(name, typeof(BoxCollider), typeof(MeshRenderer));
-		box.transform.position = position;
-		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
-		box.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-		return box;
-	}
-
 	private static void Hover(Vector3 world, float seconds)
 	{
 		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(world));
