@@ -17,6 +17,7 @@ public class StateAndQueueTests : GameTest
 		{
 			hand = new GameObject("Clock Hand").AddComponent<ClockHandMainScene>();
 			hand.m_rotationStateVar = TitleScene.MakeAsset<StateInt>("ClockAngle");
+			EngineHost.SetField(new GameObject("Ring").AddComponent<RingAngleSync>(), "m_ringAngleStateVar", hand.m_rotationStateVar);
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
 		return hand;
@@ -87,6 +88,8 @@ public class StateAndQueueTests : GameTest
 		ClockHandMainScene hand = BuildHand();
 		hand.m_rotationStateVar.Value = 90;
 		Assert.Equal(90f, hand.transform.localEulerAngles.z, 2);
+		EngineHost.RunFrames(1, 1f / 30f);
+		Assert.Equal(90f, GameObject.Find("Ring").transform.localEulerAngles.z, 2);
 		int seed = StateManager.HOSeed();
 		StateManager.CurrentLocationVar().Value = "Lighthouse";
 		ProfileManager.CurrentProfile.Save();
