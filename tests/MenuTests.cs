@@ -168,8 +168,18 @@ public class MenuTests : GameTest
 		SettingsMenu settings = new GameObject("Settings").AddComponent<SettingsMenu>();
 		settings.transform.parent = guiObject.transform;
 		EngineHost.SetField(settings, "m_menus", new SystemGUIMenuSignup[0]);
-		new GameObject("Menu Button").AddComponent<InGameMenuButton>();
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.camera.orthographic = true;
+		camera.camera.orthographicSize = 384f;
+		camera.transform.position = new Vector3(0f, 0f, -100f);
+		new GameObject("HUD").AddComponent<GameGUIManager>();
+		GameObject menuButton = Box("Menu Button", s_menuButtonPosition, 40f);
+		menuButton.AddComponent<Button3D>();
+		menuButton.AddComponent<InGameMenuButton>();
 	}
+
+	private static Vector3 s_menuButtonPosition = new Vector3(480f, 350f, 0f);
 
 	[Fact]
 	public void TheHudButtonOpensTheInGameMenuWhoseButtonsDoTheirJobs()
@@ -181,15 +191,14 @@ public class MenuTests : GameTest
 		bool cleanedUp = false;
 		SystemGUI.OnExitToTitleCleanup += delegate { cleanedUp = true; };
 
-		// Button3D sends this on a click.
-		GameObject menuButton = GameObject.Find("Menu Button");
-		menuButton.SendMessage("OnButtonPressed");
-		menuButton.SendMessage("OnButtonPressed");
+		// The second click lands on the open menu's input blocker.
+		EngineHost.ClickWorld(s_menuButtonPosition);
+		EngineHost.ClickWorld(s_menuButtonPosition);
 		EngineHost.RunSeconds(1f);
 		Click("InGame_ResumeOver");
 		Assert.Empty(EngineHost.Controls);
 
-		menuButton.SendMessage("OnButtonPressed");
+		EngineHost.ClickWorld(s_menuButtonPosition);
 		EngineHost.RunSeconds(1f);
 		Click("InGame_OptionsOver");
 		Assert.True(Shows("Options_SettingsButton_AlwaysOn"));
