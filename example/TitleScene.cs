@@ -136,6 +136,10 @@ public static class TitleScene
 		rating.m_skin = gui.m_guiSkin;
 		rating.m_boxRect = new Rect(312f, 284f, 400f, 200f);
 
+		GameObject cover = new GameObject("Fullscreen Fader", typeof(MeshRenderer));
+		cover.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		cover.AddComponent<FullscreenFader>().m_fadeTime = 0.25f;
+
 		GameObject title = new GameObject("Title Screen");
 		EngineHost.SetField(title.AddComponent<TitleScreenLauncher>(), "m_delayBeforeMenuAppears", 1f);
 	}
