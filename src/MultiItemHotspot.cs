@@ -1,6 +1,7 @@
 using UnityEngine;
+using System.Collections.Generic;
 
-public class MultiItemHotspot : MonoBehaviour
+public class MultiItemHotspot : MonoBehaviour, ICaughtItemUser
 {
 	public InventoryItem[] m_inventoryItems;
 	public ActionQueue m_onClickedActionQueue;
@@ -9,6 +10,12 @@ public class MultiItemHotspot : MonoBehaviour
 	
 	private void Start() 
 	{
+		// Item catchers on this object or under it hand the items used on them to this hotspot.
+		foreach( ItemCatcher catcher in GetComponentsInChildren<ItemCatcher>() )
+		{
+			catcher.User = this;
+		}
+		
 		// If every item was already used in a saved game, the collider is turned off so the
 		// hotspot cannot be clicked again.
 		if( AllDesiredItemsUsed() )
@@ -35,6 +42,16 @@ public class MultiItemHotspot : MonoBehaviour
 			return;
 		}
 		
+		ItemUsed( item );
+	}
+	
+	public List<InventoryItem> DesiredItems()
+	{
+		return( new List<InventoryItem>( m_inventoryItems ) );
+	}
+	
+	public bool ItemUsed( InventoryItem item )
+	{
 		// An item not in the list is silently ignored.
 		if( IsItemDesired( item ) )
 		{
@@ -58,7 +75,9 @@ public class MultiItemHotspot : MonoBehaviour
 					m_onAllItemsUsedActionQueue.StartActionQueue();			
 				}
 			}
+			return( true );
 		}
+		return( false );
 	}
 	
 	private bool IsItemDesired( InventoryItem item )
