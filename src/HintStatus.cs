@@ -42,9 +42,9 @@ public class HintStatus : MonoBehaviour, IProfileDependent, IDifficultyListener
 		{
             // While a puzzle is active its own fill factor is read and written in place of the
             // shared meter, and that value is not clamped here.
-            if ( PuzzleBase.ActivePuzzle )
+            if ( Puzzle.ActivePuzzle )
             {
-		        return PuzzleBase.ActivePuzzle.HintFillFactor;
+		        return Puzzle.ActivePuzzle.HintFillFactor;
             }
             else
             {
@@ -53,9 +53,9 @@ public class HintStatus : MonoBehaviour, IProfileDependent, IDifficultyListener
 		}
 		set
 		{
-            if ( PuzzleBase.ActivePuzzle )
+            if ( Puzzle.ActivePuzzle )
             {
-                PuzzleBase.ActivePuzzle.HintFillFactor = value;
+                Puzzle.ActivePuzzle.HintFillFactor = value;
             }
             else
             {

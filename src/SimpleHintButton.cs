@@ -28,7 +28,7 @@ public class SimpleHintButton : MonoBehaviour
 	protected void Update()
 	{
 		// update text and state
-		if(HintStatus.RegisteredHintUser)
+		if((MonoBehaviour)HintStatus.RegisteredHintUser)
 		{
 			HintMode mode = HintStatus.DetectCurrentMode();
 			
