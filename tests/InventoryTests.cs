@@ -1,0 +1,293 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The inventory bar, picking items up and using them, the journal and the puppet box, built as a
+/// game scene's HUD holds them (one world unit a pixel).
+/// </summary>
+public class InventoryTests : GameTest
+{
+	private InventoryDisplay m_bar;
+	private InventoryTab m_tab;
+
+	private static T Asset<T>(string name) where T : ScriptableObject
+	{
+		return TitleScene.MakeAsset<T>(name);
+	}
+
+	/// <summary>
+	/// A picture: a renderer with a material and no collider.
+	/// </summary>
+	private static GameObject Picture(string name, Vector3 at)
+	{
+		GameObject picture = new GameObject(name, typeof(MeshRenderer));
+		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		picture.transform.position = at;
+		return picture;
+	}
+
+	private static GameObject Animated(string name, Transform parent)
+	{
+		GameObject animated = Picture(name, parent.position);
+		animated.transform.parent = parent;
+		animated.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(name, 0.5f);
+		return animated;
+	}
+
+	private static InventoryItem Item(string name)
+	{
+		InventoryItem item = Asset<InventoryItem>(name);
+		item.m_name = name;
+		item.m_icon = Asset<SpriteUV>(name + "Icon");
+		item.m_enablers = new StateBool[] { Asset<StateBool>(name + "Found") };
+		item.m_disablers = new StateBool[] { Asset<StateBool>(name + "Used") };
+		return item;
+	}
+
+	private static Vector3 Slot(int slot)
+	{
+		return new Vector3(-100f + 100f * slot, -330f, 0f);
+	}
+
+	private static string Shown(int slot)
+	{
+		InventoryItem item = GameObject.Find("Icon " + slot).GetComponent<InventoryDisplayItem>().Item;
+		return item != null ? item.name : null;
+	}
+
+	private static bool Plays(PlayAnimationAction step)
+	{
+		return step.m_animation.IsPlaying(step.m_clip.name);
+	}
+
+	private static ActionQueue Queue(string name, out PlayAnimationAction step)
+	{
+		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
+		step.m_animation = new GameObject(name + " Animation").AddComponent<Animation>();
+		step.m_clip = EngineHost.CreateAnimationClip(name, 1f);
+		return queue;
+	}
+
+	/// <summary>
+	/// The HUD: the bar of three slots (a button with its item's icon in front), the selected
+	/// item's picture and the tooltip.
+	/// </summary>
+	private void BuildBar(params InventoryItem[] items)
+	{
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			new GameObject("HUD", typeof(GameGUIManager));
+			m_bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
+			m_bar.m_items = items;
+			m_bar.m_slots = new InventoryDisplayItem[3];
+			for (int i = 0; i < 3; i++)
+			{
+				Box("Slot " + i, Slot(i), 80f).AddComponent<InventoryButton>().m_slotNumber = i;
+				m_bar.m_slots[i] = Picture("Icon " + i, Slot(i) + Vector3.back).AddComponent<InventoryDisplayItem>();
+				m_bar.m_slots[i].transform.parent = m_bar.transform;
+			}
+
+			m_bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
+			m_tab = new GameObject("Tab").AddComponent<InventoryTab>();
+			m_tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
+			m_tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+		});
+		EngineHost.RunSeconds(0.1f);
+	}
+
+	[Fact]
+	public void ASelectedItemFollowsTheInputAndIsUsedOnlyOnAHotspotThatWantsIt()
+	{
+		InventoryItem key = Item("Key");
+		InventoryItem gem = Item("Gem");
+		InventoryItem rope = Item("Rope");
+		BuildBar(key, gem, rope);
+		PlayAnimationAction open;
+		ActionQueue opened = Queue("Door Opens", out open);
+		MultiItemHotspot door = Box("Door", new Vector3(0f, 100f, 0f), 100f).AddComponent<MultiItemHotspot>();
+		door.m_inventoryItems = new InventoryItem[] { key, gem };
+		door.m_onAllItemsUsedActionQueue = opened;
+		GameObject lockHole = Box("Lock", new Vector3(0f, 100f, -1f), 30f);
+		lockHole.transform.parent = door.transform;
+		lockHole.AddComponent<ItemCatcher>();
+		key.m_enablers[0].Value = true;
+		rope.m_enablers[0].Value = true;
+		gem.m_enablers[0].Value = true;
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal(new string[] { "Key", "Gem", "Rope" }, new string[] { Shown(0), Shown(1), Shown(2) });
+		Assert.Equal(Layer.kIgnore, lockHole.layer);
+
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(Slot(2)));
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal("Rope", m_tab.m_tooltipTextMesh.Text);
+		EngineHost.ClickWorld(Slot(2));
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(40f, 100f, 0f)));
+		EngineHost.RunSeconds(0.2f);
+		Assert.Same(rope, InventoryDisplay.CurrentlySelectedItem);
+		Assert.Same(rope.m_icon, m_bar.m_selectedItem.GetSpriteUV());
+		Assert.Equal(new Vector3(40f, 100f, -10f), m_bar.m_selectedItem.transform.position);
+		Assert.Equal(string.Empty, m_tab.m_tooltipTextMesh.Text);
+
+		// The door does not want the rope: it stays selected and unused.
+		EngineHost.ClickWorld(new Vector3(40f, 100f, 0f));
+		EngineHost.ClickWorld(new Vector3(0f, 100f, 0f));
+		EngineHost.RunSeconds(0.1f);
+		Assert.Same(rope, InventoryDisplay.CurrentlySelectedItem);
+		Assert.False(rope.m_disablers[0].Value);
+
+		// The key, clicked on the door, is used and leaves the bar; the door waits for the gem.
+		EngineHost.ClickWorld(Slot(0));
+		Assert.Same(key, InventoryDisplay.CurrentlySelectedItem);
+		EngineHost.ClickWorld(new Vector3(40f, 100f, 0f));
+		EngineHost.RunSeconds(0.1f);
+		Assert.True(key.m_disablers[0].Value);
+		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
+		Assert.Equal(new string[] { "Gem", "Rope", null }, new string[] { Shown(0), Shown(1), Shown(2) });
+		Assert.False(Plays(open));
+
+		// Dragged out of the bar and dropped on nothing, the gem goes back; on the lock it is used.
+		EngineHost.DragWorld(Slot(0), new Vector3(300f, 100f, 0f), 4);
+		EngineHost.RunSeconds(0.1f);
+		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
+		Assert.False(gem.m_disablers[0].Value);
+		EngineHost.DragWorld(Slot(0), new Vector3(0f, 100f, 0f), 4);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(gem.m_disablers[0].Value);
+		Assert.True(Plays(open));
+		Assert.False(door.collider.enabled);
+
+		// A click on its slot puts the selected item back; an empty slot selects nothing.
+		EngineHost.ClickWorld(Slot(0));
+		Assert.Same(rope, InventoryDisplay.CurrentlySelectedItem);
+		EngineHost.ClickWorld(Slot(0));
+		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
+		EngineHost.ClickWorld(Slot(2));
+		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void TheBarComesUpWhenHoveredAndGoesDownWhenTheInputLeavesItButNotDuringADrag()
+	{
+		BuildBar(Item("Key"));
+		InventoryAutoHide autoHide = null;
+		EngineHost.BuildScene(delegate
+		{
+			autoHide = m_bar.gameObject.AddComponent<InventoryAutoHide>();
+			autoHide.inventoryDisplayedPosition = Vector3.zero;
+			autoHide.inventoryHiddenPosition = new Vector3(0f, -100f, 0f);
+			autoHide.autoHideHoverOverSprite = Box("Hover Strip", new Vector3(0f, -374f, 0f), 20f).AddComponent<Sprite>();
+			autoHide.MouseYHoverTop = -250f;
+			autoHide.m_animations = new SpriteAnimation[0];
+		});
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -330f, 0f)));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
+
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal(Vector3.zero, m_bar.transform.position);
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
+		EngineHost.RunSeconds(0.3f);
+		Assert.Equal(Vector3.zero, m_bar.transform.position);
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
+
+		// Held down, a drag out of the bar keeps it up until the release.
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
+		EngineHost.RunSeconds(1.5f);
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -300f, 0f)));
+		EngineHost.PressMouse(0);
+		EngineHost.RunSeconds(0.1f);
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal(Vector3.zero, m_bar.transform.position);
+		EngineHost.ReleaseMouse(0);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
+	}
+
+	/// <summary>
+	/// The pick-up presentation over the HUD (a full-screen catcher of the collecting click) and the
+	/// journal button the items without an inventory item fly to.
+	/// </summary>
+	private ItemPresentation BuildPresentation()
+	{
+		ItemPresentation presentation = null;
+		EngineHost.BuildScene(delegate
+		{
+			presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
+			Transform popup = presentation.transform;
+			presentation.s_blackout = Animated("Blackout", popup);
+			presentation.s_window = Animated("Window", popup);
+			presentation.s_glow = Animated("Glow", popup);
+			presentation.s_glow.AddComponent<SpriteAnimation>();
+			presentation.s_activeItem = Animated("Shown", popup);
+			presentation.s_activeItem.AddComponent<Sprite>();
+			presentation.s_itemName = Animated("Name", popup);
+			presentation.s_itemName.AddComponent<PixelCorrectSpriteText>();
+			Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>().m_attractRate = 800f;
+		});
+		return presentation;
+	}
+
+	private static ActionQueue GetItemQueue(InventoryItem item, StateBool var)
+	{
+		ActionQueue queue = new GameObject("Get " + var.name).AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		GetItemAction get = (GetItemAction)queue.AddAction(typeof(GetItemAction));
+		get.m_sprite = Picture(var.name + " In Scene", new Vector3(200f, 100f, 0f)).AddComponent<Sprite>();
+		get.m_sprite.m_spriteUV = Asset<SpriteUV>(var.name + "Picture");
+		get.m_item = item;
+		get.m_stateVar = var;
+		return queue;
+	}
+
+	[Fact]
+	public void APickedUpItemIsPresentedThenFliesIntoTheBarOrWithoutAnItemIntoTheJournal()
+	{
+		InventoryItem key = Item("Key");
+		key.m_largeIcon = Asset<SpriteUV>("KeyLarge");
+		InventoryItem gem = Item("Gem");
+		BuildBar(key, gem);
+		ItemPresentation presentation = BuildPresentation();
+		GetItemQueue(key, key.m_enablers[0]).StartActionQueue();
+		EngineHost.RunSeconds(0.8f);
+		Assert.True(key.m_enablers[0].Value);
+		Assert.True(presentation.s_window.active);
+		Assert.Same(key.m_largeIcon, presentation.s_activeItem.GetComponent<Sprite>().GetSpriteUV());
+		Assert.Equal("Key", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
+		Assert.Null(Shown(0));
+
+		EngineHost.ClickWorld(new Vector3(-300f, 200f, 0f));
+		Assert.NotNull(GameObject.Find("Inventory Pickup Actor"));
+		Assert.Null(Shown(0));
+		EngineHost.RunSeconds(1f);
+		Assert.Null(GameObject.Find("Inventory Pickup Actor"));
+		Assert.Equal("Key", Shown(0));
+		Assert.False(presentation.s_window.active);
+		Assert.False(ItemPresentation.IsRunning());
+
+		// Without an item the picture flies into the journal button.
+		StateBool letter = Asset<StateBool>("LetterFound");
+		GetItemQueue(null, letter).StartActionQueue();
+		EngineHost.RunSeconds(0.1f);
+		Assert.True(letter.Value);
+		Assert.NotNull(GameObject.Find("Journal Pickup Actor"));
+		EngineHost.RunSeconds(1.5f);
+		Assert.Null(GameObject.Find("Journal Pickup Actor"));
+
+		// A variable that is not the item's enabler is reported; the item shows and, unclicked,
+		// goes after 2 s, but its own enabler is not set.
+		GetItemQueue(gem, letter).StartActionQueue();
+		EngineHost.RunSeconds(1f);
+		Assert.Contains("Error: Variable LetterFound is not an enabler for Gem", EngineHost.Log);
+		Assert.Equal("Gem", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
+		EngineHost.RunSeconds(3f);
+		Assert.False(presentation.s_window.active);
+		Assert.Null(Shown(1));
+	}
+}
