@@ -145,7 +145,7 @@ public class InventoryDisplay : MonoBehaviour
 
 	private static void SetAutoHide(bool on)
 	{
-		InventoryAutoHide autoHide = s_instance.GetComponent<InventoryAutoHide>();
+		InventoryAutoHide autoHide = s_instance ? s_instance.GetComponent<InventoryAutoHide>() : null;
 		if (autoHide)
 		{
 			autoHide.enabled = on;

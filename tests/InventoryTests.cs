@@ -290,4 +290,175 @@ public class InventoryTests : GameTest
 		Assert.False(presentation.s_window.active);
 		Assert.Null(Shown(1));
 	}
+
+	/// <summary>
+	/// The hint (skip) button pressed in a puzzle whose skip has charged.
+	/// </summary>
+	private static void Hint()
+	{
+		new GameObject("Hints").AddComponent<HintStatus>();
+		StarLockPuzzle puzzle = new GameObject("Puzzle").AddComponent<StarLockPuzzle>();
+		EngineHost.RunSeconds(0.1f);
+		puzzle.Active = true;
+		puzzle.HintFillFactor = 1f;
+		Assert.True(HintStatus.PressedHintButton());
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	private static JournalPageData Page(string name, StateBool var, int order)
+	{
+		JournalPageData page = new JournalPageData();
+		page.m_prefab = new GameObject(name + " Page", typeof(MeshRenderer));
+		JournalText text = page.m_prefab.AddComponent<JournalText>();
+		text.m_textKey = name;
+		text.m_textDisplay = page.m_prefab.AddComponent<SpriteText>();
+		page.m_var = var;
+		page.m_tiebreakOrder = order;
+		return page;
+	}
+
+	/// <summary>
+	/// Plays on into the first game scene, which holds the journal.
+	/// </summary>
+	private Book PlayIntoBook()
+	{
+		Book book = null;
+		EngineHost.RegisterScene(TitleScene.kStartScene, delegate
+		{
+			MakeCamera();
+			new GameObject("HUD", typeof(GameGUIManager));
+			new GameObject("Lockout", typeof(SkippableLockout));
+			// The page buttons wake before the book, which hides them at once.
+			BookPageButton previous = Box("Previous", new Vector3(-300f, 0f, -1f), 60f).AddComponent<Sprite>().gameObject.AddComponent<BookPageButton>();
+			previous.m_prevPage = true;
+			BookPageButton next = Box("Next", new Vector3(300f, 0f, -1f), 60f).AddComponent<Sprite>().gameObject.AddComponent<BookPageButton>();
+			book = new GameObject("Book").AddComponent<Book>();
+			book.m_pageLeftButton = previous;
+			book.m_pageRightButton = next;
+			previous.transform.parent = next.transform.parent = book.transform;
+			book.m_journalItems = new GameObject("Pages");
+			book.m_journalItems.transform.parent = book.transform;
+			book.m_journalPageData = new JournalPageData[] { Page("Intro", null, 0), Page("Map", Asset<StateBool>("MapPage"), 1), Page("Letter", Asset<StateBool>("LetterPage"), 2) };
+			Box("Close Book", new Vector3(300f, 300f, -1f), 60f).AddComponent<CloseBookButton>().transform.parent = book.transform;
+			BookButton button = Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>();
+			button.gameObject.AddComponent<Button3D>();
+			button.m_newEntryGlow = Picture("Journal Glow", new Vector3(450f, -330f, 1f)).AddComponent<Sprite>();
+		});
+		Click("MainMenu_PlayButton");
+		return book;
+	}
+
+	private static string PageShown(Book book)
+	{
+		Transform pages = book.m_journalItems.transform;
+		return pages.childCount == 1 ? pages.GetChild(0).GetComponent<SpriteText>().Text : null;
+	}
+
+	[Fact]
+	public void JournalPagesOpenNewestFirstTurnCloseAndKeepTheirOrderWithTheProfile()
+	{
+		StartTitle();
+		CreateProfile("Ann");
+		Book book = PlayIntoBook();
+		GameObject glow = ((BookButton)Object.FindObjectOfType(typeof(BookButton))).m_newEntryGlow.gameObject;
+		Assert.False(book.m_journalItems.active);
+		book.m_journalPageData[2].m_var.Value = true;
+		book.m_journalPageData[1].m_var.Value = true;
+		EngineHost.RunSeconds(0.1f);
+		Assert.True(glow.active);
+
+		EngineHost.ClickWorld(new Vector3(450f, -330f, 0f));
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(Book.Open);
+		Assert.True(InteractTip.Suppressed);
+		Assert.False(glow.active);
+		Assert.Equal("Map", PageShown(book));
+		EngineHost.ClickWorld(new Vector3(-300f, 0f, 0f));
+		EngineHost.ClickWorld(new Vector3(-300f, 0f, 0f));
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal("Intro", PageShown(book));
+		// On the first page the previous-page button is hidden and lets the click through.
+		Assert.Equal(Layer.kIgnore, book.m_pageLeftButton.gameObject.layer);
+		EngineHost.ClickWorld(new Vector3(-300f, 0f, 0f));
+		Assert.Equal("Intro", PageShown(book));
+		EngineHost.ClickWorld(new Vector3(300f, 0f, 0f));
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal("Letter", PageShown(book));
+		EngineHost.ClickWorld(new Vector3(300f, 300f, 0f));
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(Book.Open);
+		Assert.False(InteractTip.Suppressed);
+		ProfileManager.CurrentProfile.Save();
+
+		Restart();
+		StartTitle();
+		book = PlayIntoBook();
+		EngineHost.ClickWorld(new Vector3(450f, -330f, 0f));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("Map", PageShown(book));
+		EngineHost.ClickWorld(new Vector3(-300f, 0f, 0f));
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal("Letter", PageShown(book));
+		Hint();
+		Assert.False(Book.Open);
+	}
+
+	[Fact]
+	public void ThePuppetBoxOpensOnceUnlockedShowsANewPuppetOnceAndClosesOnItsButtonAHintAndExit()
+	{
+		PuppetBox box = null;
+		PuppetBoxElement doll = null;
+		StateBool unlocked = Asset<StateBool>("BoxUnlocked");
+		AudioClip newPuppet = AudioClip.Create("New Puppet", 44100 * 5, 1, 44100, false, false);
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			new GameObject("HUD", typeof(GameGUIManager), typeof(DifficultyManager));
+			new GameObject("Lockout", typeof(SkippableLockout));
+			box = new GameObject("Puppet Box").AddComponent<PuppetBox>();
+			box.m_newElementSound = newPuppet;
+			doll = Picture("Doll", Vector3.zero).AddComponent<PuppetBoxElement>();
+			doll.transform.parent = box.transform;
+			doll.m_acquiredStateVar = Asset<StateBool>("DollFound");
+			doll.m_viewedStateVar = Asset<StateBool>("DollSeen");
+			doll.m_viewedAnimation = doll.gameObject.AddComponent<SpriteAnimation>();
+			doll.m_viewedAnimation.m_sequence = new SpriteSequence();
+			doll.m_viewedAnimation.m_sequence.sprites = new SpriteUV[] { Asset<SpriteUV>("DollWaves") };
+			GameObject close = Box("Close Box", new Vector3(300f, 300f, -1f), 60f);
+			close.AddComponent<PuppetBoxCloseButton>();
+			close.AddComponent<Button3D>();
+			close.transform.parent = box.transform;
+			GameObject opener = Box("Puppets", new Vector3(350f, -330f, 0f), 80f);
+			opener.AddComponent<PuppetBoxButton>().m_statesRequired = new StateBool[] { unlocked };
+			opener.AddComponent<Button3D>();
+		});
+		EngineHost.RunSeconds(0.1f);
+		doll.m_acquiredStateVar.Value = true;
+		EngineHost.ClickWorld(new Vector3(350f, -330f, 0f));
+		Assert.False(PuppetBox.Open);
+
+		unlocked.Value = true;
+		EngineHost.ClickWorld(new Vector3(350f, -330f, 0f));
+		Assert.True(PuppetBox.Open);
+		Assert.Equal(Vector3.zero, box.transform.position);
+		Assert.NotNull(doll.GetComponent<Sprite>().GetSpriteUV());
+		Assert.True(doll.m_viewedStateVar.Value);
+		EngineHost.ClickWorld(new Vector3(300f, 300f, 0f));
+		Assert.False(PuppetBox.Open);
+		Assert.Equal(new Vector3(1024f, 768f, 0f), box.transform.position);
+
+		// Seen once, the puppet is not shown as new again.
+		doll.GetComponent<Sprite>().SetSpriteUV(null);
+		EngineHost.ClickWorld(new Vector3(350f, -330f, 0f));
+		Assert.True(PuppetBox.Open);
+		Assert.Null(doll.GetComponent<Sprite>().GetSpriteUV());
+		Assert.Single(System.Array.FindAll(Object.FindObjectsOfType(typeof(AudioSource)), delegate(Object o) { return ((AudioSource)o).clip == newPuppet; }));
+		Hint();
+		Assert.False(PuppetBox.Open);
+		EngineHost.ClickWorld(new Vector3(350f, -330f, 0f));
+		Assert.True(PuppetBox.Open);
+		SystemGUI.OnExitToTitle();
+		Assert.False(PuppetBox.Open);
+		Assert.Equal(new Vector3(1024f, 768f, 0f), box.transform.position);
+	}
 }
