@@ -19,6 +19,7 @@ public class HintButton : HintButtonObserver
 			// unavailable until full.
 			renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 0.1f);
 			SetHoverGlowState(false);
+			BroadcastMessage("Disable", SendMessageOptions.DontRequireReceiver);
 			break;
 		case HintButtonState.ChargingSkip:
 			gameObject.SetActiveRecursively(false);
@@ -30,6 +31,7 @@ public class HintButton : HintButtonObserver
 			gameObject.SetActiveRecursively(true);
 			renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 			SetHoverGlowState(true);
+			BroadcastMessage("Enable", SendMessageOptions.DontRequireReceiver);
 			break;
 		case HintButtonState.SkipReady:
 			gameObject.SetActiveRecursively(false);
@@ -44,7 +46,10 @@ public class HintButton : HintButtonObserver
 
 	private void OnButtonPressed()
 	{
-        HintStatus.PressedHintButton();
+        if (HintStatus.PressedHintButton())
+        {
+            BroadcastMessage("OnHintUsed", SendMessageOptions.DontRequireReceiver);
+        }
 	}
 
 	private void SetHoverGlowState(bool bEnabled)

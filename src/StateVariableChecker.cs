@@ -11,6 +11,13 @@ public class StateVariableChecker
 	public StateVariable m_variable;
 	public string m_value = "True";
 
+	/// <summary>
+	/// For the XML reader (the world map's metastates).
+	/// </summary>
+	public StateVariableChecker()
+	{
+	}
+
 	public StateVariableChecker(StateVariable v)
 	{
 		m_variable = v;

@@ -1,0 +1,381 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The hint meter and button, hints from the challenge graph and the world map, skipping puzzles,
+/// zoom-ups and the task display, built as a game scene's HUD holds them.
+/// </summary>
+public class HintAndZoomupTests : GameTest
+{
+	private static readonly Vector3 kHintButton = new Vector3(400f, -300f, 0f);
+	private static readonly Vector3 kSkipButton = new Vector3(300f, -300f, 0f);
+
+	private HintButtonController m_controller;
+	private GameObject m_hintButton;
+	private GameObject m_skipButton;
+	private HintClock m_clock;
+	private Sprite m_arm;
+	private SpriteUV[] m_armFrames;
+	private HintPuppetHead m_head;
+	private HintPuppetMouth m_mouth;
+	private GameObject m_hintAnimation;
+	private StateBool m_gateOpen;
+	private StateBool m_bridgeFixed;
+
+	#region Scene
+
+	/// <summary>
+	/// A game scene: the camera, the game state the world map and challenges name, the HUD
+	/// (difficulty, hint meter, finder and handler, subtitles, the hint button with its puppet, the
+	/// clock and the skip button), then the scene's own objects.
+	/// </summary>
+	private void BuildScene(System.Action objects)
+	{
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			Camera.main.transform.position = new Vector3(0f, 0f, -5000f);
+			Camera.main.cullingMask = (1 << Layer.kDefault) | (1 << Layer.kIgnore);
+			TitleScene.MakeAsset<StateString>(StateManager.kCurrentLocationName);
+			m_gateOpen = TitleScene.MakeAsset<StateBool>("GateOpen");
+			m_bridgeFixed = TitleScene.MakeAsset<StateBool>("BridgeFixed");
+
+			GameObject hud = new GameObject("HUD", typeof(DifficultyManager), typeof(HintStatus), typeof(HintFinder), typeof(Subtitles), typeof(SkippableLockout));
+			m_hintAnimation = Animated("Hint Animation", 3).gameObject;
+			hud.AddComponent<HintHandler>().m_animation = m_hintAnimation;
+
+			m_hintButton = Box("Hint Button", kHintButton, 50f);
+			m_hintButton.AddComponent<HintButton>();
+			m_head = Shown("Puppet Head", m_hintButton).AddComponent<HintPuppetHead>();
+			m_mouth = Shown("Puppet Mouth", m_hintButton).AddComponent<HintPuppetMouth>();
+			m_skipButton = Box("Skip Button", kSkipButton, 50f);
+			m_skipButton.AddComponent<SkipMinigameButton>();
+			m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
+			m_arm = Shown("Clock Arm", null).AddComponent<Sprite>();
+			m_armFrames = Frames("Arm", 9);
+			EngineHost.SetField(m_clock, "m_clockArmSprite", m_arm);
+			EngineHost.SetField(m_clock, "m_clockArmSpriteFrames", m_armFrames);
+			EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
+			EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
+			EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
+			m_controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
+			EngineHost.SetField(m_controller, "m_observers", new HintButtonObserver[] { m_hintButton.GetComponent<HintButton>(), m_clock, m_skipButton.GetComponent<SkipMinigameButton>() });
+			if (objects != null)
+			{
+				objects();
+			}
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+	}
+
+	private static GameObject Shown(string name, GameObject parent)
+	{
+		GameObject shown = new GameObject(name, typeof(MeshRenderer));
+		shown.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		if (parent != null)
+		{
+			shown.transform.parent = parent.transform;
+		}
+
+		return shown;
+	}
+
+	private static SpriteUV[] Frames(string name, int count)
+	{
+		SpriteUV[] frames = new SpriteUV[count];
+		for (int i = 0; i < count; i++)
+		{
+			frames[i] = TitleScene.MakeAsset<SpriteUV>(name + i);
+		}
+
+		return frames;
+	}
+
+	/// <summary>
+	/// A sprite animation of count frames of 0.1 s.
+	/// </summary>
+	private static SpriteAnimation Animated(string name, int count)
+	{
+		SpriteAnimation animation = Shown(name, null).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
+		animation.m_sequence = TitleScene.MakeAsset<SpriteSequence>(name);
+		animation.m_sequence.sprites = Frames(name, count);
+		return animation;
+	}
+
+	/// <summary>
+	/// An object hints can point at.
+	/// </summary>
+	private static void HintPosition(string name, Vector3 position)
+	{
+		GameObject target = new GameObject(name);
+		target.tag = "HintPositions";
+		target.transform.position = position;
+	}
+
+	private static string Location
+	{
+		set { StateManager.CurrentLocationVar().Value = value; }
+	}
+
+	private static float Alpha(Component c)
+	{
+		return c.renderer.material.color.a;
+	}
+
+	private bool ClockShows(string animation)
+	{
+		return ((SpriteAnimation)EngineHost.GetField(m_clock, "m_clock" + animation + "Anim")).gameObject.active;
+	}
+
+	private static StarLockPuzzle MakePuzzle(Transform parent, out PlayAnimationAction completion)
+	{
+		StarLockPuzzle puzzle = new GameObject("Puzzle").AddComponent<StarLockPuzzle>();
+		puzzle.transform.parent = parent;
+		ActionQueue queue = new GameObject("Completed").AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		completion = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
+		completion.m_animation = new GameObject("Door").AddComponent<Animation>();
+		completion.m_clip = EngineHost.CreateAnimationClip("Open", 1f);
+		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", queue);
+		return puzzle;
+	}
+
+	#endregion
+
+	[Fact]
+	public void TheMeterFillsOverTheRechargeTimeAndTheButtonClockAndPuppetShowIt()
+	{
+		BuildScene(null);
+		Vector3 mouth = m_mouth.transform.position;
+		EngineHost.RunSeconds(16f);
+
+		// Half way (30 s on the casual difficulty): charging, dim, the arm half round.
+		Assert.Equal(16f / 30f, HintStatus.Fullness, 2);
+		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
+		Assert.Equal(0.1f, Alpha(m_hintButton.transform), 3);
+		Assert.Same(m_armFrames[4], m_arm.GetSpriteUV());
+		Assert.Equal(0.25f, Alpha(m_head), 3);
+		Assert.False(m_skipButton.active);
+
+		// Pressed before it is full, it gives nothing.
+		EngineHost.ClickWorld(kHintButton);
+		Assert.False(m_hintAnimation.renderer.enabled);
+		Assert.True(HintStatus.Fullness > 0.5f);
+
+		EngineHost.RunSeconds(15f);
+		Assert.Equal(1f, HintStatus.Fullness);
+		Assert.Equal(HintButtonState.HintReady, m_controller.State);
+		Assert.Equal(0.5f, Alpha(m_hintButton.transform), 3);
+		Assert.True(ClockShows("Loop"));
+		Assert.False(ClockShows("Charged"));
+		Assert.Equal(1f, Alpha(m_head), 3);
+		Assert.Equal(mouth + new Vector3(0f, -10f, 0f), m_mouth.transform.position);
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void AHintShowsTheChallengeHereElseTheWayOnToTheEnd()
+	{
+		BuildScene(delegate
+		{
+			HintPosition("GateLock", new Vector3(200f, 100f, 0f));
+			HintPosition("hint-House", new Vector3(-200f, 0f, 0f));
+			HintPosition("hint-Lighthouse", new Vector3(0f, 250f, 0f));
+		});
+		Vector3 mouth = m_mouth.transform.position;
+
+		// No challenge here: the next place on the way to the end, round by the house while the
+		// bridge is broken, with nothing said; such a hint refills in 5 s.
+		Location = "Garden";
+		EngineHost.RunSeconds(31f);
+		EngineHost.ClickWorld(kHintButton);
+		Assert.Equal(new Vector3(-200f, 0f, -2250f), m_hintAnimation.transform.position);
+		Assert.True(m_hintAnimation.renderer.enabled);
+		Assert.True(HintStatus.Fullness < 0.01f);
+		Assert.True(ClockShows("Used"));
+		Assert.Equal(mouth, m_mouth.transform.position);
+		EngineHost.RunSeconds(5.5f);
+		Assert.False(m_hintAnimation.renderer.enabled);
+		Assert.Equal(HintButtonState.HintReady, m_controller.State);
+		m_bridgeFixed.Value = true;
+		EngineHost.ClickWorld(kHintButton);
+		Assert.Equal(new Vector3(0f, 250f, -2250f), m_hintAnimation.transform.position);
+		EngineHost.RunSeconds(5.5f);
+
+		// The gate's challenge: the animation on its object and its hint said; the meter is back
+		// to 30 s.
+		Location = "Gate";
+		EngineHost.ClickWorld(kHintButton);
+		Assert.Equal(new Vector3(200f, 100f, -2250f), m_hintAnimation.transform.position);
+		Assert.True(Shows("The lock needs a key."));
+		EngineHost.RunSeconds(6f);
+		Assert.Equal(0.2f, HintStatus.Fullness, 1);
+
+		// A hint suppressor in the scene disables the button while it lives.
+		GameObject suppressor = new GameObject("Suppressor", typeof(HintSuppressor));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(HintButtonState.Disabled, m_controller.State);
+		Assert.False(m_hintButton.active);
+		Assert.Equal(0.2f, Alpha(m_clock), 3);
+		Object.Destroy(suppressor);
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
+		Assert.True(m_hintButton.active);
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void InAPuzzleTheButtonSkipsItOnceSkippingHasCharged()
+	{
+		StarLockPuzzle puzzle = null;
+		PlayAnimationAction completion = null;
+		BuildScene(delegate { puzzle = MakePuzzle(null, out completion); });
+		puzzle.Active = true;
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
+		Assert.False(m_hintButton.active);
+		Assert.True(m_skipButton.active);
+		Assert.Equal(0.1f, Alpha(m_skipButton.transform), 3);
+
+		// Pressed while charging, it does nothing.
+		EngineHost.ClickWorld(kSkipButton);
+		Assert.True(puzzle.Active);
+
+		// It charges over the minigame time (45 s on casual), on its own meter.
+		EngineHost.RunSeconds(40f);
+		Assert.Equal(41f / 45f, HintStatus.Fullness, 1);
+		EngineHost.RunSeconds(5f);
+		Assert.Equal(HintButtonState.SkipReady, m_controller.State);
+		Assert.Equal(0.5f, Alpha(m_skipButton.transform), 3);
+		EngineHost.ClickWorld(kSkipButton);
+		EngineHost.RunSeconds(0.1f);
+		Assert.False(puzzle.Active);
+		Assert.True(completion.m_animation.IsPlaying("Open"));
+		Assert.Null(HintStatus.RegisteredHintUser);
+		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
+		Assert.True(m_hintButton.active);
+		Assert.False(m_skipButton.active);
+	}
+
+	[Fact]
+	public void WithSkippingOffAPuzzleNeverCharges()
+	{
+		StarLockPuzzle puzzle = null;
+		PlayAnimationAction completion = null;
+		BuildScene(delegate { puzzle = MakePuzzle(null, out completion); });
+		DifficultyManager.s_minigameTime = 0f;
+		puzzle.Active = true;
+		EngineHost.RunSeconds(60f);
+		Assert.Equal(0f, HintStatus.Fullness);
+		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
+		Assert.False(m_skipButton.active);
+		Assert.Equal(0.2f, Alpha(m_clock), 3);
+	}
+
+	[Fact]
+	public void AHotspotOpensAZoomupThatTakesInputInsideAndClosesFromItsBlockerOrButton()
+	{
+		Zoomup zoomup = null;
+		InputRecorder inside = null;
+		StarLockPuzzle puzzle = null;
+		PlayAnimationAction completion = null;
+		BuildScene(delegate
+		{
+			GameObject hotspot = Box("Hotspot", new Vector3(-400f, 300f, 0f), 50f);
+			zoomup = new GameObject("Zoomup", typeof(Camera)).AddComponent<Zoomup>();
+			zoomup.transform.position = new Vector3(0f, 0f, -5000f);
+			zoomup.camera.orthographic = true;
+			zoomup.camera.depth = 1f;
+			zoomup.camera.cullingMask = (1 << Layer.kZoomup) | (1 << Layer.kZoomupIgnore);
+			zoomup.m_origin = hotspot.transform;
+			hotspot.AddComponent<ZoomupHotspot>().m_zoomup = zoomup;
+			zoomup.m_root = new GameObject("Root").transform;
+			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f).AddComponent<InputRecorder>();
+			inside.transform.parent = zoomup.m_root;
+			puzzle = MakePuzzle(zoomup.m_root, out completion);
+			zoomup.m_blocker = Box("Blocker", Vector3.zero, 3000f);
+			zoomup.m_blocker.AddComponent<ZoomupBlocker>();
+			zoomup.m_catcher = new GameObject("Catcher");
+			zoomup.m_frame = new GameObject("Frame").transform;
+			zoomup.m_frame.position = new Vector3(0f, 0f, -1000f);
+			foreach (string part in new string[] { "Bottom", "Bottom Left Corner", "Bottom Right Corner", "Left", "Right", "Top", "Top Left Corner", "Top Right Corner" })
+			{
+				new GameObject(part).transform.parent = zoomup.m_frame;
+			}
+
+			zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
+			zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
+			zoomup.m_closeButton.transform.parent = zoomup.m_frame;
+			zoomup.m_blackout = (MeshRenderer)Shown("Blackout", new GameObject("Blackout Parent")).renderer;
+			zoomup.m_targetAlpha = 0.5f;
+		});
+		puzzle.Active = true;
+		Assert.Null(HintStatus.RegisteredHintUser);
+
+		EngineHost.ClickWorld(new Vector3(-400f, 300f, 0f));
+		// A click while it opens does not close it.
+		EngineHost.ClickWorld(new Vector3(-400f, -300f, 0f));
+		EngineHost.RunSeconds(1f);
+		Assert.Same(zoomup, Zoomup.Current);
+		Assert.True(zoomup.camera.enabled);
+		Assert.Equal(new Rect(192f, 144f, 640f, 480f), zoomup.camera.pixelRect);
+		Assert.Equal(Layer.kZoomup, inside.gameObject.layer);
+		Assert.Equal(0.5f, zoomup.m_blackout.material.color.a, 1);
+
+		// The puzzle inside heard it open and is the one the player is in.
+		Assert.Same(puzzle, Puzzle.ActivePuzzle);
+		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
+		EngineHost.ClickScreen(new Vector2(512f + 50f, 384f + 50f));
+		Assert.Equal(new string[] { "Down 50,50", "Up 50,50" }, inside.m_messages);
+
+		// A click outside the box, on the blocker, closes it.
+		EngineHost.ClickWorld(new Vector3(-400f, -300f, 0f));
+		EngineHost.RunSeconds(1f);
+		Assert.Null(Zoomup.Current);
+		Assert.False(zoomup.camera.enabled);
+		Assert.Equal(Layer.kZoomupClosed, inside.gameObject.layer);
+		Assert.True(puzzle.Active);
+		Assert.Null(Puzzle.ActivePuzzle);
+		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
+
+		// Opened again, the close button on its frame closes it.
+		EngineHost.ClickWorld(new Vector3(-400f, 300f, 0f));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
+		EngineHost.ClickWorld(zoomup.m_closeButton.transform.position);
+		EngineHost.RunSeconds(1f);
+		Assert.Null(Zoomup.Current);
+		Assert.Equal(2, inside.m_messages.Count);
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void TheTaskDisplayFadesInTheCurrentTask()
+	{
+		TaskDisplay task = null;
+		BuildScene(delegate
+		{
+			task = Box("Task", new Vector3(0f, 350f, 0f), 10f).AddComponent<TaskDisplay>();
+			task.m_text = new GameObject("Task Text").AddComponent<TextMesh>();
+			task.m_fadeTime = 1f;
+		});
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("Open the gate", task.m_text.text);
+		Assert.Equal(0.5f, Alpha(task), 1);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(1f, Alpha(task), 3);
+
+		m_gateOpen.Value = true;
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal("Mend the bridge", task.m_text.text);
+
+		// Hidden GUI shows no task; with every challenge done there is none.
+		GameGUIManager.Visible = false;
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal(string.Empty, task.m_text.text);
+		GameGUIManager.Visible = true;
+		m_bridgeFixed.Value = true;
+		EngineHost.RunSeconds(0.1f);
+		Assert.Equal(string.Empty, task.m_text.text);
+	}
+}
