@@ -229,9 +229,24 @@ public class HintAndZoomupTests : GameTest
 	{
 		StarLockPuzzle puzzle = null;
 		PlayAnimationAction completion = null;
-		BuildScene(delegate { puzzle = MakePuzzle(null, out completion); });
+		Local3dText label = null;
+		BuildScene(delegate
+		{
+			puzzle = MakePuzzle(null, out completion);
+			SimpleHintButton simple = new GameObject("Simple Hint Button").AddComponent<SimpleHintButton>();
+			label = Shown("Label", null).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
+			EngineHost.SetField(simple, "m_label", label);
+			EngineHost.SetField(simple, "m_emitter", new ParticleEmitter[0]);
+			foreach (string text in new string[] { "Hint", "Skip", "SkipCharging" })
+			{
+				TaggedText tagged = TitleScene.MakeAsset<TaggedText>(text);
+				tagged.text = text;
+				EngineHost.SetField(simple, "m_" + char.ToLower(text[0]) + text.Substring(1) + "Text", tagged);
+			}
+		});
 		puzzle.Active = true;
 		EngineHost.RunSeconds(1f);
+		Assert.Equal("SkipCharging", label.GetComponent<TextMesh>().text);
 		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
 		Assert.False(m_hintButton.active);
 		Assert.True(m_skipButton.active);
@@ -247,6 +262,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(5f);
 		Assert.Equal(HintButtonState.SkipReady, m_controller.State);
 		Assert.Equal(0.5f, Alpha(m_skipButton.transform), 3);
+		Assert.Equal("Skip", label.GetComponent<TextMesh>().text);
 		EngineHost.ClickWorld(kSkipButton);
 		EngineHost.RunSeconds(0.1f);
 		Assert.False(puzzle.Active);
@@ -255,6 +271,7 @@ public class HintAndZoomupTests : GameTest
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
 		Assert.False(m_skipButton.active);
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
 	}
 
 	[Fact]
