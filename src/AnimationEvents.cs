@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The base of the components whose methods a clip's animation events call.
+/// </summary>
+public class AnimationEvents : MonoBehaviour
+{
+}
