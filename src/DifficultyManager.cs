@@ -53,7 +53,7 @@ public class DifficultyManager : MonoBehaviour,IProfileDependent, IProfileData
 	public bool m_glintsEnabledAdvanced;
 	protected bool m_glintsEnabled;
 	
-	protected float m_quality;
+	protected float m_quality = 1.0f;
 	
 	protected bool m_unlockedExtras;
 	

@@ -73,6 +73,80 @@ public class SceneStateTests : GameTest
 		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(c.animation, "m_sampledTime");
 	}
 
+	private static T Child<T>(string name, GameObject parent) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	private static SpriteSequence Sequence(Vector2[] offsets, params SpriteUV[] sprites)
+	{
+		SpriteSequence sequence = TitleScene.MakeAsset<SpriteSequence>("Sequence");
+		sequence.sprites = sprites;
+		sequence.offsets = offsets != null ? offsets : new Vector2[0];
+		return sequence;
+	}
+
+	private static SpriteSequenceControllerInfo Sequences(int id, params SpriteSequence[] sequences)
+	{
+		SpriteSequenceControllerInfo info = new SpriteSequenceControllerInfo();
+		info.msiID = id;
+		info.TotalSpriteSequences = sequences.Length;
+		for (int i = 0; i < sequences.Length; i++)
+		{
+			info.m_spriteSequences[i] = sequences[i];
+			info.m_secondsPerFrame[i] = 0.1f;
+		}
+
+		return info;
+	}
+
+	/// <summary>
+	/// A state's clips, the last one looping.
+	/// </summary>
+	private static SFXControllerInfo Clips(int id, params AudioClip[] clips)
+	{
+		SFXControllerInfo info = new SFXControllerInfo();
+		info.msiID = id;
+		info.TotalClips = clips.Length;
+		for (int i = 0; i < clips.Length; i++)
+		{
+			info.m_clips[i] = clips[i];
+		}
+
+		info.m_loop[clips.Length - 1] = true;
+		return info;
+	}
+
+	private static AudioClip Sound(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100f), 1, 44100, false, false);
+	}
+
+	private static bool Plays(AudioClip clip)
+	{
+		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
+		{
+			if (source.clip == clip && source.isPlaying)
+			{
+				return true;
+			}
+		}
+
+		return false;
+	}
+
+	private static AnimationEvent Event(float time, string function, Object reference, int value)
+	{
+		AnimationEvent animationEvent = new AnimationEvent();
+		animationEvent.time = time;
+		animationEvent.functionName = function;
+		animationEvent.objectReferenceParameter = reference;
+		animationEvent.intParameter = value;
+		return animationEvent;
+	}
+
 	[Fact]
 	public void AStateChangePlaysItsClipsInOrderAndABackwardOneItsAlternateOnceAnEventAllowsIt()
 	{
@@ -116,5 +190,260 @@ public class SceneStateTests : GameTest
 		EngineHost.RunSeconds(0.8f);
 		Assert.True(Playing(door, "Slam"));
 		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void RandomDelaysRecurAndAnEmptyStepRestsOnTheLastClip()
+	{
+		StateBool gone = TitleScene.MakeAsset<StateBool>("BirdGone");
+		AnimationController bird = null;
+		EngineHost.BuildScene(delegate
+		{
+			GameObject perch = new GameObject("Perch");
+			AddMetaState(perch, gone);
+			bird = Animated("Bird", perch, EngineHost.CreateAnimationClip("Peck", 0.5f, WrapMode.Loop), EngineHost.CreateAnimationClip("Fly", 1f));
+			bird.m_stateInfo = new AnimationControllerInfo[] { Steps(10, "Peck"), Steps(11, "Fly", "") };
+			bird.m_stateInfo[0].m_randomDelay[0] = RandomAnimType.Recurring;
+			bird.m_stateInfo[0].m_randomMin[0] = 1f;
+			bird.m_stateInfo[0].m_randomMax[0] = 1f;
+		});
+		EngineHost.RunSeconds(0.8f);
+		Assert.False(Playing(bird, "Peck"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(Playing(bird, "Peck"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(Playing(bird, "Peck"));
+		EngineHost.RunSeconds(1f);
+		Assert.True(Playing(bird, "Peck"));
+
+		gone.Value = true;
+		EngineHost.RunSeconds(1.2f);
+		Assert.False(bird.animation.isPlaying);
+		Assert.Equal("Fly@1", Posed(bird));
+	}
+
+	[Fact]
+	public void SpriteSequencesFollowTheStateFrameByFrameFadingAndRestartingWithTheirClip()
+	{
+		StateBool lit = TitleScene.MakeAsset<StateBool>("LampLit");
+		SpriteUV dark = TitleScene.MakeAsset<SpriteUV>("Dark");
+		SpriteUV a = TitleScene.MakeAsset<SpriteUV>("A");
+		SpriteUV b = TitleScene.MakeAsset<SpriteUV>("B");
+		SpriteUV c = TitleScene.MakeAsset<SpriteUV>("C");
+		SpriteUV d = TitleScene.MakeAsset<SpriteUV>("D");
+		SpriteSequenceController lamp = null;
+		Animation flame = null;
+		EngineHost.BuildScene(delegate
+		{
+			GameObject post = new GameObject("Post");
+			AddMetaState(post, lit);
+			GameObject go = new GameObject("Lamp", typeof(MeshRenderer));
+			go.renderer.sharedMaterial = new Material(Shader.Find("Sprite"));
+			go.transform.parent = post.transform;
+			go.AddComponent<Sprite>();
+			go.AddComponent<SpriteAnimation>();
+			lamp = go.AddComponent<SpriteSequenceController>();
+			flame = new GameObject("Flame", typeof(Animation)).animation;
+			AnimationClip pulse = EngineHost.CreateAnimationClip("Pulse", 1f);
+			flame.AddClip(pulse, "Pulse");
+			SpriteSequenceControllerInfo on = Sequences(11, Sequence(null, a, b), Sequence(null, c, d));
+			on.m_secondsPerFrame[1] = 0.3f;
+			on.m_fadingFactor[1] = 0.5f;
+			on.m_loop[1] = true;
+			on.m_syncAnim[1] = flame;
+			on.m_syncClip[1] = pulse;
+			lamp.m_stateInfo = new SpriteSequenceControllerInfo[] { Sequences(10, Sequence(new Vector2[] { new Vector2(5f, 5f) }, dark)), on };
+			lamp.m_stateInfo[0].m_useOffsets[0] = true;
+			lamp.m_isBiDirectional = true;
+			lamp.m_altStateInfo = new SpriteSequenceControllerInfo[] { Sequences(10, (SpriteSequence)null) };
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+		Sprite sprite = lamp.GetComponent<Sprite>();
+		Assert.Same(dark, sprite.GetSpriteUV());
+		Assert.Equal(new Vector3(5f, 5f, 0f), lamp.transform.localPosition);
+
+		lit.Value = true;
+		Assert.Same(a, sprite.GetSpriteUV());
+		EngineHost.RunSeconds(0.15f);
+		Assert.Same(b, sprite.GetSpriteUV());
+		EngineHost.RunSeconds(0.1f);
+		Assert.InRange(sprite.renderer.material.color.a, 0.01f, 0.99f);
+		EngineHost.RunSeconds(0.65f);
+		Assert.Same(d, sprite.GetSpriteUV());
+		Assert.Equal(1f, sprite.renderer.material.color.a);
+
+		// The glow starts over each time its clip starts playing.
+		flame.Play("Pulse");
+		EngineHost.RunSeconds(0.2f);
+		Assert.Same(c, sprite.GetSpriteUV());
+
+		// Going back, the alternate's empty sequence hides the lamp.
+		lit.Value = false;
+		EngineHost.RunSeconds(0.1f);
+		Assert.Null(sprite.GetSpriteUV());
+		Assert.False(sprite.renderer.enabled);
+	}
+
+	[Fact]
+	public void SoundsFollowTheStateAndInAZoomupWaitUntilItOpens()
+	{
+		StateBool wound = TitleScene.MakeAsset<StateBool>("ClockWound");
+		AudioClip wind = Sound("Wind", 1f);
+		AudioClip tick = Sound("Tick", 0.5f);
+		AudioClip drip = Sound("Drip", 2f);
+		AudioClip gust = Sound("Gust", 2f);
+		GameObject zoomups = null;
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			zoomups = new GameObject("Zoomups");
+			GameObject clock = new GameObject("Clock");
+			clock.transform.parent = zoomups.transform;
+			AddMetaState(clock, wound);
+			SFXController ticking = Child<SFXController>("Ticking", clock);
+			ticking.m_stateInfo = new SFXControllerInfo[] { Clips(10, new AudioClip[] { null }), Clips(11, wind, tick) };
+			Child<SFXController>("Stray", zoomups);
+			GameObject cave = new GameObject("Cave");
+			AddMetaState(cave, wound);
+			SFXController air = Child<SFXController>("Air", cave);
+			air.audioType = AudioType.AMB;
+			air.m_stateInfo = new SFXControllerInfo[] { Clips(10, drip), Clips(11, gust) };
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+		Assert.Same(drip, AudioManager.AmbClip);
+
+		wound.Value = true;
+		Assert.Same(gust, AudioManager.AmbClip);
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(Plays(wind));
+
+		// Opening, the zoom-up's clock takes up its state's looping sound; the stray
+		// controller, under no MetaState, only warns.
+		zoomups.BroadcastMessage("OnZoomupFinishedOpening", null, SendMessageOptions.DontRequireReceiver);
+		Assert.True(Plays(tick));
+		Assert.False(Plays(wind));
+		Assert.Contains("Warning: Stray cannot handle callback without MetaState component", EngineHost.Log);
+
+		wound.Value = false;
+		Assert.False(Plays(tick));
+		wound.Value = true;
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(Plays(wind));
+		Assert.False(Plays(tick));
+		EngineHost.RunSeconds(0.7f);
+		Assert.True(Plays(tick));
+
+		zoomups.BroadcastMessage("OnZoomupStartedClosing", null, SendMessageOptions.DontRequireReceiver);
+		Assert.False(Plays(tick));
+	}
+
+	[Fact]
+	public void AnimationEventsSetAndCountStateStartQueuesAndHoldTheLockout()
+	{
+		StateBool bell = TitleScene.MakeAsset<StateBool>("BellRung");
+		StateBool gate = TitleScene.MakeAsset<StateBool>("GateOpen");
+		StateInt count = TitleScene.MakeAsset<StateInt>("Chimes");
+		Animation altar = null;
+		ActionQueue queue = null;
+		PlayAnimationAction step = null;
+		StaggeredAnimationPlay candles = null;
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			Box("Lockout", new Vector3(0f, 0f, -1f), 1024f).AddComponent<SkippableLockout>().gameObject.layer = Layer.kIgnore;
+			queue = new GameObject("Procession").AddComponent<ActionQueue>();
+			queue.m_actions = new ActionQueueElement[0];
+			queue.m_requiresCritical = true;
+			step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
+			step.m_animation = new GameObject("Monk", typeof(Animation)).animation;
+			step.m_clip = EngineHost.CreateAnimationClip("Walk", 3f);
+			AnimationClip ritual = EngineHost.CreateAnimationClip("Ritual", 1f);
+			ritual.events = new AnimationEvent[]
+			{
+				Event(0f, "AddLockout", null, 0), Event(0.1f, "SetStateBool", bell, 1),
+				Event(0.2f, "IncrementStateInt", count, 0), Event(0.3f, "DecrementStateInt", count, 0),
+				Event(0.35f, "DecrementStateInt", count, 0), Event(0.4f, "ToggleStateBool", gate, 0),
+				Event(0.5f, "StartActionQueue", null, 0), Event(0.6f, "StaggeredPlay", null, 0),
+				Event(1f, "SubtractLockout", null, 0)
+			};
+			altar = new GameObject("Altar", typeof(Animation)).animation;
+			altar.AddClip(ritual, "Ritual");
+			altar.gameObject.AddComponent<AnimEvents>().m_actionQueues = new ActionQueue[] { queue };
+			candles = altar.gameObject.AddComponent<StaggeredAnimationPlay>();
+			candles.m_interLaunchDelay = 0.5f;
+			candles.m_animations = new Animation[2];
+			for (int i = 0; i < 2; i++)
+			{
+				candles.m_animations[i] = new GameObject("Candle", typeof(Animation)).animation;
+				candles.m_animations[i].clip = EngineHost.CreateAnimationClip("Flicker", 2f);
+				candles.m_animations[i].playAutomatically = false;
+			}
+		});
+
+		altar.Play("Ritual");
+		EngineHost.RunSeconds(0.25f);
+		Assert.True(SkippableLockout.Active);
+		Assert.True(bell.Value);
+		Assert.Equal(1, count.Value);
+		// Counted down past zero, the count stays at zero.
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(0, count.Value);
+		Assert.True(gate.Value);
+		Assert.True(queue.IsCritical);
+		Assert.True(step.m_animation.IsPlaying("Walk"));
+		Assert.True(candles.m_animations[0].isPlaying);
+		Assert.False(candles.m_animations[1].isPlaying);
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(SkippableLockout.Active);
+		Assert.True(candles.m_animations[1].isPlaying);
+	}
+
+	[Fact]
+	public void PeriodicParticlesBurstWithTheirSoundInTheStatesThatAllowAtTheQuality()
+	{
+		StateBool calm = TitleScene.MakeAsset<StateBool>("SeaCalm");
+		AudioClip splash = Sound("Splash", 0.5f);
+		PeriodicParticles spray = null;
+		ParticleEmitter sparkle = null;
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			new GameObject("Managers").AddComponent<DifficultyManager>();
+			GameObject rocks = new GameObject("Rocks");
+			AddMetaState(rocks, calm);
+			GameObject go = new GameObject("Spray", typeof(ParticleEmitter));
+			go.transform.parent = rocks.transform;
+			go.particleEmitter.emit = false;
+			go.particleEmitter.minEnergy = 0.5f;
+			go.particleEmitter.maxEnergy = 0.5f;
+			go.particleEmitter.minEmission = 10f;
+			go.particleEmitter.maxEmission = 10f;
+			go.AddComponent<ParticleQualityController>();
+			spray = go.AddComponent<PeriodicParticles>();
+			spray.m_minDelay = 1f;
+			spray.m_maxDelay = 1f;
+			spray.m_sfx = new AudioClip[] { splash };
+			LinkedBool calmOff = new LinkedBool();
+			calmOff.msiID = 11;
+			spray.m_info = new LinkedBool[] { calmOff };
+			sparkle = new GameObject("Sparkle", typeof(ParticleEmitter)).particleEmitter;
+			DetailFoundEffect found = sparkle.gameObject.AddComponent<DetailFoundEffect>();
+			found.m_emitTime = 0.5f;
+			found.m_lifeTime = 1.5f;
+		});
+		EngineHost.RunSeconds(1.1f);
+		Assert.Equal(10, spray.particleEmitter.particleCount);
+		Assert.True(Plays(splash));
+		Assert.True(sparkle.particleCount > 0);
+		Assert.False(sparkle.emit);
+
+		// Scaled down, the bursts shrink; in the calm state, where it is off, none come.
+		DifficultyManager.s_quality = 0.4f;
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(4, spray.particleEmitter.particleCount);
+		calm.Value = true;
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(0, spray.particleEmitter.particleCount);
+		Assert.Null(GameObject.Find("Sparkle"));
 	}
 }
