@@ -19,6 +19,7 @@ public class HintAndZoomupTests : GameTest
 	private HintPuppetHead m_head;
 	private HintPuppetMouth m_mouth;
 	private GameObject m_hintAnimation;
+	private MinigameHelp m_help;
 	private StateBool m_gateOpen;
 	private StateBool m_bridgeFixed;
 
@@ -26,8 +27,8 @@ public class HintAndZoomupTests : GameTest
 
 	/// <summary>
 	/// A game scene: the camera, the game state the world map and challenges name, the HUD
-	/// (difficulty, hint meter, finder and handler, subtitles, the hint button with its puppet, the
-	/// clock and the skip button), then the scene's own objects.
+	/// (difficulty, hint meter, finder and handler, subtitles, the inventory bar, the hint button
+	/// with its puppet, the clock, the skip button and the minigame help), then its objects.
 	/// </summary>
 	private void BuildScene(System.Action objects)
 	{
@@ -58,8 +59,15 @@ public class HintAndZoomupTests : GameTest
 			EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
 			EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
 			EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
+			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
+			bar.m_items = new InventoryItem[0];
+			bar.m_slots = new InventoryDisplayItem[0];
+			m_help = Shown("Minigame Help", null).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
+			m_help.m_textMesh = m_help.GetComponent<TextMesh>();
+			EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });
+			EngineHost.SetField(m_help, "m_fadeSpeedInSeconds", 0.5f);
 			m_controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
-			EngineHost.SetField(m_controller, "m_observers", new HintButtonObserver[] { m_hintButton.GetComponent<HintButton>(), m_clock, m_skipButton.GetComponent<SkipMinigameButton>() });
+			EngineHost.SetField(m_controller, "m_observers", new HintButtonObserver[] { m_hintButton.GetComponent<HintButton>(), m_clock, m_skipButton.GetComponent<SkipMinigameButton>(), m_help });
 			if (objects != null)
 			{
 				objects();
@@ -244,9 +252,16 @@ public class HintAndZoomupTests : GameTest
 				EngineHost.SetField(simple, "m_" + char.ToLower(text[0]) + text.Substring(1) + "Text", tagged);
 			}
 		});
+		puzzle.m_helpPopup = TitleScene.MakeAsset<TaggedText>("StarLockHelp");
+		puzzle.m_helpPopup.text = "Swap the tiles.\\nTwo taps swap two.";
 		puzzle.Active = true;
 		EngineHost.RunSeconds(1f);
 		Assert.Equal("SkipCharging", label.GetComponent<TextMesh>().text);
+
+		// The help shows the puzzle's text, with the inventory bar off.
+		Assert.Equal("Swap the tiles.\nTwo taps swap two.", m_help.m_textMesh.text);
+		Assert.True(Alpha(m_help) > 0.9f);
+		Assert.True(InventoryDisplay.Hidden);
 		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
 		Assert.False(m_hintButton.active);
 		Assert.True(m_skipButton.active);
@@ -271,6 +286,9 @@ public class HintAndZoomupTests : GameTest
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
 		Assert.False(m_skipButton.active);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0f, Alpha(m_help));
+		Assert.False(InventoryDisplay.Hidden);
 		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
 	}
 
@@ -287,6 +305,74 @@ public class HintAndZoomupTests : GameTest
 		Assert.Equal(HintButtonState.ChargingSkip, m_controller.State);
 		Assert.False(m_skipButton.active);
 		Assert.Equal(0.2f, Alpha(m_clock), 3);
+	}
+
+	[Fact]
+	public void GlintsPlayAtRandomOnTheirObjectsWhileOnAndNotWhileSuppressed()
+	{
+		StateBool lit = null;
+		StateBool taken = null;
+		SpriteAnimation[] glints = new SpriteAnimation[2];
+		BuildScene(delegate
+		{
+			lit = TitleScene.MakeAsset<StateBool>("LampLit");
+			taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
+			new GameObject("Glint Controller").AddComponent<GlintController>().m_glintDelay = 2f;
+			for (int i = 0; i < glints.Length; i++)
+			{
+				MetaState place = new GameObject("Place " + i).AddComponent<MetaState>();
+				place.m_states = new MetaStateInfo[] { new MetaStateInfo(), new MetaStateInfo() };
+				place.m_states[1].id = 1;
+				place.m_states[1].m_statevars = new StateVariableChecker[] { new StateVariableChecker(taken) };
+				glints[i] = Animated("Glint " + i, 3);
+				glints[i].transform.parent = place.transform;
+				Glint glint = glints[i].gameObject.AddComponent<Glint>();
+				glint.m_endOffset = new Vector3(0f, 20f, 0f);
+				glint.m_glintInfo = new GlintInfo[] { new GlintInfo(), new GlintInfo() };
+				glint.m_glintInfo[1].msiID = 1;
+				glint.m_glintInfo[1].enabled = i == 1;
+			}
+
+			GlintSuppressor suppressor = new GameObject("Glint Suppressor").AddComponent<GlintSuppressor>();
+			EngineHost.SetField(suppressor, "m_suppressUntilTrue", new StateBool[] { lit });
+			EngineHost.SetField(suppressor, "m_allowUnlessTrue", new StateBool[0]);
+		});
+		Random.seed = 8;
+
+		// Suppressed until the lamp is lit (from the first frame's end): hidden, none plays.
+		int plays = Plays(glints[0]) + Plays(glints[1]);
+		EngineHost.RunSeconds(5f);
+		Assert.False(glints[0].gameObject.active);
+		Assert.Equal(plays, Plays(glints[0]) + Plays(glints[1]));
+
+		// Then each plays on being shown, and one at random every 2 s, floating up.
+		lit.Value = true;
+		EngineHost.RunSeconds(19.9f);
+		Assert.True(glints[1].gameObject.active);
+		Assert.Equal(plays + 2 + 10, Plays(glints[0]) + Plays(glints[1]));
+		Assert.True(Plays(glints[0]) > 2 && Plays(glints[1]) > 2);
+		Assert.True(glints[0].transform.localPosition.y > 10f);
+
+		// A glint whose object's state turns it off is dropped.
+		taken.Value = true;
+		plays = Plays(glints[0]);
+		EngineHost.RunSeconds(10f);
+		Assert.Equal(plays, Plays(glints[0]));
+		plays += Plays(glints[1]);
+
+		// None plays with glints off in the difficulty.
+		DifficultyManager.s_glintsEnabled = false;
+		EngineHost.RunSeconds(10f);
+		Assert.Equal(plays, Plays(glints[0]) + Plays(glints[1]));
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	/// <summary>
+	/// How many times the animation was started.
+	/// </summary>
+	private static int Plays(SpriteAnimation animation)
+	{
+		return (int)EngineHost.GetField(animation, "m_playID");
 	}
 
 	[Fact]
