@@ -140,6 +140,44 @@ public abstract class GameTest : IDisposable
 		return box;
 	}
 
+	/// <summary>
+	/// A closed zoom-up that a click on the hotspot at origin opens: a 640x480 view (one world unit a
+	/// pixel) of its root at the world's centre, with its blocker (a click outside closes it), the
+	/// catcher behind the view (a click there does not), frame, close button and blackout. The main
+	/// camera has to stand behind z -2000.
+	/// </summary>
+	protected static Zoomup MakeZoomup(Vector3 origin)
+	{
+		GameObject hotspot = Box("Hotspot", origin, 50f);
+		Zoomup zoomup = new GameObject("Zoomup", typeof(Camera)).AddComponent<Zoomup>();
+		zoomup.transform.position = new Vector3(0f, 0f, -5000f);
+		zoomup.camera.orthographic = true;
+		zoomup.camera.depth = 1f;
+		zoomup.camera.cullingMask = (1 << Layer.kZoomup) | (1 << Layer.kZoomupIgnore);
+		zoomup.m_origin = hotspot.transform;
+		hotspot.AddComponent<ZoomupHotspot>().m_zoomup = zoomup;
+		zoomup.m_root = new GameObject("Root").transform;
+		zoomup.m_blocker = Box("Blocker", Vector3.zero, 3000f);
+		zoomup.m_blocker.AddComponent<ZoomupBlocker>();
+		zoomup.m_catcher = Box("Catcher", Vector3.zero, 0f);
+		((BoxCollider)zoomup.m_catcher.collider).size = new Vector3(640f, 480f, 1f);
+		zoomup.m_frame = new GameObject("Frame").transform;
+		zoomup.m_frame.position = new Vector3(0f, 0f, -1000f);
+		foreach (string part in new string[] { "Bottom", "Bottom Left Corner", "Bottom Right Corner", "Left", "Right", "Top", "Top Left Corner", "Top Right Corner" })
+		{
+			new GameObject(part).transform.parent = zoomup.m_frame;
+		}
+
+		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
+		zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
+		zoomup.m_closeButton.transform.parent = zoomup.m_frame;
+		zoomup.m_blackout = new GameObject("Blackout", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+		zoomup.m_blackout.sharedMaterial = new Material(Shader.Find("Unlit"));
+		zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
+		zoomup.m_targetAlpha = 0.5f;
+		return zoomup;
+	}
+
 	protected void StartTitle()
 	{
 		TitleScene.Register();

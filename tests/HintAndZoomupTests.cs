@@ -384,33 +384,10 @@ public class HintAndZoomupTests : GameTest
 		PlayAnimationAction completion = null;
 		BuildScene(delegate
 		{
-			GameObject hotspot = Box("Hotspot", new Vector3(-400f, 300f, 0f), 50f);
-			zoomup = new GameObject("Zoomup", typeof(Camera)).AddComponent<Zoomup>();
-			zoomup.transform.position = new Vector3(0f, 0f, -5000f);
-			zoomup.camera.orthographic = true;
-			zoomup.camera.depth = 1f;
-			zoomup.camera.cullingMask = (1 << Layer.kZoomup) | (1 << Layer.kZoomupIgnore);
-			zoomup.m_origin = hotspot.transform;
-			hotspot.AddComponent<ZoomupHotspot>().m_zoomup = zoomup;
-			zoomup.m_root = new GameObject("Root").transform;
+			zoomup = MakeZoomup(new Vector3(-400f, 300f, 0f));
 			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f).AddComponent<InputRecorder>();
 			inside.transform.parent = zoomup.m_root;
 			puzzle = MakePuzzle(zoomup.m_root, out completion);
-			zoomup.m_blocker = Box("Blocker", Vector3.zero, 3000f);
-			zoomup.m_blocker.AddComponent<ZoomupBlocker>();
-			zoomup.m_catcher = new GameObject("Catcher");
-			zoomup.m_frame = new GameObject("Frame").transform;
-			zoomup.m_frame.position = new Vector3(0f, 0f, -1000f);
-			foreach (string part in new string[] { "Bottom", "Bottom Left Corner", "Bottom Right Corner", "Left", "Right", "Top", "Top Left Corner", "Top Right Corner" })
-			{
-				new GameObject(part).transform.parent = zoomup.m_frame;
-			}
-
-			zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
-			zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
-			zoomup.m_closeButton.transform.parent = zoomup.m_frame;
-			zoomup.m_blackout = (MeshRenderer)Shown("Blackout", new GameObject("Blackout Parent")).renderer;
-			zoomup.m_targetAlpha = 0.5f;
 		});
 		puzzle.Active = true;
 		Assert.Null(HintStatus.RegisteredHintUser);
