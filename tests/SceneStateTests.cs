@@ -338,6 +338,74 @@ public class SceneStateTests : GameTest
 	}
 
 	[Fact]
+	public void ASpawnerReplacesItsObjectOnAChangeOnceNoItemIsPresented()
+	{
+		StateBool taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
+		StateBool burnt = TitleScene.MakeAsset<StateBool>("DeskBurnt");
+		InventoryItem key = TitleScene.MakeAsset<InventoryItem>("Key");
+		key.m_name = "Key";
+		key.m_enablers = new StateBool[] { taken };
+		EngineHost.BuildScene(delegate
+		{
+			MakeCamera();
+			ItemPresentation presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
+			GameObject[] parts = new GameObject[5];
+			for (int i = 0; i < parts.Length; i++)
+			{
+				parts[i] = new GameObject("Part " + i, typeof(MeshRenderer), typeof(Animation));
+				parts[i].renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+				parts[i].animation.clip = EngineHost.CreateAnimationClip("Part " + i, 0.5f);
+				parts[i].animation.playAutomatically = false;
+				parts[i].transform.parent = presentation.transform;
+			}
+
+			presentation.s_blackout = parts[0];
+			presentation.s_window = parts[1];
+			presentation.s_glow = parts[2];
+			parts[2].AddComponent<SpriteAnimation>();
+			presentation.s_activeItem = parts[3];
+			parts[3].AddComponent<Sprite>();
+			presentation.s_itemName = parts[4];
+			parts[4].AddComponent<PixelCorrectSpriteText>();
+			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
+			bar.m_items = new InventoryItem[] { key };
+			bar.m_slots = new InventoryDisplayItem[] { Box("Slot", new Vector3(0f, -330f, 0f), 80f).AddComponent<InventoryDisplayItem>() };
+			GameObject desk = new GameObject("Desk");
+			AddMetaState(desk, taken, burnt);
+			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk);
+			spawner.m_stateInfo = new ObjectSpawnerInfo[] { new ObjectSpawnerInfo(), new ObjectSpawnerInfo(), new ObjectSpawnerInfo() };
+			for (int i = 0; i < 3; i++)
+			{
+				spawner.m_stateInfo[i].msiID = 10 + i;
+			}
+
+			spawner.m_stateInfo[0].m_objectToSpawn = new GameObject("Key On Desk");
+			spawner.m_stateInfo[1].m_objectToSpawn = new GameObject("Bare Desk");
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+		Assert.NotNull(GameObject.Find("Key On Desk(Clone)"));
+
+		// Taking the key, the bare desk waits for the presentation's end.
+		ItemPresentation.DisplayItem(key, taken);
+		EngineHost.RunSeconds(0.7f);
+		EngineHost.ClickWorld(Vector3.zero);
+		EngineHost.RunSeconds(0.2f);
+		Assert.True(taken.Value);
+		Assert.True(ItemPresentation.IsRunning());
+		Assert.Null(GameObject.Find("Key On Desk(Clone)"));
+		Assert.Null(GameObject.Find("Bare Desk(Clone)"));
+		EngineHost.RunSeconds(0.6f);
+		Assert.False(ItemPresentation.IsRunning());
+		Assert.NotNull(GameObject.Find("Bare Desk(Clone)"));
+
+		// A state with nothing to spawn only removes the last object.
+		burnt.Value = true;
+		EngineHost.RunFrames(2, 1f / 30f);
+		Assert.Null(GameObject.Find("Bare Desk(Clone)"));
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	[Fact]
 	public void AnimationEventsSetAndCountStateStartQueuesAndHoldTheLockout()
 	{
 		StateBool bell = TitleScene.MakeAsset<StateBool>("BellRung");
