@@ -62,6 +62,7 @@ public class StableDoorDial : MonoBehaviour
 			transform.localEulerAngles = new Vector3( 0f, 0f, Mathf.Lerp( oldAngle, m_angle.Value, ( Time.time - startTime ) / m_rotateSpeedInSeconds ) );
 			yield return null;
 		}
+		transform.localEulerAngles = new Vector3( 0f, 0f, m_angle.Value );
 		// Wraps back into (-360, 0]: -360 becomes 0. This runs only after the animation ends.
 		if ( m_angle.Value <= -360 )
 		{
