@@ -93,9 +93,8 @@ public class Sewer3Controller : MonoBehaviour
             AudioManager.PlaySFX(m_valveAudioClip);
         }
 
-        // An index equal to the length passes this check and then indexes past the end of
-        // m_winOrder.
-        if (m_winIndexStateVar.Value > m_winOrder.Length)
+        // A finished sequence takes no more valves.
+        if (m_winIndexStateVar.Value >= m_winOrder.Length)
         {
             Debug.LogError("Sewer3Controller:ValveClicked(int vId) - m_winIndexStateVar.Value > m_winOrder.Length");
             return;
