@@ -16,6 +16,9 @@ public class PuzzleTests2 : GameTest
 	private JigsawPiece[] m_pieces = new JigsawPiece[3];
 	private InventoryItem m_item;
 	private JigsawAppearance m_look;
+	private PotteryDraggablePiece[] m_shards = new PotteryDraggablePiece[2];
+	private PotteryTargetPiece[] m_targets = new PotteryTargetPiece[2];
+	private InventoryItem[] m_rewards = new InventoryItem[0];
 
 	#region Scene
 
@@ -357,61 +360,82 @@ public class PuzzleTests2 : GameTest
 		Assert.True(Ran(m_completed));
 	}
 
+	/// <summary>
+	/// Two shards below their targets on a table, with the reward items m_rewards.
+	/// </summary>
+	private void Pottery(Transform root)
+	{
+		PotteryPuzzle puzzle = Box("Table", new Vector3(0f, 0f, 10f), 600f).AddComponent<PotteryPuzzle>();
+		puzzle.transform.parent = root;
+		puzzle.m_puzzleEnableState = Asset<StateBool>("PotteryOpen");
+		puzzle.m_puzzleEnableState.Value = true;
+		puzzle.m_puzzleCompleteState = Asset<StateBool>("PotteryDone");
+		puzzle.m_rewardItems = m_rewards;
+		puzzle.m_badPlacementSounds = Sound("Bad");
+		puzzle.m_goodPlacementSounds = Sound("Good");
+		for (int i = 0; i < 2; i++)
+		{
+			m_shards[i] = Piece(root, "Shard " + i, new Vector3(100f * i - 200f, -150f, 0f)).AddComponent<PotteryDraggablePiece>();
+			m_shards[i].m_puzzle = puzzle;
+			m_shards[i].m_clampTo = Screenx.NormalWorld;
+			m_targets[i] = Piece(root, "Target " + i, new Vector3(100f * i, 100f, 0f)).AddComponent<PotteryTargetPiece>();
+			m_targets[i].m_myPiece = m_shards[i];
+			m_targets[i].m_inPlaceState = Asset<StateBool>("ShardPlaced" + i);
+		}
+
+		puzzle.m_targetPieces = m_targets;
+		Set(puzzle, "m_actionQueueOnCompleted", m_completed);
+	}
+
 	[Fact]
 	public void PotteryShardsGoOnTheirTargetsElseBackAndSkipPlacesTheRest()
 	{
-		PotteryDraggablePiece[] shards = new PotteryDraggablePiece[2];
-		PotteryTargetPiece[] targets = new PotteryTargetPiece[2];
-		System.Action<Transform> build = delegate(Transform root)
-		{
-			PotteryPuzzle puzzle = Box("Table", new Vector3(0f, 0f, 10f), 600f).AddComponent<PotteryPuzzle>();
-			puzzle.transform.parent = root;
-			puzzle.m_puzzleEnableState = Asset<StateBool>("PotteryOpen");
-			puzzle.m_puzzleEnableState.Value = true;
-			puzzle.m_puzzleCompleteState = Asset<StateBool>("PotteryDone");
-			puzzle.m_rewardItems = new InventoryItem[0];
-			puzzle.m_badPlacementSounds = Sound("Bad");
-			puzzle.m_goodPlacementSounds = Sound("Good");
-			for (int i = 0; i < 2; i++)
-			{
-				shards[i] = Piece(root, "Shard " + i, new Vector3(100f * i - 200f, -150f, 0f)).AddComponent<PotteryDraggablePiece>();
-				shards[i].m_puzzle = puzzle;
-				shards[i].m_clampTo = Screenx.NormalWorld;
-				targets[i] = Piece(root, "Target " + i, new Vector3(100f * i, 100f, 0f)).AddComponent<PotteryTargetPiece>();
-				targets[i].m_myPiece = shards[i];
-				targets[i].m_inPlaceState = Asset<StateBool>("ShardPlaced" + i);
-			}
-
-			puzzle.m_targetPieces = targets;
-			Set(puzzle, "m_actionQueueOnCompleted", m_completed);
-		};
-		Scene(build);
+		Scene(Pottery);
 
 		// Held, a shard follows the input; on the wrong target or the table it goes back.
-		Vector3 home = shards[0].transform.position;
+		Vector3 home = m_shards[0].transform.position;
 		EngineHost.ClickWorld(new Vector3(-200f, -150f, 0f));
 		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(50f, 0f, 0f)));
 		EngineHost.RunSeconds(0.1f);
-		Assert.Equal(new Vector2(50f, 0f), At(shards[0]));
+		Assert.Equal(new Vector2(50f, 0f), At(m_shards[0]));
 		EngineHost.ClickWorld(new Vector3(100f, 100f, 0f));
-		Assert.Equal(home, shards[0].transform.position);
+		Assert.Equal(home, m_shards[0].transform.position);
 		Assert.True(Sounding("Bad"));
 		EngineHost.ClickWorld(new Vector3(-200f, -150f, 0f));
 		EngineHost.ClickWorld(new Vector3(200f, 0f, 0f));
-		Assert.Equal(home, shards[0].transform.position);
+		Assert.Equal(home, m_shards[0].transform.position);
 		EngineHost.ClickWorld(new Vector3(-200f, -150f, 0f));
 		EngineHost.ClickWorld(new Vector3(0f, 100f, 0f));
-		Assert.True(targets[0].m_inPlaceState.Value);
+		Assert.True(m_targets[0].m_inPlaceState.Value);
 		Assert.True(Sounding("Good"));
 
 		// Kept; the skip button, once charged, places the other and completes it.
-		Reload(build);
-		Assert.Equal(5000f, At(shards[0]).x);
+		Reload(Pottery);
+		Assert.Equal(5000f, At(m_shards[0]).x);
 		Assert.False(Ran(m_completed));
 		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
 		EngineHost.ClickWorld(kSkip);
-		Assert.True(targets[1].m_inPlaceState.Value);
-		Assert.Equal(5000f, At(shards[1]).x);
+		Assert.True(m_targets[1].m_inPlaceState.Value);
+		Assert.Equal(5000f, At(m_shards[1]).x);
+		Assert.True(Ran(m_completed));
+	}
+
+	[Fact]
+	public void WithARewardThePotteryCompletesOnGettingItNotOnThePlacing()
+	{
+		InventoryItem vase = Asset<InventoryItem>("Vase");
+		vase.m_enablers = new StateBool[] { Asset<StateBool>("VaseFound") };
+		m_rewards = new InventoryItem[] { vase };
+		Scene(Pottery);
+		for (int i = 0; i < 2; i++)
+		{
+			EngineHost.ClickWorld(new Vector3(100f * i - 200f, -150f, 0f));
+			EngineHost.ClickWorld(new Vector3(100f * i, 100f, 0f));
+		}
+
+		Assert.True(m_targets[1].m_inPlaceState.Value);
+		Assert.False(Ran(m_completed));
+		vase.m_enablers[0].Value = true;
 		Assert.True(Ran(m_completed));
 	}
 
