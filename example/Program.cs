@@ -62,7 +62,7 @@ public static class Program
 				Report(EngineHost.ClickControl(argument), "no control named " + argument);
 				break;
 			case "type":
-				Report(EngineHost.TypeInto(argument), "no text field");
+				Report(EngineHost.TypeInto(argument.Replace("\\b", "\b")), "no text field");
 				break;
 			case "slide":
 				Report(parts.Length == 2 && EngineHost.SlideTo(parts[0], float.Parse(parts[1])), "no slider named " + parts[0]);
