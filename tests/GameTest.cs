@@ -141,6 +141,78 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// A picture: a renderer with a material and no collider.
+	/// </summary>
+	protected static GameObject Picture(string name, Vector3 at)
+	{
+		GameObject picture = new GameObject(name, typeof(MeshRenderer));
+		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		picture.transform.position = at;
+		return picture;
+	}
+
+	protected static T Asset<T>(string name) where T : ScriptableObject
+	{
+		return TitleScene.MakeAsset<T>(name);
+	}
+
+	/// <summary>
+	/// The registered state bool of that name.
+	/// </summary>
+	protected static StateBool Bool(string name)
+	{
+		return (StateBool)StateManager.FindVariable(name);
+	}
+
+	/// <summary>
+	/// A queue that plays a clip of that length on an object of the clip's name.
+	/// </summary>
+	protected static ActionQueue Queue(string clip, float seconds)
+	{
+		ActionQueue queue = new GameObject(clip + " Queue").AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		PlayAnimationAction play = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
+		play.m_animation = new GameObject(clip).AddComponent<Animation>();
+		play.m_clip = EngineHost.CreateAnimationClip(clip, seconds);
+		return queue;
+	}
+
+	/// <summary>
+	/// Whether the clip of a queue made by Queue is playing.
+	/// </summary>
+	protected static bool Plays(ActionQueue queue)
+	{
+		PlayAnimationAction play = (PlayAnimationAction)queue.m_actions[0];
+		return play.m_animation.IsPlaying(play.m_clip.name);
+	}
+
+	/// <summary>
+	/// Clicks a world point that many times, 0.3 s apart.
+	/// </summary>
+	protected static void Press(Vector3 at, int times)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			EngineHost.ClickWorld(at);
+			EngineHost.RunSeconds(0.3f);
+		}
+	}
+
+	/// <summary>
+	/// A game scene's camera, standing behind its zoom-ups and seeing the layers outside them, and
+	/// its HUD (difficulty, hint meter, lockout) with the minigame skip button at skip.
+	/// </summary>
+	protected static GameObject MakeHud(Vector3 skip)
+	{
+		MakeCamera();
+		Camera.main.transform.position = new Vector3(0f, 0f, -5000f);
+		Camera.main.cullingMask = (1 << Layer.kDefault) | (1 << Layer.kIgnore);
+		GameObject hud = new GameObject("HUD", typeof(GameGUIManager), typeof(DifficultyManager), typeof(HintStatus), typeof(SkippableLockout));
+		Box("Skip", skip, 40f).AddComponent<SkipMinigameButton>();
+		return hud;
+	}
+
+	/// <summary>
 	/// A closed zoom-up that a click on the hotspot at origin opens: a 640x480 view (one world unit a
 	/// pixel) of its root at the world's centre, with its blocker (a click outside closes it), the
 	/// catcher behind the view (a click there does not), frame, close button and blackout. The main
@@ -171,8 +243,7 @@ public abstract class GameTest : IDisposable
 		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
 		zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
 		zoomup.m_closeButton.transform.parent = zoomup.m_frame;
-		zoomup.m_blackout = new GameObject("Blackout", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-		zoomup.m_blackout.sharedMaterial = new Material(Shader.Find("Unlit"));
+		zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero).renderer;
 		zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
 		zoomup.m_targetAlpha = 0.5f;
 		return zoomup;

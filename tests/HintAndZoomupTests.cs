@@ -34,14 +34,14 @@ public class HintAndZoomupTests : GameTest
 	{
 		EngineHost.BuildScene(delegate
 		{
-			MakeCamera();
-			Camera.main.transform.position = new Vector3(0f, 0f, -5000f);
-			Camera.main.cullingMask = (1 << Layer.kDefault) | (1 << Layer.kIgnore);
 			TitleScene.MakeAsset<StateString>(StateManager.kCurrentLocationName);
 			m_gateOpen = TitleScene.MakeAsset<StateBool>("GateOpen");
 			m_bridgeFixed = TitleScene.MakeAsset<StateBool>("BridgeFixed");
 
-			GameObject hud = new GameObject("HUD", typeof(DifficultyManager), typeof(HintStatus), typeof(HintFinder), typeof(Subtitles), typeof(SkippableLockout));
+			GameObject hud = MakeHud(kSkipButton);
+			hud.AddComponent<HintFinder>();
+			hud.AddComponent<Subtitles>();
+			m_skipButton = GameObject.Find("Skip");
 			m_hintAnimation = Animated("Hint Animation", 3).gameObject;
 			hud.AddComponent<HintHandler>().m_animation = m_hintAnimation;
 
@@ -49,8 +49,6 @@ public class HintAndZoomupTests : GameTest
 			m_hintButton.AddComponent<HintButton>();
 			m_head = Shown("Puppet Head", m_hintButton).AddComponent<HintPuppetHead>();
 			m_mouth = Shown("Puppet Mouth", m_hintButton).AddComponent<HintPuppetMouth>();
-			m_skipButton = Box("Skip Button", kSkipButton, 50f);
-			m_skipButton.AddComponent<SkipMinigameButton>();
 			m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
 			m_arm = Shown("Clock Arm", null).AddComponent<Sprite>();
 			m_armFrames = Frames("Arm", 9);
@@ -78,8 +76,7 @@ public class HintAndZoomupTests : GameTest
 
 	private static GameObject Shown(string name, GameObject parent)
 	{
-		GameObject shown = new GameObject(name, typeof(MeshRenderer));
-		shown.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		GameObject shown = Picture(name, Vector3.zero);
 		if (parent != null)
 		{
 			shown.transform.parent = parent.transform;
@@ -139,11 +136,8 @@ public class HintAndZoomupTests : GameTest
 	{
 		StarLockPuzzle puzzle = new GameObject("Puzzle").AddComponent<StarLockPuzzle>();
 		puzzle.transform.parent = parent;
-		ActionQueue queue = new GameObject("Completed").AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		completion = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		completion.m_animation = new GameObject("Door").AddComponent<Animation>();
-		completion.m_clip = EngineHost.CreateAnimationClip("Open", 1f);
+		ActionQueue queue = Queue("Open", 1f);
+		completion = (PlayAnimationAction)queue.m_actions[0];
 		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", queue);
 		return puzzle;
 	}

@@ -10,22 +10,6 @@ public class InventoryTests : GameTest
 	private InventoryDisplay m_bar;
 	private InventoryTab m_tab;
 
-	private static T Asset<T>(string name) where T : ScriptableObject
-	{
-		return TitleScene.MakeAsset<T>(name);
-	}
-
-	/// <summary>
-	/// A picture: a renderer with a material and no collider.
-	/// </summary>
-	private static GameObject Picture(string name, Vector3 at)
-	{
-		GameObject picture = new GameObject(name, typeof(MeshRenderer));
-		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-		picture.transform.position = at;
-		return picture;
-	}
-
 	private static GameObject Animated(string name, Transform parent)
 	{
 		GameObject animated = Picture(name, parent.position);
@@ -53,21 +37,6 @@ public class InventoryTests : GameTest
 	{
 		InventoryItem item = GameObject.Find("Icon " + slot).GetComponent<InventoryDisplayItem>().Item;
 		return item != null ? item.name : null;
-	}
-
-	private static bool Plays(PlayAnimationAction step)
-	{
-		return step.m_animation.IsPlaying(step.m_clip.name);
-	}
-
-	private static ActionQueue Queue(string name, out PlayAnimationAction step)
-	{
-		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		step.m_animation = new GameObject(name + " Animation").AddComponent<Animation>();
-		step.m_clip = EngineHost.CreateAnimationClip(name, 1f);
-		return queue;
 	}
 
 	/// <summary>
@@ -105,8 +74,7 @@ public class InventoryTests : GameTest
 		InventoryItem gem = Item("Gem");
 		InventoryItem rope = Item("Rope");
 		BuildBar(key, gem, rope);
-		PlayAnimationAction open;
-		ActionQueue opened = Queue("Door Opens", out open);
+		ActionQueue opened = Queue("Door Opens", 1f);
 		MultiItemHotspot door = Box("Door", new Vector3(0f, 100f, 0f), 100f).AddComponent<MultiItemHotspot>();
 		door.m_inventoryItems = new InventoryItem[] { key, gem };
 		door.m_onAllItemsUsedActionQueue = opened;
@@ -146,7 +114,7 @@ public class InventoryTests : GameTest
 		Assert.True(key.m_disablers[0].Value);
 		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
 		Assert.Equal(new string[] { "Gem", "Rope", null }, new string[] { Shown(0), Shown(1), Shown(2) });
-		Assert.False(Plays(open));
+		Assert.False(Plays(opened));
 
 		// Dragged out of the bar and dropped on nothing, the gem goes back; on the lock it is used.
 		EngineHost.DragWorld(Slot(0), new Vector3(300f, 100f, 0f), 4);
@@ -156,7 +124,7 @@ public class InventoryTests : GameTest
 		EngineHost.DragWorld(Slot(0), new Vector3(0f, 100f, 0f), 4);
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(gem.m_disablers[0].Value);
-		Assert.True(Plays(open));
+		Assert.True(Plays(opened));
 		Assert.False(door.collider.enabled);
 
 		// A click on its slot puts the selected item back; an empty slot selects nothing.

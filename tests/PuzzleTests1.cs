@@ -18,19 +18,16 @@ public class PuzzleTests1 : GameTest
 	#region Scene
 
 	/// <summary>
-	/// A game scene: the camera, the HUD (a 5 s minigame time, hint status, subtitles, the lockout,
-	/// the skip button) and a zoom-up whose root gets the puzzle; then the zoom-up is opened.
+	/// A game scene: the camera, the HUD (a 5 s minigame time, subtitles, the skip button) and a
+	/// zoom-up whose root gets the puzzle; then the zoom-up is opened.
 	/// </summary>
 	private static void Scene(System.Action<Transform> puzzle)
 	{
 		EngineHost.BuildScene(delegate
 		{
-			MakeCamera();
-			Camera.main.transform.position = new Vector3(0f, 0f, -5000f);
-			Camera.main.cullingMask = (1 << Layer.kDefault) | (1 << Layer.kIgnore);
-			GameObject hud = new GameObject("HUD", typeof(GameGUIManager), typeof(DifficultyManager), typeof(HintStatus), typeof(Subtitles), typeof(SkippableLockout));
+			GameObject hud = MakeHud(kSkip);
+			hud.AddComponent<Subtitles>();
 			hud.GetComponent<DifficultyManager>().m_minigameShortTime = 5f;
-			Box("Skip", kSkip, 40f).AddComponent<SkipMinigameButton>();
 			puzzle(MakeZoomup(kHotspot).m_root);
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
@@ -60,16 +57,6 @@ public class PuzzleTests1 : GameTest
 		return piece;
 	}
 
-	private static T Asset<T>(string name) where T : ScriptableObject
-	{
-		return TitleScene.MakeAsset<T>(name);
-	}
-
-	private static StateBool Bool(string name)
-	{
-		return (StateBool)StateManager.FindVariable(name);
-	}
-
 	private static int Int(string name)
 	{
 		return ((StateInt)StateManager.FindVariable(name)).Value;
@@ -78,28 +65,6 @@ public class PuzzleTests1 : GameTest
 	private static Transform Find(string name)
 	{
 		return GameObject.Find(name).transform;
-	}
-
-	private static void Press(Vector3 at, int times)
-	{
-		for (int i = 0; i < times; i++)
-		{
-			EngineHost.ClickWorld(at);
-			EngineHost.RunSeconds(0.3f);
-		}
-	}
-
-	/// <summary>
-	/// A queue that plays a clip of 1 s.
-	/// </summary>
-	private static ActionQueue Queue(string clip)
-	{
-		ActionQueue queue = new GameObject(clip + " Queue").AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		PlayAnimationAction play = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		play.m_animation = new GameObject(clip).AddComponent<Animation>();
-		play.m_clip = EngineHost.CreateAnimationClip(clip, 1f);
-		return queue;
 	}
 
 	private static bool Ran(string clip)
@@ -178,8 +143,8 @@ public class PuzzleTests1 : GameTest
 			AssemblyPart key = Part("Key", root, new Vector3(0f, -150f, 0f), true, Look("Key", false), Look(null, true, locked));
 			puzzle.m_parts = new AssemblyPart[] { box, lid, key };
 			puzzle.m_reactions = new AssemblyReaction[] { Reaction(box, lid, shut, "Put the lid on."), Reaction(box, key, locked, "Lock it.", shut) };
-			puzzle.m_reactions[0].m_actionLaunch = Queue("Click");
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Opened"));
+			puzzle.m_reactions[0].m_actionLaunch = Queue("Click", 1f);
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Opened", 1f));
 		});
 	}
 
@@ -252,7 +217,7 @@ public class PuzzleTests1 : GameTest
 		{
 			ClockPuzzle clock = new GameObject("Clock").AddComponent<ClockPuzzle>();
 			clock.transform.parent = root;
-			clock.m_onCompleteActionQueue = Queue("Chime");
+			clock.m_onCompleteActionQueue = Queue("Chime", 1f);
 			clock.m_clockHands = new ClockHand[] { Hand(clock, "Hour", -100f, 90), Hand(clock, "Minute", 100f, 0) };
 			new GameObject("Tower Hand").AddComponent<ClockHandMainScene>().m_rotationStateVar = clock.m_clockHands[0].m_rotationStateVar;
 		});
@@ -312,7 +277,7 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(puzzle, "m_initedStateVar", Asset<StateBool>("DialsInited"));
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("DialPlaced") });
 			EngineHost.SetField(puzzle, "m_tokens", new GenericRotateToken[] { Dial(puzzle, "Dial A", -100f, -180), Dial(puzzle, "Dial B", 100f, -270) });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Unlocked"));
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Unlocked", 1f));
 		});
 	}
 
@@ -359,13 +324,6 @@ public class PuzzleTests1 : GameTest
 
 	#region House door
 
-	private static GameObject Picture(string name)
-	{
-		GameObject picture = new GameObject(name, typeof(MeshRenderer));
-		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-		return picture;
-	}
-
 	private static HouseDoorToken Token(HouseDoorPuzzle puzzle, string name, HouseDoorSlot start, int win)
 	{
 		HouseDoorToken token = Piece(name, puzzle.transform, Vector3.zero, 50f).AddComponent<HouseDoorToken>();
@@ -374,7 +332,7 @@ public class PuzzleTests1 : GameTest
 		EngineHost.SetField(token, "m_winId", win);
 		EngineHost.SetField(token, "m_slotId", Asset<StateInt>(name));
 		EngineHost.SetField(token, "m_slideSpeedInSeconds", 0.2f);
-		EngineHost.SetField(token, "m_hover", Picture(name + " Glow"));
+		EngineHost.SetField(token, "m_hover", Picture(name + " Glow", Vector3.zero));
 		EngineHost.SetField(token, "m_highlight", new GameObject(name + " Highlight"));
 		return token;
 	}
@@ -404,7 +362,7 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(puzzle, "m_houseDoorTokens", new HouseDoorToken[] { Token(puzzle, "Token A", slots[0], 2), Token(puzzle, "Token B", slots[1], 3) });
 			EngineHost.SetField(puzzle, "m_tokenState", Asset<StateBool>("TokensPlaced"));
 			EngineHost.SetField(puzzle, "m_doorHandleState", Asset<StateBool>("HandlePlaced"));
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Door Opens"));
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Door Opens", 1f));
 		});
 	}
 
@@ -502,7 +460,7 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(door, "m_rings", rings);
 			EngineHost.SetField(door, "m_connector", connector);
 			EngineHost.SetField(door, "m_redUV", Asset<SpriteUV>("Red"));
-			EngineHost.SetField(door, "m_actionQueueOnCompleted", Queue("Inside Door Opens"));
+			EngineHost.SetField(door, "m_actionQueueOnCompleted", Queue("Inside Door Opens", 1f));
 		});
 	}
 
@@ -563,7 +521,7 @@ public class PuzzleTests1 : GameTest
 			Component puzzle = new GameObject("Puzzle").AddComponent(type);
 			puzzle.transform.parent = root;
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("Piece 1"), Asset<StateBool>("Piece 2") });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Solved"));
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Solved", 1f));
 		});
 	}
 

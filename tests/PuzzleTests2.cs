@@ -33,33 +33,11 @@ public class PuzzleTests2 : GameTest
 		ProfileManager.CurrentProfile = ProfileManager.GetLastProfile() ?? ProfileManager.CreateProfile("Ann");
 		EngineHost.BuildScene(delegate
 		{
-			MakeCamera();
-			Camera.main.transform.position = new Vector3(0f, 0f, -5000f);
-			Camera.main.cullingMask = (1 << Layer.kDefault) | (1 << Layer.kIgnore);
-			new GameObject("HUD", typeof(DifficultyManager), typeof(HintStatus), typeof(SkippableLockout));
+			MakeHud(kSkip);
 			HintButtonController controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
-			Set(controller, "m_observers", new HintButtonObserver[] { Box("Skip", kSkip, 50f).AddComponent<SkipMinigameButton>() });
-			m_completed = Queue("Completed");
-			Zoomup zoomup = new GameObject("Zoomup", typeof(Camera)).AddComponent<Zoomup>();
-			zoomup.transform.position = new Vector3(0f, 0f, -5000f);
-			zoomup.camera.orthographic = true;
-			zoomup.camera.depth = 1f;
-			zoomup.camera.cullingMask = (1 << Layer.kZoomup) | (1 << Layer.kZoomupIgnore);
-			zoomup.m_origin = Box("Hotspot", kHotspot, 50f).transform;
-			zoomup.m_origin.gameObject.AddComponent<ZoomupHotspot>().m_zoomup = zoomup;
-			zoomup.m_root = new GameObject("Root").transform;
-			zoomup.m_blocker = new GameObject("Blocker");
-			zoomup.m_catcher = new GameObject("Catcher");
-			zoomup.m_frame = new GameObject("Frame").transform;
-			foreach (string part in new string[] { "Bottom", "Bottom Left Corner", "Bottom Right Corner", "Left", "Right", "Top", "Top Left Corner", "Top Right Corner", "Close Button" })
-			{
-				new GameObject(part).transform.parent = zoomup.m_frame;
-			}
-
-			zoomup.m_closeButton = zoomup.m_frame.FindChild("Close Button").gameObject;
-			zoomup.m_blackout = (MeshRenderer)Picture("Blackout").renderer;
-			zoomup.m_blackout.transform.parent = zoomup.m_catcher.transform;
-			build(zoomup.m_root);
+			Set(controller, "m_observers", new HintButtonObserver[] { GameObject.Find("Skip").GetComponent<SkipMinigameButton>() });
+			m_completed = Queue("Completed", 100f);
+			build(MakeZoomup(kHotspot).m_root);
 		});
 		EngineHost.ClickWorld(kHotspot);
 		EngineHost.RunSeconds(1f);
@@ -83,24 +61,12 @@ public class PuzzleTests2 : GameTest
 		}
 	}
 
-	private static T Asset<T>(string name) where T : ScriptableObject
-	{
-		return TitleScene.MakeAsset<T>(name);
-	}
-
-	private static GameObject Picture(string name)
-	{
-		GameObject picture = new GameObject(name, typeof(MeshRenderer));
-		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-		return picture;
-	}
-
 	/// <summary>
 	/// A sprite showing the picture of its name.
 	/// </summary>
 	private static Sprite UV(string name)
 	{
-		Sprite sprite = Picture(name).AddComponent<Sprite>();
+		Sprite sprite = Picture(name, Vector3.zero).AddComponent<Sprite>();
 		sprite.m_spriteUV = Asset<SpriteUV>(name);
 		return sprite;
 	}
@@ -132,24 +98,6 @@ public class PuzzleTests2 : GameTest
 		return GameObject.Find(name) != null;
 	}
 
-	/// <summary>
-	/// A queue that plays a long animation.
-	/// </summary>
-	private static ActionQueue Queue(string name)
-	{
-		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		PlayAnimationAction step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		step.m_animation = new GameObject(name + " Animation").AddComponent<Animation>();
-		step.m_clip = EngineHost.CreateAnimationClip(name, 100f);
-		return queue;
-	}
-
-	private static bool Ran(ActionQueue queue)
-	{
-		return ((PlayAnimationAction)queue.m_actions[0]).m_animation.isPlaying;
-	}
-
 	private static void Drag(Vector3 from, Vector3 to)
 	{
 		EngineHost.DragWorld(from, to, 4);
@@ -173,11 +121,11 @@ public class PuzzleTests2 : GameTest
 		{
 			sewer = new GameObject("Sewer").AddComponent<Sewer3Controller>();
 			sewer.m_actionQueueOnCompleted = m_completed;
-			sewer.m_actionQueueIncorrectSequence = wrong = Queue("Wrong");
+			sewer.m_actionQueueIncorrectSequence = wrong = Queue("Wrong", 100f);
 			Sewer3Valve[] valves = new Sewer3Valve[3];
 			for (int i = 0; i < 3; i++)
 			{
-				lights[i] = Picture("Light " + i).AddComponent<Sewer3Light>();
+				lights[i] = Picture("Light " + i, Vector3.zero).AddComponent<Sewer3Light>();
 				valves[i] = Piece(root, "Valve " + i, new Vector3(100f * i, 0f, 0f)).AddComponent<Sewer3Valve>();
 				Set(valves[i], "m_parent", sewer, "m_valveId", i + 1, "m_light", lights[i], "m_lightActive", Asset<StateBool>("ValveLit" + i));
 			}
@@ -193,7 +141,7 @@ public class PuzzleTests2 : GameTest
 		Assert.True(lights[1].renderer.enabled);
 		EngineHost.ClickWorld(Vector3.zero);
 		Assert.False(lights[1].renderer.enabled || lights[0].renderer.enabled);
-		Assert.True(Ran(wrong));
+		Assert.True(Plays(wrong));
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
 		EngineHost.ClickWorld(new Vector3(200f, 0f, 0f));
 
@@ -202,7 +150,7 @@ public class PuzzleTests2 : GameTest
 		Assert.False(lights[0].renderer.enabled);
 		EngineHost.ClickWorld(Vector3.zero);
 		Assert.True(lights[0].renderer.enabled);
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 
 		// Finished, the valves take no clicks, and the sequence no more valves.
 		EngineHost.ClickWorld(new Vector3(200f, 0f, 0f));
@@ -259,9 +207,9 @@ public class PuzzleTests2 : GameTest
 		Assert.Equal("Red", Shown(marbles[2]));
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
 		EngineHost.ClickWorld(new Vector3(300f, 0f, 0f));
-		Assert.False(Ran(m_completed));
+		Assert.False(Plays(m_completed));
 		EngineHost.RunSeconds(0.6f);
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	[Fact]
@@ -305,7 +253,7 @@ public class PuzzleTests2 : GameTest
 		Reload(build);
 		Assert.Equal(1, pieces[0].m_intState.Value);
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	[Fact]
@@ -346,7 +294,7 @@ public class PuzzleTests2 : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(new Vector2(-100f, 150f), At(shapes[0]));
 		Assert.Equal("Triangle Circle Square", Shown(shapes[0]) + " " + Shown(shapes[1]) + " " + Shown(shapes[2]));
-		Assert.False(Ran(m_completed));
+		Assert.False(Plays(m_completed));
 
 		Reload(build);
 		Assert.Equal("Triangle Circle Square", Shown(shapes[0]) + " " + Shown(shapes[1]) + " " + Shown(shapes[2]));
@@ -357,7 +305,7 @@ public class PuzzleTests2 : GameTest
 		EngineHost.ClickWorld(Vector3.zero);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal("Square", Shown(shapes[0]));
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	/// <summary>
@@ -412,12 +360,12 @@ public class PuzzleTests2 : GameTest
 		// Kept; the skip button, once charged, places the other and completes it.
 		Reload(Pottery);
 		Assert.Equal(5000f, At(m_shards[0]).x);
-		Assert.False(Ran(m_completed));
+		Assert.False(Plays(m_completed));
 		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
 		EngineHost.ClickWorld(kSkip);
 		Assert.True(m_targets[1].m_inPlaceState.Value);
 		Assert.Equal(5000f, At(m_shards[1]).x);
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	[Fact]
@@ -434,9 +382,9 @@ public class PuzzleTests2 : GameTest
 		}
 
 		Assert.True(m_targets[1].m_inPlaceState.Value);
-		Assert.False(Ran(m_completed));
+		Assert.False(Plays(m_completed));
 		vase.m_enablers[0].Value = true;
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	/// <summary>
@@ -515,7 +463,7 @@ public class PuzzleTests2 : GameTest
 		Drag(new Vector3(200f, -150f, 0f), new Vector3(110f, 10f, 0f));
 		Assert.Equal(new Vector2(100f, 0f), At(m_pieces[2]));
 		Assert.Equal("0 0 0", m_jigsaw.m_state.Value);
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 
 	[Fact]
@@ -529,10 +477,10 @@ public class PuzzleTests2 : GameTest
 		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
 		EngineHost.ClickWorld(kSkip);
 		EngineHost.RunSeconds(0.5f);
-		Assert.False(Ran(m_completed));
+		Assert.False(Plays(m_completed));
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(new Vector2(0f, 0f), At(m_pieces[1]));
 		Assert.Equal("0 1 2", m_jigsaw.m_state.Value);
-		Assert.True(Ran(m_completed));
+		Assert.True(Plays(m_completed));
 	}
 }

@@ -10,57 +10,23 @@ using Xunit;
 public class PuzzleTests3 : GameTest
 {
 	private static readonly Vector3 kHotspot = new Vector3(-450f, 330f, 0f);
-	private static readonly Vector3 kSkip = new Vector3(450f, -330f, 0f);
-	private static readonly Vector3 kSlot = new Vector3(-100f, -330f, 0f);
+	private static readonly Vector3 kSkip = new Vector3(450f, -330f, -1500f);
+	private static readonly Vector3 kSlot = new Vector3(-100f, -330f, -1500f);
 
 	private Zoomup m_zoomup;
 	private ActionQueue m_completed;
 
 	#region Scene
 
-	private static T Asset<T>(string name) where T : ScriptableObject
-	{
-		return TitleScene.MakeAsset<T>(name);
-	}
-
-	private static StateBool Flag(string name)
-	{
-		return (StateBool)StateManager.FindVariable(name);
-	}
-
 	private static void Set(object target, string field, object value)
 	{
 		EngineHost.SetField(target, "m_" + field, value);
-	}
-
-	private static GameObject Picture(string name, Vector3 at)
-	{
-		GameObject picture = new GameObject(name, typeof(MeshRenderer));
-		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-		picture.transform.position = at;
-		return picture;
 	}
 
 	private GameObject Inside(GameObject go)
 	{
 		go.transform.parent = m_zoomup.m_root;
 		return go;
-	}
-
-	private static ActionQueue Queue(string clip)
-	{
-		ActionQueue queue = new GameObject(clip + " Queue").AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		PlayAnimationAction step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		step.m_animation = new GameObject(clip).AddComponent<Animation>();
-		step.m_clip = EngineHost.CreateAnimationClip(clip, 1f);
-		return queue;
-	}
-
-	private static bool Plays(ActionQueue queue)
-	{
-		PlayAnimationAction step = queue.GetComponent<PlayAnimationAction>();
-		return step.m_animation.IsPlaying(step.m_clip.name);
 	}
 
 	private static AudioClip[] Clips(int count)
@@ -100,29 +66,9 @@ public class PuzzleTests3 : GameTest
 
 		EngineHost.BuildScene(delegate
 		{
-			MakeCamera();
-			new GameObject("HUD", typeof(GameGUIManager), typeof(DifficultyManager), typeof(HintStatus), typeof(SkippableLockout));
-			Box("Skip", kSkip, 40f).AddComponent<SkipMinigameButton>();
-			m_zoomup = new GameObject("Zoomup", typeof(Camera)).AddComponent<Zoomup>();
-			m_zoomup.transform.position = new Vector3(0f, 0f, -5000f);
-			m_zoomup.camera.orthographic = true;
-			m_zoomup.camera.depth = 1f;
-			m_zoomup.camera.cullingMask = (1 << Layer.kZoomup) | (1 << Layer.kZoomupIgnore);
-			m_zoomup.m_origin = Box("Hotspot", kHotspot, 50f).transform;
-			m_zoomup.m_origin.gameObject.AddComponent<ZoomupHotspot>().m_zoomup = m_zoomup;
-			m_zoomup.m_root = new GameObject("Root").transform;
-			m_zoomup.m_blocker = Box("Blocker", Vector3.zero, 3000f);
-			m_zoomup.m_catcher = new GameObject("Catcher");
-			m_zoomup.m_frame = new GameObject("Frame").transform;
-			foreach (string part in new string[] { "Bottom", "Bottom Left Corner", "Bottom Right Corner", "Left", "Right", "Top", "Top Left Corner", "Top Right Corner", "Close Button" })
-			{
-				new GameObject(part).transform.parent = m_zoomup.m_frame;
-			}
-
-			m_zoomup.m_closeButton = m_zoomup.m_frame.FindChild("Close Button").gameObject;
-			m_zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero).renderer;
-			m_zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
-			m_completed = Queue("Open");
+			MakeHud(kSkip);
+			m_zoomup = MakeZoomup(kHotspot);
+			m_completed = Queue("Open", 1f);
 			objects();
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
@@ -148,15 +94,6 @@ public class PuzzleTests3 : GameTest
 		EngineHost.RunSeconds(46f);
 		EngineHost.ClickWorld(kSkip);
 		EngineHost.RunSeconds(0.1f);
-	}
-
-	private static void Tap(Vector3 at, int times)
-	{
-		for (int i = 0; i < times; i++)
-		{
-			EngineHost.ClickWorld(at);
-			EngineHost.RunSeconds(0.3f);
-		}
 	}
 
 	private static Vector3 Across(int i, float step)
@@ -213,7 +150,7 @@ public class PuzzleTests3 : GameTest
 		// Without the gem the buttons do nothing.
 		EngineHost.ClickWorld(first);
 		Assert.Equal("000", Lit(lights));
-		Flag("GemPlaced").Value = true;
+		Bool("GemPlaced").Value = true;
 		Assert.NotNull(Puzzle.ActivePuzzle);
 		EngineHost.ClickWorld(first);
 		Assert.Equal("110", Lit(lights));
@@ -223,7 +160,7 @@ public class PuzzleTests3 : GameTest
 		lights = BuildShelf();
 		Assert.Equal("110", Lit(lights));
 		OpenZoomup();
-		Tap(new Vector3(100f, -100f, 0f), 1);
+		Press(new Vector3(100f, -100f, 0f), 1);
 		Assert.Equal("111", Lit(lights));
 		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
@@ -233,7 +170,7 @@ public class PuzzleTests3 : GameTest
 		// Skipped, every light shows lit.
 		NewProfile();
 		lights = BuildShelf();
-		Flag("GemPlaced").Value = true;
+		Bool("GemPlaced").Value = true;
 		OpenZoomup();
 		Skip();
 		Assert.Equal("111", Lit(lights));
@@ -329,8 +266,8 @@ public class PuzzleTests3 : GameTest
 		Vector3 puppeteer = GameObject.Find("Puppeteer").transform.position;
 		OpenZoomup();
 		Repeat(lights, 4);
-		Assert.True(Flag("Puppet1").Value);
-		Assert.False(Flag("Puppet2").Value);
+		Assert.True(Bool("Puppet1").Value);
+		Assert.False(Bool("Puppet2").Value);
 		Assert.NotEqual(puppeteer, GameObject.Find("Puppeteer").transform.position);
 		ProfileManager.CurrentProfile.Save();
 
@@ -338,17 +275,17 @@ public class PuzzleTests3 : GameTest
 		// camera shaking, and starts again from four lights.
 		Restart();
 		lights = BuildSimon();
-		Assert.True(Flag("Puppet1").Value);
+		Assert.True(Bool("Puppet1").Value);
 		OpenZoomup();
 		EngineHost.ClickWorld(lights[(Watch(lights)[0] + 1) % 5].transform.position);
-		Assert.False(Flag("Puppet1").Value);
+		Assert.False(Bool("Puppet1").Value);
 		Assert.True(Shows("Eagle"));
 		Assert.True(Camera.main.animation.IsPlaying("Shake"));
 		EngineHost.RunSeconds(1.1f);
 		Assert.False(Shows("Eagle"));
 		Repeat(lights, 4);
 		Repeat(lights, 5);
-		Assert.True(Flag("Puppet2").Value);
+		Assert.True(Bool("Puppet2").Value);
 		Assert.True(Plays(m_completed));
 
 		// Skipped, it completes and shows no more.
@@ -517,7 +454,7 @@ public class PuzzleTests3 : GameTest
 				Set(dials[i], "rotateSpeedInSeconds", 0.25f);
 			}
 
-			placed = door.m_dialPlacedAQ = Queue("Dials Placed");
+			placed = door.m_dialPlacedAQ = Queue("Dials Placed", 1f);
 			Set(door, "dialStates", new StateBool[] { Asset<StateBool>("Dial0Placed"), Asset<StateBool>("Dial1Placed") });
 			Set(door, "dials", dials);
 			Set(door, "actionQueueOnCompleted", m_completed);
@@ -538,12 +475,12 @@ public class PuzzleTests3 : GameTest
 		OpenZoomup();
 
 		// With one dial placed they do not turn; with both, a click turns one a step.
-		Flag("Dial0Placed").Value = true;
-		Tap(left, 1);
+		Bool("Dial0Placed").Value = true;
+		Press(left, 1);
 		Assert.Equal(0f, Turned(0));
-		Flag("Dial1Placed").Value = true;
+		Bool("Dial1Placed").Value = true;
 		Assert.True(Plays(placed));
-		Tap(left, 2);
+		Press(left, 2);
 		Assert.Equal(240f, Turned(0), 2);
 		Assert.False(Plays(m_completed));
 		ProfileManager.CurrentProfile.Save();
@@ -552,9 +489,9 @@ public class PuzzleTests3 : GameTest
 		BuildDoor();
 		Assert.Equal(240f, Turned(0), 2);
 		OpenZoomup();
-		Tap(new Vector3(100f, 0f, 0f), 4);
+		Press(new Vector3(100f, 0f, 0f), 4);
 		Assert.False(Plays(m_completed));
-		Tap(new Vector3(100f, 0f, 0f), 1);
+		Press(new Vector3(100f, 0f, 0f), 1);
 		Assert.Equal(60f, Turned(1), 2);
 		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
@@ -661,7 +598,7 @@ public class PuzzleTests3 : GameTest
 		// Until the lock is found its tiles take no clicks.
 		Place(tiles, 0);
 		Assert.Equal(shuffled, Order(tiles));
-		Flag("LockFound").Value = true;
+		Bool("LockFound").Value = true;
 		Assert.NotNull(Puzzle.ActivePuzzle);
 
 		// A tile in place is not picked up; the others swap.
@@ -697,8 +634,8 @@ public class PuzzleTests3 : GameTest
 		tiles = BuildStarLock();
 		Assert.NotEqual(shuffled, Order(tiles));
 		OpenZoomup();
-		Flag("LockFound").Value = true;
-		Flag("LockOpened").Value = true;
+		Bool("LockFound").Value = true;
+		Bool("LockOpened").Value = true;
 		Assert.Equal("1111111111111111", Placed(tiles));
 		Assert.Null(Puzzle.ActivePuzzle);
 		NoErrors();
@@ -769,7 +706,7 @@ public class PuzzleTests3 : GameTest
 			clock.m_steamStates = new StateBool[] { Asset<StateBool>("Steam0"), Asset<StateBool>("Steam1"), Asset<StateBool>("Steam2") };
 			clock.m_leverStates = new StateBool[3];
 			clock.m_onCompleteActionQueue = m_completed;
-			ActionQueue early = Queue("Locked");
+			ActionQueue early = Queue("Locked", 1f);
 			for (int i = 0; i < 3; i++)
 			{
 				levers[i] = Box("Lever " + i, new Vector3(100f * i - 100f, 0f, 0f), 50f).AddComponent<SteamClockLever>();
@@ -785,7 +722,7 @@ public class PuzzleTests3 : GameTest
 
 	private static string Steam()
 	{
-		return (Flag("Steam0").Value ? "1" : "0") + (Flag("Steam1").Value ? "1" : "0") + (Flag("Steam2").Value ? "1" : "0");
+		return (Bool("Steam0").Value ? "1" : "0") + (Bool("Steam1").Value ? "1" : "0") + (Bool("Steam2").Value ? "1" : "0");
 	}
 
 	[Fact]
@@ -797,7 +734,7 @@ public class PuzzleTests3 : GameTest
 		EngineHost.ClickWorld(levers[2].transform.position);
 		Assert.True(Plays(levers[2].m_clickBeforeEnabledActionQueue));
 		Assert.False(levers[2].m_leverState.Value);
-		Flag("ClockPowered").Value = true;
+		Bool("ClockPowered").Value = true;
 		ProfileManager.CurrentProfile.Save();
 
 		// Powered, the clock starts with its steam off; each pull is saved.

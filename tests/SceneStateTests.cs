@@ -419,12 +419,9 @@ public class SceneStateTests : GameTest
 		{
 			MakeCamera();
 			Box("Lockout", new Vector3(0f, 0f, -1f), 1024f).AddComponent<SkippableLockout>().gameObject.layer = Layer.kIgnore;
-			queue = new GameObject("Procession").AddComponent<ActionQueue>();
-			queue.m_actions = new ActionQueueElement[0];
+			queue = Queue("Walk", 3f);
 			queue.m_requiresCritical = true;
-			step = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-			step.m_animation = new GameObject("Monk", typeof(Animation)).animation;
-			step.m_clip = EngineHost.CreateAnimationClip("Walk", 3f);
+			step = (PlayAnimationAction)queue.m_actions[0];
 			AnimationClip ritual = EngineHost.CreateAnimationClip("Ritual", 1f);
 			ritual.events = new AnimationEvent[]
 			{

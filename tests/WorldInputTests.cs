@@ -32,11 +32,6 @@ public class WorldInputTests : GameTest
 		EngineHost.RunSeconds(seconds);
 	}
 
-	private static T Asset<T>(string name) where T : ScriptableObject
-	{
-		return TitleScene.MakeAsset<T>(name);
-	}
-
 	private static AudioSource SourceOf(AudioClip clip)
 	{
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
