@@ -121,11 +121,23 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static void MakeCamera()
 	{
-		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(HybridInput), typeof(AudioManager));
+		GameObject camera = MakePlainCamera();
+		camera.AddComponent<HybridInput>();
+		camera.AddComponent<AudioManager>();
+	}
+
+	/// <summary>
+	/// The main camera alone, for a scene loaded after the title, whose input and sound managers
+	/// are kept.
+	/// </summary>
+	protected static GameObject MakePlainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
 		camera.tag = "MainCamera";
 		camera.camera.orthographic = true;
 		camera.camera.orthographicSize = 384f;
 		camera.transform.position = new Vector3(0f, 0f, -100f);
+		return camera;
 	}
 
 	/// <summary>

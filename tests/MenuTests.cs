@@ -168,11 +168,7 @@ public class MenuTests : GameTest
 		SettingsMenu settings = new GameObject("Settings").AddComponent<SettingsMenu>();
 		settings.transform.parent = guiObject.transform;
 		EngineHost.SetField(settings, "m_menus", new SystemGUIMenuSignup[0]);
-		GameObject camera = new GameObject("Main Camera", typeof(Camera));
-		camera.tag = "MainCamera";
-		camera.camera.orthographic = true;
-		camera.camera.orthographicSize = 384f;
-		camera.transform.position = new Vector3(0f, 0f, -100f);
+		MakePlainCamera();
 		new GameObject("HUD").AddComponent<GameGUIManager>();
 		GameObject menuButton = Box("Menu Button", s_menuButtonPosition, 40f);
 		menuButton.AddComponent<Button3D>();

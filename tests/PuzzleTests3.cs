@@ -214,7 +214,7 @@ public class PuzzleTests3 : GameTest
 		return lights;
 	}
 
-	private static bool Shows(string name)
+	private static bool Lit(string name)
 	{
 		return GameObject.Find(name).renderer.enabled;
 	}
@@ -225,14 +225,14 @@ public class PuzzleTests3 : GameTest
 	/// </summary>
 	private static List<int> Watch(SimonSaysLight[] lights)
 	{
-		for (int frame = 0; !Shows("Eyes") && frame < 300; frame++)
+		for (int frame = 0; !Lit("Eyes") && frame < 300; frame++)
 		{
 			EngineHost.RunFrames(1, 1f / 30f);
 		}
 
 		List<int> shown = new List<int>();
 		string last = string.Empty;
-		for (int frame = 0; Shows("Eyes") && frame < 300; frame++)
+		for (int frame = 0; Lit("Eyes") && frame < 300; frame++)
 		{
 			EngineHost.RunFrames(1, 1f / 30f);
 			string lit = Lit(lights);
@@ -279,10 +279,10 @@ public class PuzzleTests3 : GameTest
 		OpenZoomup();
 		EngineHost.ClickWorld(lights[(Watch(lights)[0] + 1) % 5].transform.position);
 		Assert.False(Bool("Puppet1").Value);
-		Assert.True(Shows("Eagle"));
+		Assert.True(Lit("Eagle"));
 		Assert.True(Camera.main.animation.IsPlaying("Shake"));
 		EngineHost.RunSeconds(1.1f);
-		Assert.False(Shows("Eagle"));
+		Assert.False(Lit("Eagle"));
 		Repeat(lights, 4);
 		Repeat(lights, 5);
 		Assert.True(Bool("Puppet2").Value);
@@ -296,7 +296,7 @@ public class PuzzleTests3 : GameTest
 		Assert.True(Plays(m_completed));
 		EngineHost.RunSeconds(3f);
 		Assert.Equal("00000", Lit(lights));
-		Assert.False(Shows("Eyes"));
+		Assert.False(Lit("Eyes"));
 		NoErrors();
 	}
 

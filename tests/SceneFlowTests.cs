@@ -17,15 +17,6 @@ public class SceneFlowTests : GameTest
 
 	#region Scenes
 
-	private static void MakeCamera()
-	{
-		GameObject camera = new GameObject("Main Camera", typeof(Camera));
-		camera.tag = "MainCamera";
-		camera.camera.orthographic = true;
-		camera.camera.orthographicSize = 384f;
-		camera.transform.position = new Vector3(0f, 0f, -10f);
-	}
-
 	private static void MakeFader()
 	{
 		GameObject fader = new GameObject("Fader", typeof(MeshRenderer));
@@ -38,7 +29,7 @@ public class SceneFlowTests : GameTest
 	/// </summary>
 	private static GameObject BuildGameScene(bool node)
 	{
-		MakeCamera();
+		MakePlainCamera();
 		MakeFader();
 		new GameObject("Managers").AddComponent<DifficultyManager>();
 		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
@@ -91,7 +82,7 @@ public class SceneFlowTests : GameTest
 		Renderer screen = null;
 		EngineHost.BuildScene(delegate
 		{
-			MakeCamera();
+			MakePlainCamera();
 			MakeFader();
 			new GameObject("Input").AddComponent<HybridInput>();
 			GameObject logo = Box("Logo", Vector3.zero, 700f, null);
@@ -159,7 +150,7 @@ public class SceneFlowTests : GameTest
 		StateBool spoilers = TitleScene.MakeAsset<StateBool>("GameComplete");
 		EngineHost.RegisterScene(TitleScene.kCreditsScene, delegate
 		{
-			MakeCamera();
+			MakePlainCamera();
 			MakeFader();
 			new GameObject("Lockout").AddComponent<SkippableLockout>();
 			Credits credits = new GameObject("Credits").AddComponent<Credits>();
