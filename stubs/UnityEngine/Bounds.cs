@@ -81,10 +81,10 @@ namespace UnityEngine
 			distance = 0f;
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float o = axis == 0 ? origin.x : (axis == 1 ? origin.y : origin.z);
-				float d = axis == 0 ? direction.x : (axis == 1 ? direction.y : direction.z);
-				float l = axis == 0 ? lo.x : (axis == 1 ? lo.y : lo.z);
-				float h = axis == 0 ? hi.x : (axis == 1 ? hi.y : hi.z);
+				float o = origin[axis];
+				float d = direction[axis];
+				float l = lo[axis];
+				float h = hi[axis];
 				if (d == 0f)
 				{
 					// parallel to this slab: it must start between its planes

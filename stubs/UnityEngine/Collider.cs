@@ -58,7 +58,7 @@ namespace UnityEngine
 		/// </summary>
 		internal bool Live
 		{
-			get { return !m_destroyed && m_enabled && m_gameObject != null && m_gameObject.active && !m_gameObject.m_destroyed; }
+			get { return m_enabled && m_gameObject.active && !m_gameObject.m_destroyed; }
 		}
 
 		internal virtual Bounds WorldBounds()
@@ -69,7 +69,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Where the ray enters the shape: false when it misses or starts inside.
 		/// </summary>
-		internal virtual bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
+		internal bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
 		{
 			Bounds box = WorldBounds();
 			normal = Vector3.zero;
@@ -132,82 +132,7 @@ namespace UnityEngine
 
 		internal override Bounds WorldBounds()
 		{
-			Vector3 half = m_size * 0.5f;
-			Bounds box = new Bounds(transform.TransformPoint(m_center - half), Vector3.zero);
-			for (int corner = 1; corner < 8; corner++)
-			{
-				Vector3 local = new Vector3(
-					(corner & 1) != 0 ? m_center.x + half.x : m_center.x - half.x,
-					(corner & 2) != 0 ? m_center.y + half.y : m_center.y - half.y,
-					(corner & 4) != 0 ? m_center.z + half.z : m_center.z - half.z);
-				box.Encapsulate(transform.TransformPoint(local));
-			}
-
-			return box;
-		}
-	}
-
-	/// <summary>
-	/// A sphere of center and radius in local space; the radius is scaled by the largest axis of
-	/// the object's world scale.
-	/// </summary>
-	public sealed class SphereCollider : Collider
-	{
-		private Vector3 m_center = Vector3.zero;
-		private float m_radius = 0.5f;
-
-		public Vector3 center
-		{
-			get { return m_center; }
-			set { m_center = value; }
-		}
-
-		public float radius
-		{
-			get { return m_radius; }
-			set { m_radius = value; }
-		}
-
-		private Vector3 WorldCenter()
-		{
-			return transform.TransformPoint(m_center);
-		}
-
-		private float WorldRadius()
-		{
-			Vector3 scale = transform.lossyScale;
-			return m_radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-		}
-
-		internal override Bounds WorldBounds()
-		{
-			float diameter = WorldRadius() * 2f;
-			return new Bounds(WorldCenter(), new Vector3(diameter, diameter, diameter));
-		}
-
-		internal override bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
-		{
-			Vector3 center = WorldCenter();
-			float radius = WorldRadius();
-			Vector3 toCenter = center - ray.origin;
-			distance = 0f;
-			normal = Vector3.zero;
-			if (toCenter.sqrMagnitude < radius * radius)
-			{
-				// The ray starts inside.
-				return false;
-			}
-
-			float along = Vector3.Dot(toCenter, ray.direction);
-			float missSquared = toCenter.sqrMagnitude - along * along;
-			if (along < 0f || missSquared > radius * radius)
-			{
-				return false;
-			}
-
-			distance = Mathf.Max(along - Mathf.Sqrt(radius * radius - missSquared), 0f);
-			normal = (ray.GetPoint(distance) - center).normalized;
-			return true;
+			return transform.TransformBounds(new Bounds(m_center, m_size));
 		}
 	}
 }

@@ -87,96 +87,27 @@ namespace UnityEngine
 
 		#region Raycasts
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
 		/// <summary>
-		/// The nearest collider the ray meets within distance, on a layer in the mask.
+		/// The nearest collider the ray meets within distance, on a layer in the mask; of colliders
+		/// at the same distance, the one made first.
 		/// </summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			List<RaycastHit> hits = Cast(ray, distance, layerMask);
-			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
-			return hits.Count > 0;
-		}
-
-		public static bool Raycast(Ray ray, float distance)
-		{
-			return Raycast(ray, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float distance, int layerMask)
-		{
-			return Cast(ray, distance, layerMask).Count > 0;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance)
-		{
-			return RaycastAll(ray, distance, DefaultRaycastLayers);
-		}
-
-		/// <summary>
-		/// Every collider the ray meets within distance, nearest first.
-		/// </summary>
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			return Cast(ray, distance, layerMask).ToArray();
-		}
-
-		private static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
+			hitInfo = new RaycastHit();
+			bool found = false;
 			foreach (Collider collider in LiveColliders())
 			{
-				if (((1 << collider.gameObject.layer) & layerMask) == 0)
-				{
-					continue;
-				}
-
-				float distance;
+				float along;
 				Vector3 normal;
-				if (collider.IntersectRay(ray, out distance, out normal) && distance <= maxDistance)
+				if (((1 << collider.gameObject.layer) & layerMask) != 0 && collider.IntersectRay(ray, out along, out normal) && along <= distance
+					&& (!found || along < hitInfo.distance))
 				{
-					hits.Add(new RaycastHit(collider, ray.GetPoint(distance), normal, distance));
+					hitInfo = new RaycastHit(collider, ray.GetPoint(along), normal, along);
+					found = true;
 				}
 			}
 
-			// A stable sort: colliders at the same distance keep the order they were made in.
-			List<RaycastHit> sorted = new List<RaycastHit>();
-			foreach (RaycastHit hit in hits)
-			{
-				int index = sorted.Count;
-				while (index > 0 && sorted[index - 1].distance > hit.distance)
-				{
-					index--;
-				}
-
-				sorted.Insert(index, hit);
-			}
-
-			return sorted;
+			return found;
 		}
 
 		/// <summary>
@@ -248,9 +179,8 @@ namespace UnityEngine
 		/// <summary>
 		/// After a rigidbody's step: the pairs of its colliders and others that touch now. New pairs
 		/// get OnCollisionEnter, pairs of this body that no longer touch get OnCollisionExit.
-		/// impactVelocity is the body's velocity before its move stopped at a contact.
 		/// </summary>
-		internal static void UpdateContacts(Rigidbody body, List<Collider[]> touching, Vector3 impactVelocity)
+		internal static void UpdateContacts(Rigidbody body, List<Collider[]> touching)
 		{
 			foreach (Collider[] pair in s_contacts.ToArray())
 			{
@@ -269,8 +199,8 @@ namespace UnityEngine
 				if (FindPair(touching, pair[0], pair[1]) < 0)
 				{
 					s_contacts.Remove(pair);
-					Report("OnCollisionExit", pair[0], pair[1], body, impactVelocity, false);
-					Report("OnCollisionExit", pair[1], pair[0], body, impactVelocity, false);
+					Report("OnCollisionExit", pair[0], pair[1]);
+					Report("OnCollisionExit", pair[1], pair[0]);
 				}
 			}
 
@@ -279,8 +209,8 @@ namespace UnityEngine
 				if (FindPair(s_contacts, pair[0], pair[1]) < 0)
 				{
 					s_contacts.Add(pair);
-					Report("OnCollisionEnter", pair[0], pair[1], body, impactVelocity, true);
-					Report("OnCollisionEnter", pair[1], pair[0], body, impactVelocity, true);
+					Report("OnCollisionEnter", pair[0], pair[1]);
+					Report("OnCollisionEnter", pair[1], pair[0]);
 				}
 			}
 		}
@@ -288,11 +218,9 @@ namespace UnityEngine
 		/// <summary>
 		/// Sends the message to the object of self, and to its rigidbody's object if that is another.
 		/// </summary>
-		private static void Report(string message, Collider self, Collider other, Rigidbody body, Vector3 impactVelocity, bool withContact)
+		private static void Report(string message, Collider self, Collider other)
 		{
-			Vector3 relativeVelocity = VelocityOf(other, body, impactVelocity) - VelocityOf(self, body, impactVelocity);
-			ContactPoint[] contacts = withContact ? new ContactPoint[] { ContactBetween(self, other) } : new ContactPoint[0];
-			Collision collision = new Collision(other, relativeVelocity, contacts);
+			Collision collision = new Collision(other);
 			GameObject selfObject = self.gameObject;
 			selfObject.SendMessage(message, collision, SendMessageOptions.DontRequireReceiver);
 			Rigidbody selfBody = self.attachedRigidbody;
@@ -300,66 +228,6 @@ namespace UnityEngine
 			{
 				selfBody.gameObject.SendMessage(message, collision, SendMessageOptions.DontRequireReceiver);
 			}
-		}
-
-		private static Vector3 VelocityOf(Collider collider, Rigidbody body, Vector3 impactVelocity)
-		{
-			Rigidbody attached = collider.attachedRigidbody;
-			if (attached == null || attached.isKinematic)
-			{
-				return Vector3.zero;
-			}
-
-			return attached == body ? impactVelocity : attached.velocity;
-		}
-
-		/// <summary>
-		/// One point in the middle of where the two boxes meet; its normal points from other to self
-		/// along the axis on which they overlap least (an axis on which either box is flat is left
-		/// out).
-		/// </summary>
-		private static ContactPoint ContactBetween(Collider self, Collider other)
-		{
-			Bounds a = self.bounds;
-			Bounds b = other.bounds;
-			Vector3 low = Vector3.Max(a.min, b.min);
-			Vector3 high = Vector3.Min(a.max, b.max);
-			Vector3 apart = a.center - b.center;
-			float[] overlaps = new float[]
-			{
-				Overlap(low.x, high.x, a.size.x, b.size.x),
-				Overlap(low.y, high.y, a.size.y, b.size.y),
-				Overlap(low.z, high.z, a.size.z, b.size.z)
-			};
-			int axis = 0;
-			for (int i = 1; i < 3; i++)
-			{
-				if (overlaps[i] < overlaps[axis])
-				{
-					axis = i;
-				}
-			}
-
-			Vector3 normal = Vector3.zero;
-			if (axis == 0)
-			{
-				normal.x = apart.x < 0f ? -1f : 1f;
-			}
-			else if (axis == 1)
-			{
-				normal.y = apart.y < 0f ? -1f : 1f;
-			}
-			else
-			{
-				normal.z = apart.z < 0f ? -1f : 1f;
-			}
-
-			return new ContactPoint((low + high) * 0.5f, normal, self, other);
-		}
-
-		private static float Overlap(float low, float high, float sizeA, float sizeB)
-		{
-			return Mathf.Min(sizeA, sizeB) <= 2f * kContactTolerance ? float.MaxValue : high - low;
 		}
 
 		#endregion

@@ -70,17 +70,7 @@ namespace UnityEngine
 				MeshFilter filter = GetComponent<MeshFilter>();
 				if (filter != null && filter.sharedMesh != null)
 				{
-					Bounds local = filter.sharedMesh.bounds;
-					Vector3 lo = local.min;
-					Vector3 hi = local.max;
-					Bounds world = new Bounds(transform.TransformPoint(lo), Vector3.zero);
-					for (int corner = 1; corner < 8; corner++)
-					{
-						Vector3 point = new Vector3((corner & 1) != 0 ? hi.x : lo.x, (corner & 2) != 0 ? hi.y : lo.y, (corner & 4) != 0 ? hi.z : lo.z);
-						world.Encapsulate(transform.TransformPoint(point));
-					}
-
-					return world;
+					return transform.TransformBounds(filter.sharedMesh.bounds);
 				}
 
 				Vector3 scale = transform.lossyScale;

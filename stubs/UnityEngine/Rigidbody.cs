@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// A plain rigid body. Each frame a body that is not kinematic takes its forces and gravity
-	/// into its velocity and moves by velocity * deltaTime, one axis at a time (x, y, z); where its
+	/// A plain rigid body. Each frame a body that is not kinematic takes gravity into its
+	/// velocity and moves by velocity * deltaTime, one axis at a time (x, y, z); where its
 	/// colliders (its own and its children's) would run into another collider that is solid, not
 	/// its own and not ignored, the move on that axis stops at the contact and that axis's velocity
 	/// becomes 0. Contacts are reported with OnCollisionEnter and OnCollisionExit. There is no
@@ -16,9 +16,6 @@ namespace UnityEngine
 		private Vector3 m_velocity = Vector3.zero;
 		private bool m_isKinematic;
 		private bool m_useGravity = true;
-		private float m_mass = 1f;
-		private float m_drag;
-		private Vector3 m_force = Vector3.zero;
 
 		/// <summary>World units per second.</summary>
 		public Vector3 velocity
@@ -45,27 +42,6 @@ namespace UnityEngine
 		{
 			get { return m_useGravity; }
 			set { m_useGravity = value; }
-		}
-
-		public float mass
-		{
-			get { return m_mass; }
-			set { m_mass = value; }
-		}
-
-		/// <summary>How much of its velocity the body loses per second.</summary>
-		public float drag
-		{
-			get { return m_drag; }
-			set { m_drag = value; }
-		}
-
-		/// <summary>
-		/// A force for the next step: the velocity grows by force / mass * deltaTime.
-		/// </summary>
-		public void AddForce(Vector3 force)
-		{
-			m_force = m_force + force;
 		}
 
 		#region Stepping
@@ -104,24 +80,19 @@ namespace UnityEngine
 				ownBounds.Add(collider.bounds);
 			}
 
-			Vector3 impactVelocity = Vector3.zero;
 			if (!m_isKinematic)
 			{
-				Vector3 v = m_velocity + m_force * (deltaTime / Mathf.Max(m_mass, 0.0000001f));
 				if (m_useGravity)
 				{
-					v = v + Physics.gravity * deltaTime;
+					m_velocity = m_velocity + Physics.gravity * deltaTime;
 				}
 
-				m_velocity = v * Mathf.Clamp01(1f - m_drag * deltaTime);
-				impactVelocity = m_velocity;
 				for (int axis = 0; axis < 3; axis++)
 				{
-					MoveAlong(axis, Get(m_velocity, axis) * deltaTime, own, ownBounds, others, otherBounds);
+					MoveAlong(axis, m_velocity[axis] * deltaTime, own, ownBounds, others, otherBounds);
 				}
 			}
 
-			m_force = Vector3.zero;
 			List<Collider[]> touching = new List<Collider[]>();
 			for (int i = 0; i < own.Count; i++)
 			{
@@ -134,7 +105,7 @@ namespace UnityEngine
 				}
 			}
 
-			Physics.UpdateContacts(this, touching, impactVelocity);
+			Physics.UpdateContacts(this, touching);
 		}
 
 		/// <summary>
@@ -180,7 +151,7 @@ namespace UnityEngine
 
 					// Only a collider ahead (or touching) stops the move; one already overlapped lets
 					// the body move out.
-					float gap = delta > 0f ? Get(theirs.min, axis) - Get(mine.max, axis) : Get(mine.min, axis) - Get(theirs.max, axis);
+					float gap = delta > 0f ? theirs.min[axis] - mine.max[axis] : mine.min[axis] - theirs.max[axis];
 					if (gap < -Physics.kContactTolerance)
 					{
 						continue;
@@ -193,7 +164,8 @@ namespace UnityEngine
 
 			if (allowed != 0f)
 			{
-				Vector3 shift = Set(Vector3.zero, axis, allowed);
+				Vector3 shift = Vector3.zero;
+				shift[axis] = allowed;
 				transform.position = transform.position + shift;
 				for (int i = 0; i < ownBounds.Count; i++)
 				{
@@ -205,7 +177,7 @@ namespace UnityEngine
 
 			if (allowed != delta)
 			{
-				m_velocity = Set(m_velocity, axis, 0f);
+				m_velocity[axis] = 0f;
 			}
 		}
 
@@ -215,8 +187,8 @@ namespace UnityEngine
 		/// </summary>
 		private static bool Across(Bounds a, Bounds b, int axis)
 		{
-			float overlap = Mathf.Min(Get(a.max, axis), Get(b.max, axis)) - Mathf.Max(Get(a.min, axis), Get(b.min, axis));
-			float thinnest = Mathf.Min(Get(a.size, axis), Get(b.size, axis));
+			float overlap = Mathf.Min(a.max[axis], b.max[axis]) - Mathf.Max(a.min[axis], b.min[axis]);
+			float thinnest = Mathf.Min(a.size[axis], b.size[axis]);
 			if (thinnest <= 2f * Physics.kContactTolerance)
 			{
 				return overlap >= 0f;
@@ -232,7 +204,7 @@ namespace UnityEngine
 		{
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float overlap = Mathf.Min(Get(a.max, axis), Get(b.max, axis)) - Mathf.Max(Get(a.min, axis), Get(b.min, axis));
+				float overlap = Mathf.Min(a.max[axis], b.max[axis]) - Mathf.Max(a.min[axis], b.min[axis]);
 				if (overlap < -Physics.kContactTolerance)
 				{
 					return false;
@@ -242,121 +214,26 @@ namespace UnityEngine
 			return true;
 		}
 
-		private static float Get(Vector3 v, int axis)
-		{
-			return axis == 0 ? v.x : (axis == 1 ? v.y : v.z);
-		}
-
-		private static Vector3 Set(Vector3 v, int axis, float value)
-		{
-			if (axis == 0)
-			{
-				v.x = value;
-			}
-			else if (axis == 1)
-			{
-				v.y = value;
-			}
-			else
-			{
-				v.z = value;
-			}
-
-			return v;
-		}
-
 		#endregion
 	}
 
 	/// <summary>
-	/// One point where two colliders meet.
-	/// </summary>
-	public struct ContactPoint
-	{
-		private Vector3 m_Point;
-		private Vector3 m_Normal;
-		private Collider m_ThisCollider;
-		private Collider m_OtherCollider;
-
-		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
-		{
-			m_Point = point;
-			m_Normal = normal;
-			m_ThisCollider = thisCollider;
-			m_OtherCollider = otherCollider;
-		}
-
-		public Vector3 point
-		{
-			get { return m_Point; }
-		}
-
-		/// <summary>Points from the other collider toward this one.</summary>
-		public Vector3 normal
-		{
-			get { return m_Normal; }
-		}
-
-		public Collider thisCollider
-		{
-			get { return m_ThisCollider; }
-		}
-
-		public Collider otherCollider
-		{
-			get { return m_OtherCollider; }
-		}
-	}
-
-	/// <summary>
-	/// A contact as the receiving object sees it: collider is the other one. OnCollisionExit
-	/// carries no contact points.
+	/// A contact as the receiving object sees it: the other collider's object, or its rigidbody's
+	/// when it has one.
 	/// </summary>
 	public class Collision
 	{
-		private Collider m_collider;
-		private Rigidbody m_rigidbody;
-		private Vector3 m_relativeVelocity;
-		private ContactPoint[] m_contacts;
+		private GameObject m_gameObject;
 
-		internal Collision(Collider other, Vector3 relativeVelocity, ContactPoint[] contacts)
+		internal Collision(Collider other)
 		{
-			m_collider = other;
-			m_rigidbody = other.attachedRigidbody;
-			m_relativeVelocity = relativeVelocity;
-			m_contacts = contacts;
+			Rigidbody body = other.attachedRigidbody;
+			m_gameObject = body != null ? body.gameObject : other.gameObject;
 		}
 
-		public Collider collider
-		{
-			get { return m_collider; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return m_rigidbody; }
-		}
-
-		/// <summary>The other's rigidbody's object when it has one, else the collider's.</summary>
 		public GameObject gameObject
 		{
-			get { return m_rigidbody != null ? m_rigidbody.gameObject : m_collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return m_rigidbody != null ? m_rigidbody.transform : m_collider.transform; }
-		}
-
-		/// <summary>The other's velocity less this one's.</summary>
-		public Vector3 relativeVelocity
-		{
-			get { return m_relativeVelocity; }
-		}
-
-		public ContactPoint[] contacts
-		{
-			get { return m_contacts; }
+			get { return m_gameObject; }
 		}
 	}
 }

@@ -109,6 +109,23 @@ namespace UnityEngine
 			return Quaternion.Inverse(rotation) * direction;
 		}
 
+		/// <summary>
+		/// The axis-aligned world box around the eight corners of a box in this transform's space.
+		/// </summary>
+		internal Bounds TransformBounds(Bounds local)
+		{
+			Vector3 lo = local.min;
+			Vector3 hi = local.max;
+			Bounds world = new Bounds(TransformPoint(lo), Vector3.zero);
+			for (int corner = 1; corner < 8; corner++)
+			{
+				Vector3 point = new Vector3((corner & 1) != 0 ? hi.x : lo.x, (corner & 2) != 0 ? hi.y : lo.y, (corner & 4) != 0 ? hi.z : lo.z);
+				world.Encapsulate(TransformPoint(point));
+			}
+
+			return world;
+		}
+
 		private static float Divide(float value, float scale)
 		{
 			return scale == 0f ? 0f : value / scale;

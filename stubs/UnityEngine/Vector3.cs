@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine), which cannot be had here: the maths types the game's scripts use.
+using System;
 using System.Globalization;
 
 namespace UnityEngine
@@ -63,6 +64,31 @@ namespace UnityEngine
 		public static Vector3 left
 		{
 			get { return new Vector3(-1f, 0f, 0f); }
+		}
+
+		/// <summary>x, y or z by index 0, 1 or 2.</summary>
+		public float this[int index]
+		{
+			get
+			{
+				switch (index)
+				{
+					case 0: return x;
+					case 1: return y;
+					case 2: return z;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
+			set
+			{
+				switch (index)
+				{
+					case 0: x = value; break;
+					case 1: y = value; break;
+					case 2: z = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
 		}
 
 		public float magnitude
