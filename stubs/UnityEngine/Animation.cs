@@ -769,11 +769,7 @@ namespace UnityEngine
 					continue;
 				}
 
-				object result = Lifecycle.Call(method, script, arguments);
-				if (result is IEnumerator)
-				{
-					script.StartCoroutine((IEnumerator)result);
-				}
+				Lifecycle.Run(method, script, arguments);
 			}
 		}
 

@@ -99,19 +99,9 @@ namespace UnityEngine
 			return m_gameObject.GetComponent(type);
 		}
 
-		public Component GetComponent(string type)
-		{
-			return m_gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			return m_gameObject.GetComponents<T>();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return m_gameObject.GetComponents(type);
 		}
 
 		public T GetComponentInChildren<T>() where T : Component
@@ -154,11 +144,6 @@ namespace UnityEngine
 			m_gameObject.SendMessage(methodName, value, options);
 		}
 
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			m_gameObject.SendMessageUpwards(methodName, value, options);
-		}
-
 		public void BroadcastMessage(string methodName)
 		{
 			m_gameObject.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -194,6 +179,9 @@ namespace UnityEngine
 			if (!m_awake && m_gameObject.active)
 			{
 				m_awake = true;
+				// The engine's components that are not Behaviours have no Start: once awake they
+				// take the frame's messages.
+				m_started = !(this is Behaviour);
 				Lifecycle.Invoke(this, "Awake");
 			}
 
@@ -226,7 +214,7 @@ namespace UnityEngine
 				Lifecycle.Invoke(this, "OnDestroy");
 			}
 
-			EngineHost.StopCoroutines(this, null);
+			EngineHost.StopCoroutines(this);
 			if (m_gameObject != null)
 			{
 				m_gameObject.m_components.Remove(this);
@@ -335,46 +323,18 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartCoroutine(routine, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo method = Lifecycle.Find(GetType(), methodName, value != null ? 1 : 0);
-			if (method == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-
-			IEnumerator routine = (IEnumerator)method.Invoke(this, value != null ? new object[] { value } : new object[0]);
-			return StartCoroutine(routine, methodName);
-		}
-
-		private Coroutine StartCoroutine(IEnumerator routine, string methodName)
-		{
 			if (!gameObject.active)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
 
-			return EngineHost.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			EngineHost.StopCoroutines(this, methodName);
+			return EngineHost.StartCoroutine(this, routine);
 		}
 
 		public void StopAllCoroutines()
 		{
-			EngineHost.StopCoroutines(this, null);
+			EngineHost.StopCoroutines(this);
 		}
 	}
 
@@ -388,7 +348,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_routine;
-		internal string m_methodName;
 		internal bool m_done;
 		internal int m_frame;
 		internal float m_resumeTime;
@@ -420,13 +379,22 @@ namespace UnityEngine
 	/// </summary>
 	internal static class Lifecycle
 	{
-		private static Dictionary<string, MethodInfo> s_cache = new Dictionary<string, MethodInfo>();
+		// Per type, per number of parameters allowed (0 or 1), the method found under each name
+		// (null when there is none).
+		private static Dictionary<Type, Dictionary<string, MethodInfo>[]> s_cache = new Dictionary<Type, Dictionary<string, MethodInfo>[]>();
 
 		internal static MethodInfo Find(Type type, string name, int maxParameters)
 		{
-			string key = type.FullName + ":" + name + ":" + maxParameters;
+			Dictionary<string, MethodInfo>[] byParameters;
+			if (!s_cache.TryGetValue(type, out byParameters))
+			{
+				byParameters = new Dictionary<string, MethodInfo>[] { new Dictionary<string, MethodInfo>(), new Dictionary<string, MethodInfo>() };
+				s_cache.Add(type, byParameters);
+			}
+
+			Dictionary<string, MethodInfo> byName = byParameters[maxParameters];
 			MethodInfo found;
-			if (s_cache.TryGetValue(key, out found))
+			if (byName.TryGetValue(name, out found))
 			{
 				return found;
 			}
@@ -446,8 +414,47 @@ namespace UnityEngine
 				}
 			}
 
-			s_cache[key] = found;
+			byName[name] = found;
 			return found;
+		}
+
+		/// <summary>
+		/// Calls the message on the component if its type has it, passing the value to a method
+		/// that takes one parameter (a value type's default for null) and nothing to one that takes
+		/// none; false when there is no such method.
+		/// </summary>
+		internal static bool Send(Component target, string name, int maxParameters, object value)
+		{
+			MethodInfo method = Find(target.GetType(), name, maxParameters);
+			if (method == null)
+			{
+				return false;
+			}
+
+			object[] arguments = new object[0];
+			ParameterInfo[] parameters = method.GetParameters();
+			if (parameters.Length == 1)
+			{
+				Type parameterType = parameters[0].ParameterType;
+				arguments = new object[] { value == null && parameterType.IsValueType ? Activator.CreateInstance(parameterType) : value };
+			}
+
+			Run(method, target, arguments);
+			return true;
+		}
+
+		/// <summary>
+		/// Calls the method; an IEnumerator it returns runs as the script's coroutine, as Unity runs
+		/// a Start or a message written as one.
+		/// </summary>
+		internal static void Run(MethodInfo method, Component target, object[] arguments)
+		{
+			object result = Call(method, target, arguments);
+			MonoBehaviour script = target as MonoBehaviour;
+			if (result is IEnumerator && script != null)
+			{
+				script.StartCoroutine((IEnumerator)result);
+			}
 		}
 
 		/// <summary>

@@ -101,14 +101,10 @@ namespace UnityEngine
 			BeginInputFrame();
 			foreach (Component component in s_components.ToArray())
 			{
-				if (!component.m_started && component.m_awake && component.Running && component is Behaviour && !component.m_destroyed)
+				if (!component.m_started && component.m_awake && component.Running && !component.m_destroyed)
 				{
 					component.m_started = true;
-					object result = Lifecycle.Invoke(component, "Start");
-					if (result is IEnumerator && component is MonoBehaviour)
-					{
-						((MonoBehaviour)component).StartCoroutine((IEnumerator)result);
-					}
+					Lifecycle.Send(component, "Start", 0, null);
 				}
 			}
 
@@ -150,10 +146,6 @@ namespace UnityEngine
 				{
 					Lifecycle.Invoke(component, message);
 				}
-				else if (!(component is Behaviour) && component.m_awake && component.Running && !component.m_destroyed)
-				{
-					Lifecycle.Invoke(component, message);
-				}
 			}
 		}
 
@@ -161,22 +153,21 @@ namespace UnityEngine
 
 		#region Coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine coroutine = new Coroutine();
 			coroutine.m_owner = owner;
 			coroutine.m_routine = routine;
-			coroutine.m_methodName = methodName;
 			s_coroutines.Add(coroutine);
 			Advance(coroutine);
 			return coroutine;
 		}
 
-		internal static void StopCoroutines(Component owner, string methodName)
+		internal static void StopCoroutines(Component owner)
 		{
 			foreach (Coroutine coroutine in s_coroutines.ToArray())
 			{
-				if (coroutine.m_owner == (object)owner && (methodName == null || coroutine.m_methodName == methodName))
+				if (coroutine.m_owner == (object)owner)
 				{
 					Finish(coroutine);
 				}
@@ -253,7 +244,9 @@ namespace UnityEngine
 					continue;
 				}
 
-				if (!coroutine.m_owner || !coroutine.m_owner.gameObject.active)
+				// A coroutine of an object that goes inactive is stopped then (GameObject.active); one
+				// started on its owner while the owner was being destroyed is ended here.
+				if (!coroutine.m_owner)
 				{
 					Finish(coroutine);
 					continue;
@@ -382,11 +375,7 @@ namespace UnityEngine
 			{
 				if (component is MonoBehaviour && component.m_awake && !component.m_destroyed)
 				{
-					MethodInfo method = Lifecycle.Find(component.GetType(), "OnLevelWasLoaded", 1);
-					if (method != null)
-					{
-						Lifecycle.Call(method, component, method.GetParameters().Length == 1 ? new object[] { Application.s_loadedLevel } : new object[0]);
-					}
+					Lifecycle.Send(component, "OnLevelWasLoaded", 1, Application.s_loadedLevel);
 				}
 			}
 		}

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine), which cannot be had here: game objects, their components and messages.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -60,7 +58,7 @@ namespace UnityEngine
 					else
 					{
 						component.Sleep();
-						EngineHost.StopCoroutines(component, null);
+						EngineHost.StopCoroutines(component);
 					}
 				}
 			}
@@ -174,17 +172,13 @@ namespace UnityEngine
 
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			Attach(component);
+			component.Wake();
 			return component;
 		}
 
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(string className)
-		{
-			return AddComponent(FindType(className));
 		}
 
 		private void Attach(Component component)
@@ -197,7 +191,6 @@ namespace UnityEngine
 			}
 
 			EngineHost.s_components.Add(component);
-			component.Wake();
 		}
 
 		public T GetComponent<T>() where T : Component
@@ -221,36 +214,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component component in m_components)
-			{
-				if (component.GetType().Name == type && !component.m_destroyed)
-				{
-					return component;
-				}
-			}
-
-			return null;
-		}
-
+		/// <summary>
+		/// This object's components of the type, whether it is active or not.
+		/// </summary>
 		public T[] GetComponents<T>() where T : Component
 		{
-			List<T> found = new List<T>();
-			foreach (Component component in m_components)
-			{
-				if (component is T && !component.m_destroyed)
-				{
-					found.Add((T)component);
-				}
-			}
-
-			return found.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return (Component[])ToArray(Collect(type, false, false), type);
+			return (T[])ToArray(Collect(typeof(T), false, true), typeof(T));
 		}
 
 		public T GetComponentInChildren<T>() where T : Component
@@ -270,14 +239,7 @@ namespace UnityEngine
 		/// </summary>
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
-			List<Component> found = Collect(typeof(T), true, includeInactive);
-			T[] result = new T[found.Count];
-			for (int i = 0; i < found.Count; i++)
-			{
-				result[i] = (T)found[i];
-			}
-
-			return result;
+			return (T[])ToArray(Collect(typeof(T), true, includeInactive), typeof(T));
 		}
 
 		public Component[] GetComponentsInChildren(Type type)
@@ -321,25 +283,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		internal static Type FindType(string className)
-		{
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType(className);
-				if (type == null)
-				{
-					type = assembly.GetType("UnityEngine." + className);
-				}
-
-				if (type != null)
-				{
-					return type;
-				}
-			}
-
-			return null;
-		}
-
 		#endregion
 
 		#region Messages
@@ -369,20 +312,6 @@ namespace UnityEngine
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = m_transform; t != null; t = t.parent)
-			{
-				received |= t.gameObject.Deliver(methodName, value);
-			}
-
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 			}
 		}
 
@@ -430,29 +359,9 @@ namespace UnityEngine
 			bool received = false;
 			foreach (Component component in m_components.ToArray())
 			{
-				if (!(component is MonoBehaviour) || component.m_destroyed)
+				if (component is MonoBehaviour && !component.m_destroyed && Lifecycle.Send(component, methodName, 1, value))
 				{
-					continue;
-				}
-
-				MethodInfo method = Lifecycle.Find(component.GetType(), methodName, 1);
-				if (method == null)
-				{
-					continue;
-				}
-
-				received = true;
-				object[] arguments = new object[0];
-				if (method.GetParameters().Length == 1)
-				{
-					Type parameterType = method.GetParameters()[0].ParameterType;
-					arguments = new object[] { value == null && parameterType.IsValueType ? Activator.CreateInstance(parameterType) : value };
-				}
-
-				object result = Lifecycle.Call(method, component, arguments);
-				if (result is IEnumerator)
-				{
-					((MonoBehaviour)component).StartCoroutine((IEnumerator)result);
+					received = true;
 				}
 			}
 
@@ -578,14 +487,7 @@ namespace UnityEngine
 			foreach (Component component in m_components)
 			{
 				Component clone = component.CreateClone();
-				clone.m_gameObject = copy;
-				copy.m_components.Add(clone);
-				if (clone is Transform)
-				{
-					copy.m_transform = (Transform)clone;
-				}
-
-				EngineHost.s_components.Add(clone);
+				copy.Attach(clone);
 				map[component] = clone;
 			}
 

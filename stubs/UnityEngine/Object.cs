@@ -184,10 +184,11 @@ namespace UnityEngine
 
 		internal static Object[] FindAll(Type type, bool includeInactive)
 		{
+			// s_live holds no destroyed object, and nothing below changes it.
 			List<Object> found = new List<Object>();
-			foreach (Object o in s_live.ToArray())
+			foreach (Object o in s_live)
 			{
-				if (o.m_destroyed || !type.IsInstanceOfType(o))
+				if (!type.IsInstanceOfType(o))
 				{
 					continue;
 				}
