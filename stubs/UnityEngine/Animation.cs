@@ -12,7 +12,6 @@ namespace UnityEngine
 		Once = 1,
 		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
 		ClampForever = 8
 	}
 
@@ -155,12 +154,8 @@ namespace UnityEngine
 		private WrapMode m_wrapMode;
 		private float m_time;
 		private float m_speed = 1f;
-		// The fade length of the last CrossFade to this state (there is no blending here).
-		internal float m_fadeLength;
 		// Set when the state starts playing, so that events at its starting time fire too.
 		private bool m_fresh;
-		// PingPong: whether the state is on its way back.
-		private bool m_backward;
 
 		internal AnimationState(Animation animation, AnimationClip clip, string name)
 		{
@@ -202,11 +197,7 @@ namespace UnityEngine
 		public float time
 		{
 			get { return m_time; }
-			set
-			{
-				m_time = value;
-				m_backward = false;
-			}
+			set { m_time = value; }
 		}
 
 		public float normalizedTime
@@ -241,13 +232,11 @@ namespace UnityEngine
 		{
 			m_enabled = false;
 			m_time = 0f;
-			m_backward = false;
 		}
 
 		internal void Rewind()
 		{
 			m_time = 0f;
-			m_backward = false;
 			m_fresh = m_enabled;
 		}
 
@@ -263,25 +252,13 @@ namespace UnityEngine
 			bool fresh = m_fresh;
 			m_fresh = false;
 			WrapMode mode = m_wrapMode != WrapMode.Default ? m_wrapMode : m_animation.wrapMode;
-			if ((mode == WrapMode.Loop || mode == WrapMode.PingPong) && clipLength > 0f)
+			if (mode == WrapMode.Loop && clipLength > 0f)
 			{
-				bool pingPong = mode == WrapMode.PingPong;
-				// Time is followed unwrapped over one period (a back-and-forth for PingPong).
-				float period = pingPong ? 2f * clipLength : clipLength;
-				float from = pingPong && m_backward ? period - m_time : m_time;
+				// Time is followed unwrapped over one period.
+				float from = m_time;
 				float to = from + delta;
-				float wrapped = Mathf.Repeat(to, period);
-				if (pingPong)
-				{
-					m_backward = wrapped > clipLength;
-					m_time = m_backward ? period - wrapped : wrapped;
-				}
-				else
-				{
-					m_time = wrapped;
-				}
-
-				Collect(due, from, to, fresh, period, pingPong);
+				m_time = Mathf.Repeat(to, clipLength);
+				Collect(due, from, to, fresh, clipLength);
 			}
 			else
 			{
@@ -289,7 +266,7 @@ namespace UnityEngine
 				float to = from + delta;
 				bool ended = (delta > 0f && to >= clipLength) || (delta < 0f && to <= 0f);
 				to = Mathf.Clamp(to, 0f, clipLength);
-				if (mode == WrapMode.ClampForever || mode == WrapMode.Loop || mode == WrapMode.PingPong || !ended)
+				if (mode == WrapMode.ClampForever || mode == WrapMode.Loop || !ended)
 				{
 					// ClampForever stays at the end and keeps playing; so does a loop of no length.
 					m_time = to;
@@ -300,7 +277,7 @@ namespace UnityEngine
 					Stop();
 				}
 
-				Collect(due, from, to, fresh, 0f, false);
+				Collect(due, from, to, fresh, 0f);
 			}
 
 			return due;
@@ -315,10 +292,9 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The events whose time lies between from (included only when the state has just
-		/// started) and to; with a period, the events repeat every period (twice for PingPong:
-		/// on the way there and back).
+		/// started) and to; with a period, the events repeat every period.
 		/// </summary>
-		private void Collect(List<AnimationEvent> due, float from, float to, bool includeFrom, float period, bool pingPong)
+		private void Collect(List<AnimationEvent> due, float from, float to, bool includeFrom, float period)
 		{
 			if (m_clip == null || m_clip.m_events.Count == 0)
 			{
@@ -346,10 +322,6 @@ namespace UnityEngine
 				for (int k = first; k <= last; k++)
 				{
 					AddHit(hits, k * period + eventTime, animationEvent, from, to, includeFrom, forward);
-					if (pingPong && eventTime > 0f && eventTime < length)
-					{
-						AddHit(hits, k * period + period - eventTime, animationEvent, from, to, includeFrom, forward);
-					}
 				}
 			}
 
@@ -579,18 +551,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// There is no blending here: as Play, with the fade length noted on the state.
+		/// There is no blending here: as Play.
 		/// </summary>
 		public void CrossFade(string animation, float fadeLength, PlayMode mode)
 		{
-			AnimationState state = Find(animation);
-			if (state == null)
-			{
-				return;
-			}
-
-			state.m_fadeLength = fadeLength;
-			PlayState(state);
+			Play(animation, mode);
 		}
 
 		/// <summary>

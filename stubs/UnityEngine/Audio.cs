@@ -81,9 +81,6 @@ namespace UnityEngine
 		private float m_position;
 		private float m_since;
 		private List<OneShot> m_oneShots = new List<OneShot>();
-		// The clip PlayOneShot last played, and its volume scale.
-		internal AudioClip m_lastOneShotClip;
-		internal float m_lastOneShotVolumeScale;
 
 		public AudioClip clip
 		{
@@ -232,8 +229,6 @@ namespace UnityEngine
 			shot.m_clip = clip;
 			shot.m_volumeScale = volumeScale;
 			m_oneShots.Add(shot);
-			m_lastOneShotClip = clip;
-			m_lastOneShotVolumeScale = volumeScale;
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

@@ -193,28 +193,6 @@ namespace UnityEngine
 			return ViewportToWorld(ScreenToViewport(position));
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			double[] viewport = WorldToViewport(position);
-			return new Vector3((float)viewport[0], (float)viewport[1], (float)viewport[2]);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorld(new double[] { position.x, position.y, position.z });
-		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			double[] viewport = ScreenToViewport(position);
-			return new Vector3((float)viewport[0], (float)viewport[1], (float)viewport[2]);
-		}
-
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			return ViewportToScreen(new double[] { position.x, position.y, position.z });
-		}
-
 		/// <summary>
 		/// The ray from the near plane through the screen point: along forward for an orthographic
 		/// camera, away from the camera's position for a perspective one.

@@ -158,34 +158,9 @@ namespace UnityEngine
 		#region The player's requests
 
 		/// <summary>
-		/// Clicks the control of that name when it is next drawn enabled: a button returns true, a
-		/// toggle its flipped value.
-		/// </summary>
-		public static void QueueClick(string name)
-		{
-			Queue(GuiRequestKind.Click, name, 0f, null);
-		}
-
-		/// <summary>
-		/// Sets the slider of that name when it is next drawn enabled (kept within its range).
-		/// </summary>
-		public static void SetSlider(string name, float value)
-		{
-			Queue(GuiRequestKind.Slide, name, value, null);
-		}
-
-		/// <summary>
-		/// Types into the focused text field (GUI.SetNextControlName + GUI.FocusControl), else the
-		/// first text field drawn; '\b' removes the last character.
-		/// </summary>
-		public static void TypeText(string text)
-		{
-			Queue(GuiRequestKind.Type, null, 0f, text);
-		}
-
-		/// <summary>
-		/// QueueClick, then frames of 1/30 s until a control answered or 3 s of game time passed;
-		/// an unanswered click is dropped. Returns whether it was answered.
+		/// Clicks the control of that name when it is next drawn enabled (a button returns true, a
+		/// toggle its flipped value): frames of 1/30 s run until a control answered or 3 s of game
+		/// time passed; an unanswered click is dropped. Returns whether it was answered.
 		/// </summary>
 		public static bool ClickControl(string name)
 		{
@@ -193,7 +168,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// TypeText, then frames until a text field took it (at most 3 s of game time).
+		/// Types into the focused text field (GUI.SetNextControlName + GUI.FocusControl), else the
+		/// first text field drawn ('\b' removes the last character): frames run until a text field
+		/// took it (at most 3 s of game time).
 		/// </summary>
 		public static bool TypeInto(string text)
 		{
@@ -201,7 +178,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// SetSlider, then frames until the slider took it (at most 3 s of game time).
+		/// Sets the slider of that name when it is next drawn enabled (kept within its range):
+		/// frames run until the slider took it (at most 3 s of game time).
 		/// </summary>
 		public static bool SlideTo(string name, float value)
 		{
@@ -331,14 +309,13 @@ namespace UnityEngine
 		/// </summary>
 		static partial void BeginGUIFrame()
 		{
-			s_drawnControls = new List<GuiControl>();
-			s_controlNameCounts.Clear();
 			GUI.BeginFrame();
 			Event.current = Event.FromKeys(Input.s_keyDownThisFrame, Input.s_keyUpThisFrame);
 		}
 
 		/// <summary>
-		/// The frame's controls become the record; outside OnGUI there is no event, as in Unity.
+		/// The frame's controls become the record and the next frame's record starts empty;
+		/// outside OnGUI there is no event, as in Unity.
 		/// </summary>
 		static partial void EndGUIFrame()
 		{

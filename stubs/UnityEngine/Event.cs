@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		private EventType m_type = EventType.Repaint;
 		private KeyCode m_keyCode = KeyCode.None;
-		private char m_character;
 
 		public Event()
 		{
@@ -51,15 +50,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The character typed, on a KeyDown event of a key that types one; '\0' otherwise.
-		/// </summary>
-		public char character
-		{
-			get { return m_character; }
-			set { m_character = value; }
-		}
-
-		/// <summary>
 		/// Marks the event as handled: the controls and scripts after this one see a Used event.
 		/// </summary>
 		public void Use()
@@ -77,7 +67,6 @@ namespace UnityEngine
 			{
 				e.m_type = EventType.KeyDown;
 				e.m_keyCode = down;
-				e.m_character = CharacterOf(down);
 			}
 			else if (up != KeyCode.None)
 			{
@@ -86,20 +75,6 @@ namespace UnityEngine
 			}
 
 			return e;
-		}
-
-		/// <summary>
-		/// The character an unshifted key types: letters, digits and space.
-		/// </summary>
-		private static char CharacterOf(KeyCode key)
-		{
-			int code = (int)key;
-			if (key == KeyCode.Space || (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9) || (key >= KeyCode.A && key <= KeyCode.Z))
-			{
-				return (char)code;
-			}
-
-			return '\0';
 		}
 	}
 }

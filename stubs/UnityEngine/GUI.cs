@@ -410,10 +410,7 @@ namespace UnityEngine
 			if (s_openGroups.Count > 0)
 			{
 				Debug.LogError("GUI Error: You are pushing more GUIClips than you are popping. Make sure they are balanced.");
-				s_openGroups.Clear();
 			}
-
-			s_nextControlName = null;
 		}
 
 		internal static void Reset()

@@ -2,24 +2,12 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// A size request for a layout control. Nothing is laid out here, so options are only kept.
+	/// A size request for a layout control. Nothing is laid out here, so an option holds nothing.
 	/// </summary>
 	public sealed class GUILayoutOption
 	{
-		internal enum Kind
+		internal GUILayoutOption()
 		{
-			FixedWidth,
-			FixedHeight,
-			StretchWidth
-		}
-
-		internal Kind m_kind;
-		internal object m_value;
-
-		internal GUILayoutOption(Kind kind, object value)
-		{
-			m_kind = kind;
-			m_value = value;
 		}
 	}
 
@@ -145,17 +133,17 @@ namespace UnityEngine
 
 		public static GUILayoutOption Width(float width)
 		{
-			return new GUILayoutOption(GUILayoutOption.Kind.FixedWidth, width);
+			return new GUILayoutOption();
 		}
 
 		public static GUILayoutOption Height(float height)
 		{
-			return new GUILayoutOption(GUILayoutOption.Kind.FixedHeight, height);
+			return new GUILayoutOption();
 		}
 
 		public static GUILayoutOption ExpandWidth(bool expand)
 		{
-			return new GUILayoutOption(GUILayoutOption.Kind.StretchWidth, expand ? 1 : 0);
+			return new GUILayoutOption();
 		}
 
 		#endregion

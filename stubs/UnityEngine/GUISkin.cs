@@ -10,14 +10,21 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class GUISkin : ScriptableObject
 	{
-		private GUIStyle m_box = Named("box");
-		private GUIStyle m_label = Named("label");
-		private GUIStyle m_button = Named("button");
-		private GUIStyle m_toggle = Named("toggle");
-		private GUIStyle m_textField = Named("textfield");
-		private GUIStyle m_horizontalSlider = Named("horizontalslider");
-		private GUIStyle m_horizontalSliderThumb = Named("horizontalsliderthumb");
-		private GUIStyle m_window = Named("window");
+		private const int kBox = 0;
+		private const int kLabel = 1;
+		private const int kButton = 2;
+		private const int kToggle = 3;
+		private const int kTextField = 4;
+		private const int kHorizontalSlider = 5;
+		private const int kHorizontalSliderThumb = 6;
+		private const int kWindow = 7;
+
+		// The built-in styles, by the indexes above.
+		private GUIStyle[] m_builtInStyles = new GUIStyle[]
+		{
+			Named("box"), Named("label"), Named("button"), Named("toggle"), Named("textfield"),
+			Named("horizontalslider"), Named("horizontalsliderthumb"), Named("window")
+		};
 
 		// Styles asked for by a name the built-in ones do not have; names match ignoring case, as Unity's do.
 		private Dictionary<string, GUIStyle> m_customStyles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
@@ -28,50 +35,50 @@ namespace UnityEngine
 
 		public GUIStyle box
 		{
-			get { return m_box; }
-			set { m_box = value; }
+			get { return m_builtInStyles[kBox]; }
+			set { m_builtInStyles[kBox] = value; }
 		}
 
 		public GUIStyle label
 		{
-			get { return m_label; }
-			set { m_label = value; }
+			get { return m_builtInStyles[kLabel]; }
+			set { m_builtInStyles[kLabel] = value; }
 		}
 
 		public GUIStyle button
 		{
-			get { return m_button; }
-			set { m_button = value; }
+			get { return m_builtInStyles[kButton]; }
+			set { m_builtInStyles[kButton] = value; }
 		}
 
 		public GUIStyle toggle
 		{
-			get { return m_toggle; }
-			set { m_toggle = value; }
+			get { return m_builtInStyles[kToggle]; }
+			set { m_builtInStyles[kToggle] = value; }
 		}
 
 		public GUIStyle textField
 		{
-			get { return m_textField; }
-			set { m_textField = value; }
+			get { return m_builtInStyles[kTextField]; }
+			set { m_builtInStyles[kTextField] = value; }
 		}
 
 		public GUIStyle horizontalSlider
 		{
-			get { return m_horizontalSlider; }
-			set { m_horizontalSlider = value; }
+			get { return m_builtInStyles[kHorizontalSlider]; }
+			set { m_builtInStyles[kHorizontalSlider] = value; }
 		}
 
 		public GUIStyle horizontalSliderThumb
 		{
-			get { return m_horizontalSliderThumb; }
-			set { m_horizontalSliderThumb = value; }
+			get { return m_builtInStyles[kHorizontalSliderThumb]; }
+			set { m_builtInStyles[kHorizontalSliderThumb] = value; }
 		}
 
 		public GUIStyle window
 		{
-			get { return m_window; }
-			set { m_window = value; }
+			get { return m_builtInStyles[kWindow]; }
+			set { m_builtInStyles[kWindow] = value; }
 		}
 
 		/// <summary>
@@ -90,8 +97,7 @@ namespace UnityEngine
 				styleName = string.Empty;
 			}
 
-			GUIStyle[] builtIn = new GUIStyle[] { m_box, m_label, m_button, m_toggle, m_textField, m_horizontalSlider, m_horizontalSliderThumb, m_window };
-			foreach (GUIStyle style in builtIn)
+			foreach (GUIStyle style in m_builtInStyles)
 			{
 				if (style != null && string.Equals(style.name, styleName, StringComparison.OrdinalIgnoreCase))
 				{
@@ -115,14 +121,12 @@ namespace UnityEngine
 		internal override Object CloneObject()
 		{
 			GUISkin clone = (GUISkin)base.CloneObject();
-			clone.m_box = Copy(m_box);
-			clone.m_label = Copy(m_label);
-			clone.m_button = Copy(m_button);
-			clone.m_toggle = Copy(m_toggle);
-			clone.m_textField = Copy(m_textField);
-			clone.m_horizontalSlider = Copy(m_horizontalSlider);
-			clone.m_horizontalSliderThumb = Copy(m_horizontalSliderThumb);
-			clone.m_window = Copy(m_window);
+			clone.m_builtInStyles = new GUIStyle[m_builtInStyles.Length];
+			for (int i = 0; i < m_builtInStyles.Length; i++)
+			{
+				clone.m_builtInStyles[i] = Copy(m_builtInStyles[i]);
+			}
+
 			clone.m_customStyles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
 			foreach (KeyValuePair<string, GUIStyle> pair in m_customStyles)
 			{

@@ -5,8 +5,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// The state of the mouse and keyboard in the current frame, fed by the host (EngineHost.MoveMouse,
-	/// PressMouse, ReleaseMouse, PressKey). A "Down" or "Up" query is true only in the frame that
-	/// change took effect. There is no touch screen.
+	/// PressMouse, ReleaseMouse, PressKey). A "Down" query is true only in the frame that change
+	/// took effect. There is no touch screen.
 	/// </summary>
 	public sealed class Input
 	{
@@ -21,7 +21,6 @@ namespace UnityEngine
 		private static Vector3 s_mousePosition = Vector3.zero;
 		private static bool[] s_buttons = new bool[kMouseButtons];
 		private static int s_buttonDownThisFrame = -1;
-		private static int s_buttonUpThisFrame = -1;
 		private static List<KeyCode> s_keysHeld = new List<KeyCode>();
 		private static bool s_multiTouchEnabled = true;
 
@@ -31,32 +30,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition
 		{
 			get { return s_mousePosition; }
-		}
-
-		public static bool anyKey
-		{
-			get
-			{
-				if (s_keysHeld.Count > 0)
-				{
-					return true;
-				}
-
-				for (int i = 0; i < kMouseButtons; i++)
-				{
-					if (s_buttons[i])
-					{
-						return true;
-					}
-				}
-
-				return false;
-			}
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_keyDownThisFrame != KeyCode.None || s_buttonDownThisFrame >= 0; }
 		}
 
 		public static int touchCount
@@ -83,46 +56,6 @@ namespace UnityEngine
 			return button >= 0 && s_buttonDownThisFrame == button;
 		}
 
-		public static bool GetMouseButtonUp(int button)
-		{
-			return button >= 0 && s_buttonUpThisFrame == button;
-		}
-
-		#endregion
-
-		#region Keys
-
-		/// <summary>Whether the key is held; KeyCode.Mouse0 to Mouse2 answer for the mouse buttons.</summary>
-		public static bool GetKey(KeyCode key)
-		{
-			return s_keysHeld.Contains(key) || GetMouseButton(MouseButtonOf(key));
-		}
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return (key != KeyCode.None && s_keyDownThisFrame == key) || GetMouseButtonDown(MouseButtonOf(key));
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return (key != KeyCode.None && s_keyUpThisFrame == key) || GetMouseButtonUp(MouseButtonOf(key));
-		}
-
-		private static int MouseButtonOf(KeyCode key)
-		{
-			if (key == KeyCode.Mouse0)
-			{
-				return 0;
-			}
-
-			if (key == KeyCode.Mouse1)
-			{
-				return 1;
-			}
-
-			return key == KeyCode.Mouse2 ? 2 : -1;
-		}
-
 		#endregion
 
 		#region Engine side
@@ -135,7 +68,6 @@ namespace UnityEngine
 			s_keyDownThisFrame = KeyCode.None;
 			s_keyUpThisFrame = KeyCode.None;
 			s_buttonDownThisFrame = -1;
-			s_buttonUpThisFrame = -1;
 		}
 
 		internal static void SetMousePosition(Vector2 screenPoint)
@@ -157,10 +89,6 @@ namespace UnityEngine
 			if (down)
 			{
 				s_buttonDownThisFrame = button;
-			}
-			else
-			{
-				s_buttonUpThisFrame = button;
 			}
 
 			return true;

@@ -123,43 +123,9 @@ namespace UnityEngine
 			return a < b ? a : b;
 		}
 
-		public static float Min(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float result = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < result)
-				{
-					result = values[i];
-				}
-			}
-			return result;
-		}
-
 		public static int Min(int a, int b)
 		{
 			return a < b ? a : b;
-		}
-
-		public static int Min(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int result = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < result)
-				{
-					result = values[i];
-				}
-			}
-			return result;
 		}
 
 		public static float Max(float a, float b)
@@ -167,43 +133,9 @@ namespace UnityEngine
 			return a > b ? a : b;
 		}
 
-		public static float Max(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float result = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > result)
-				{
-					result = values[i];
-				}
-			}
-			return result;
-		}
-
 		public static int Max(int a, int b)
 		{
 			return a > b ? a : b;
-		}
-
-		public static int Max(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int result = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > result)
-				{
-					result = values[i];
-				}
-			}
-			return result;
 		}
 
 		public static float Clamp(float value, float min, float max)
@@ -254,12 +186,7 @@ namespace UnityEngine
 		/// <summary>Like Lerp, but goes the short way round when the values are angles in degrees.</summary>
 		public static float LerpAngle(float a, float b, float t)
 		{
-			float delta = Repeat(b - a, 360f);
-			if (delta > 180f)
-			{
-				delta -= 360f;
-			}
-			return a + delta * Clamp01(t);
+			return a + DeltaAngle(a, b) * Clamp01(t);
 		}
 
 		/// <summary>Where value lies between from and to, clamped to [0, 1]; 0 when from equals to.</summary>

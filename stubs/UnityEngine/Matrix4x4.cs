@@ -81,103 +81,25 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The inverse of this matrix; the zero matrix when it has none.</summary>
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				// Gauss-Jordan elimination with partial pivoting, in double precision
-				double[,] a = new double[4, 8];
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						a[r, c] = this[r, c];
-					}
-					a[r, r + 4] = 1.0;
-				}
-				for (int col = 0; col < 4; col++)
-				{
-					int pivot = col;
-					for (int r = col + 1; r < 4; r++)
-					{
-						if (Math.Abs(a[r, col]) > Math.Abs(a[pivot, col]))
-						{
-							pivot = r;
-						}
-					}
-					if (a[pivot, col] == 0.0)
-					{
-						return zero;
-					}
-					if (pivot != col)
-					{
-						for (int c = 0; c < 8; c++)
-						{
-							double swap = a[col, c];
-							a[col, c] = a[pivot, c];
-							a[pivot, c] = swap;
-						}
-					}
-					double scale = 1.0 / a[col, col];
-					for (int c = 0; c < 8; c++)
-					{
-						a[col, c] *= scale;
-					}
-					for (int r = 0; r < 4; r++)
-					{
-						if (r != col && a[r, col] != 0.0)
-						{
-							double factor = a[r, col];
-							for (int c = 0; c < 8; c++)
-							{
-								a[r, c] -= factor * a[col, c];
-							}
-						}
-					}
-				}
-				Matrix4x4 result = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						result[r, c] = (float)a[r, c + 4];
-					}
-				}
-				return result;
-			}
-		}
-
 		/// <summary>A matrix that scales by s, then rotates by q, then moves by pos.</summary>
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
-			float x2 = q.x * 2f;
-			float y2 = q.y * 2f;
-			float z2 = q.z * 2f;
-			float xx = q.x * x2;
-			float yy = q.y * y2;
-			float zz = q.z * z2;
-			float xy = q.x * y2;
-			float xz = q.x * z2;
-			float yz = q.y * z2;
-			float wx = q.w * x2;
-			float wy = q.w * y2;
-			float wz = q.w * z2;
+			// The first three columns are the scaled axes, rotated.
+			Matrix4x4 m = identity;
+			for (int column = 0; column < 3; column++)
+			{
+				Vector3 axis = Vector3.zero;
+				axis[column] = s[column];
+				Vector3 rotated = q * axis;
+				for (int row = 0; row < 3; row++)
+				{
+					m[row, column] = rotated[row];
+				}
+			}
 
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = (1f - (yy + zz)) * s.x;
-			m.m10 = (xy + wz) * s.x;
-			m.m20 = (xz - wy) * s.x;
-			m.m01 = (xy - wz) * s.y;
-			m.m11 = (1f - (xx + zz)) * s.y;
-			m.m21 = (yz + wx) * s.y;
-			m.m02 = (xz + wy) * s.z;
-			m.m12 = (yz - wx) * s.z;
-			m.m22 = (1f - (xx + yy)) * s.z;
 			m.m03 = pos.x;
 			m.m13 = pos.y;
 			m.m23 = pos.z;
-			m.m33 = 1f;
 			return m;
 		}
 
@@ -192,25 +114,6 @@ namespace UnityEngine
 				}
 			}
 			return result;
-		}
-
-		/// <summary>Transforms a position, with the projective divide.</summary>
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			float px = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float py = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float pz = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float pw = 1f / (m30 * v.x + m31 * v.y + m32 * v.z + m33);
-			return new Vector3(px * pw, py * pw, pz * pw);
-		}
-
-		/// <summary>Transforms a position by the matrix's rotation, scale and translation only.</summary>
-		public Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
 		}
 
 		/// <summary>Transforms a direction: no translation.</summary>

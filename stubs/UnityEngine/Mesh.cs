@@ -90,12 +90,9 @@ namespace UnityEngine
 				}
 				else if (!m_ownsMesh)
 				{
-					Mesh instance = new Mesh();
+					// The copy may share the arrays: a mesh never changes them, only replaces them.
+					Mesh instance = (Mesh)m_mesh.CloneObject();
 					instance.name = m_mesh.name + " Instance";
-					instance.vertices = m_mesh.vertices;
-					instance.uv = m_mesh.uv;
-					instance.triangles = m_mesh.triangles;
-					instance.bounds = m_mesh.bounds;
 					m_mesh = instance;
 					m_ownsMesh = true;
 				}
