@@ -6,27 +6,21 @@ public static class BFGLib
 {
 	public static void ShowMoreGames()
 	{
-		Ask("BFGLib.ShowMoreGames");
+		EngineHost.Request("BFGLib.ShowMoreGames");
 	}
 
 	public static void ShowSupport()
 	{
-		Ask("BFGLib.ShowSupport");
+		EngineHost.Request("BFGLib.ShowSupport");
 	}
 
 	public static void SendFriendTell()
 	{
-		Ask("BFGLib.SendFriendTell");
+		EngineHost.Request("BFGLib.SendFriendTell");
 	}
 
 	public static void FlurryEvent(string eventName)
 	{
-		Ask("BFGLib.FlurryEvent " + eventName);
-	}
-
-	private static void Ask(string request)
-	{
-		EngineHost.Requests.Add(request);
-		Debug.Log(request);
+		EngineHost.Request("BFGLib.FlurryEvent " + eventName);
 	}
 }

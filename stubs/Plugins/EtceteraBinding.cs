@@ -6,8 +6,6 @@ public static class EtceteraBinding
 {
 	public static void showAlertWithTitleMessageAndButton(string title, string message, string buttonTitle)
 	{
-		string request = "EtceteraBinding.showAlert " + title + " | " + message + " | " + buttonTitle;
-		EngineHost.Requests.Add(request);
-		Debug.Log(request);
+		EngineHost.Request("EtceteraBinding.showAlert " + title + " | " + message + " | " + buttonTitle);
 	}
 }

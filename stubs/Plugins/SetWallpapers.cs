@@ -7,8 +7,6 @@ public static class SetWallpapers
 {
 	public static void Set(string fileName)
 	{
-		string request = "SetWallpapers.Set " + fileName;
-		EngineHost.Requests.Add(request);
-		Debug.Log(request);
+		EngineHost.Request("SetWallpapers.Set " + fileName);
 	}
 }

@@ -386,6 +386,15 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
+		/// <summary>
+		/// What a plug-in stand-in was asked: recorded in Requests and logged.
+		/// </summary>
+		public static void Request(string line)
+		{
+			Requests.Add(line);
+			Debug.Log(line);
+		}
+
 		#endregion
 
 		#region Fields
