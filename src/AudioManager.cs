@@ -97,7 +97,7 @@ public class AudioManager : MonoBehaviour
 			return null;
 		}
 
-		return PlaySFX(randomClips[Random.Range(0, randomClips.Length)], ambient, false);
+		return PlaySFX(randomClips[Randomx.Index(randomClips.Length)], ambient, false);
 	}
 
 	/// <summary>

@@ -10,8 +10,7 @@ public static class Mathfx
 	/// </summary>
 	public static float NormalizeAngle360(float angle)
 	{
-		angle %= 360f;
-		return angle < 0f ? angle + 360f : angle;
+		return Mathf.Repeat(angle, 360f);
 	}
 
 	/// <summary>
@@ -19,8 +18,7 @@ public static class Mathfx
 	/// </summary>
 	public static float SmoothStep01(float t)
 	{
-		t = Mathf.Clamp01(t);
-		return t * t * (3f - 2f * t);
+		return Mathf.SmoothStep(0f, 1f, t);
 	}
 
 	public static Rect Lerp(Rect from, Rect to, float t)

@@ -26,7 +26,7 @@ public class PopupMessageDisplay : MonoBehaviour
 		if (s_message != null && Time.time - s_shownAt < m_showTime)
 		{
 			GUI.matrix = Screenx.AdjustedMatrix;
-			GUI.Box(new Rect(312f, 334f, 400f, 100f), LocalText.Get(s_message.key));
+			GUI.Box(SystemGUI.CenteredRectFromSize(new Vector2(400f, 100f)), LocalText.Get(s_message.key));
 		}
 	}
 }

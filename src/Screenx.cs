@@ -42,12 +42,8 @@ public static class Screenx
 	{
 		get
 		{
+			// Not letterboxed, the two ratios are equal and the offset is zero.
 			Vector2 ratio = ResolutionRatio;
-			if (!ScreenLetterboxed)
-			{
-				return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(ratio.x, ratio.y, 1f));
-			}
-
 			float scale = Mathf.Min(ratio.x, ratio.y);
 			Vector3 offset = new Vector3((Screen.width - kNormalWidth * scale) / 2f, (Screen.height - kNormalHeight * scale) / 2f, 0f);
 			return Matrix4x4.TRS(offset, Quaternion.identity, new Vector3(scale, scale, 1f));
