@@ -217,24 +217,33 @@ public class InventoryDisplay : MonoBehaviour
 	/// </summary>
 	private Transform SlotFor(InventoryItem item)
 	{
-		int slot = 0;
-		foreach (InventoryItem other in m_items)
+		return m_slots[Mathf.Min(BarItems(item).Count, m_slots.Length - 1)].transform;
+	}
+
+	#endregion
+
+	/// <summary>
+	/// The items the slots show, in order: every item in the bar, or, given an item, those before
+	/// it.
+	/// </summary>
+	private List<InventoryItem> BarItems(InventoryItem before)
+	{
+		List<InventoryItem> items = new List<InventoryItem>();
+		foreach (InventoryItem item in m_items)
 		{
-			if (other == item)
+			if (before != null && item == before)
 			{
 				break;
 			}
 
-			if (InBar(other))
+			if (InBar(item))
 			{
-				slot++;
+				items.Add(item);
 			}
 		}
 
-		return m_slots[Mathf.Min(slot, m_slots.Length - 1)].transform;
+		return items;
 	}
-
-	#endregion
 
 	/// <summary>
 	/// Owned (a piece of it is, and has arrived) and not used.
@@ -264,18 +273,10 @@ public class InventoryDisplay : MonoBehaviour
 
 	protected void Update()
 	{
-		int slot = 0;
-		foreach (InventoryItem item in m_items)
+		List<InventoryItem> shown = s_hidden || !GameGUIManager.Visible ? new List<InventoryItem>() : BarItems(null);
+		for (int slot = 0; slot < m_slots.Length; slot++)
 		{
-			if (slot < m_slots.Length && !s_hidden && GameGUIManager.Visible && InBar(item))
-			{
-				m_slots[slot++].Item = item;
-			}
-		}
-
-		for (; slot < m_slots.Length; slot++)
-		{
-			m_slots[slot].Item = null;
+			m_slots[slot].Item = slot < shown.Count ? shown[slot] : null;
 		}
 	}
 
@@ -307,7 +308,12 @@ public class InventoryDisplay : MonoBehaviour
 		s_usedSelectedItem = false;
 		if (m_selectedItem)
 		{
-			m_selectedItem.SetSpriteUV(s_currentlySelectedItem != null ? s_currentlySelectedItem.m_icon : null);
+			SpriteUV icon = s_currentlySelectedItem != null ? s_currentlySelectedItem.m_icon : null;
+			if (m_selectedItem.GetSpriteUV() != icon)
+			{
+				m_selectedItem.SetSpriteUV(icon);
+			}
+
 			Vector2 at = HybridInput.LastInputPosition;
 			m_selectedItem.transform.position = new Vector3(at.x, at.y, m_selectedItem.transform.position.z);
 		}
