@@ -13,10 +13,12 @@ public class Subtitles : MonoBehaviour
 	private static SubtitledAudio s_audio;
 	private static AudioSource s_voice;
 	private static float s_startTime;
+	// How long the playing clip and its lines last, counted when it starts.
+	private static float s_length;
 
 	public static bool IsPlaying
 	{
-		get { return s_audio != null && Time.time - s_startTime < Length(s_audio); }
+		get { return s_audio != null && Time.time - s_startTime < s_length; }
 	}
 
 	/// <summary>
@@ -27,6 +29,7 @@ public class Subtitles : MonoBehaviour
 		HaltSubtitle();
 		s_audio = audio;
 		s_startTime = Time.time;
+		s_length = audio != null ? Length(audio) : 0f;
 		if (audio != null && audio.clip != null)
 		{
 			s_voice = AudioManager.PlayVoice(audio.clip);
