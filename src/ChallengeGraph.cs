@@ -17,15 +17,8 @@ public static class ChallengeGraph
 	/// </summary>
 	public static ChallengeNode GetChallenge()
 	{
-		foreach (ChallengeNode node in Challenges)
-		{
-			if (IsOpen(node))
-			{
-				return node;
-			}
-		}
-
-		return s_noChallenge;
+		ChallengeNode node = FirstOpen(false, null);
+		return node != null ? node : s_noChallenge;
 	}
 
 	/// <summary>
@@ -33,9 +26,17 @@ public static class ChallengeGraph
 	/// </summary>
 	public static ChallengeNode GetChallengeForLocation(string location)
 	{
+		return FirstOpen(true, location);
+	}
+
+	/// <summary>
+	/// The first open challenge, anywhere or only at the location; null if there is none.
+	/// </summary>
+	private static ChallengeNode FirstOpen(bool atLocation, string location)
+	{
 		foreach (ChallengeNode node in Challenges)
 		{
-			if (node.Location == location && IsOpen(node))
+			if ((!atLocation || node.Location == location) && IsOpen(node))
 			{
 				return node;
 			}

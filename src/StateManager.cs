@@ -42,8 +42,7 @@ public static class StateManager
 		/// </summary>
 		public void LoadFromStrings(string[] strings)
 		{
-			s_loading = true;
-			try
+			WhileLoading(delegate
 			{
 				s_saved.Clear();
 				ResetAll();
@@ -64,11 +63,7 @@ public static class StateManager
 				{
 					Restore(v);
 				}
-			}
-			finally
-			{
-				s_loading = false;
-			}
+			});
 		}
 	}
 
@@ -105,15 +100,7 @@ public static class StateManager
 		if (!s_variables.Contains(v))
 		{
 			s_variables.Add(v);
-			s_loading = true;
-			try
-			{
-				Restore(v);
-			}
-			finally
-			{
-				s_loading = false;
-			}
+			WhileLoading(delegate { Restore(v); });
 		}
 	}
 
@@ -192,6 +179,22 @@ public static class StateManager
 			{
 				l.OnStateChange();
 			}
+		}
+	}
+
+	/// <summary>
+	/// Does the work with Loading true, false again afterwards even if the work throws.
+	/// </summary>
+	private static void WhileLoading(System.Action work)
+	{
+		s_loading = true;
+		try
+		{
+			work();
+		}
+		finally
+		{
+			s_loading = false;
 		}
 	}
 
