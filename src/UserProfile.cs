@@ -131,6 +131,8 @@ public class UserProfile
 			return new string[0];
 		}
 
+		// Not File.ReadAllLines: it follows a UTF-16 or UTF-32 byte-order mark past the strict
+		// decoder, so a damaged file starting with one would pass.
 		try
 		{
 			string text = s_strictText.GetString(File.ReadAllBytes(file)).Replace("\r", string.Empty);
