@@ -18,8 +18,7 @@ public static class Program
 		string data = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HiddenObjectGame");
 		EngineHost.Reset(data);
 		EngineHost.EchoLog = false;
-		TitleScene.Register();
-		Application.LoadLevel(TitleScene.kName);
+		TitleScene.Load();
 		EngineHost.RunSeconds(2f);
 		Print();
 

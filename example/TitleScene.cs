@@ -21,9 +21,13 @@ public static class TitleScene
 	private static OptionBool s_fullVersionOption;
 	private static ScriptableRect s_menuArea;
 
-	public static void Register()
+	/// <summary>
+	/// Registers the scene and asks for it, as the player does at start; it loads at the frame's end.
+	/// </summary>
+	public static void Load()
 	{
 		EngineHost.RegisterScene(kName, Build);
+		Application.LoadLevel(kName);
 	}
 
 	/// <summary>

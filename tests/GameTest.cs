@@ -211,6 +211,29 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// Moves the mouse over a world point (through Camera.main) and runs that many seconds.
+	/// </summary>
+	protected static void MoveMouseTo(Vector3 world, float seconds)
+	{
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(world));
+		EngineHost.RunSeconds(seconds);
+	}
+
+	/// <summary>
+	/// The clip and time last posed on the object's animation, or null.
+	/// </summary>
+	protected static string Posed(Component c)
+	{
+		object clip = EngineHost.GetField(c.animation, "m_sampledClip");
+		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(c.animation, "m_sampledTime");
+	}
+
+	protected static void NoErrors()
+	{
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	/// <summary>
 	/// A game scene's camera, standing behind its zoom-ups and seeing the layers outside them, and
 	/// its HUD (difficulty, hint meter, lockout) with the minigame skip button at skip.
 	/// </summary>
@@ -263,9 +286,27 @@ public abstract class GameTest : IDisposable
 
 	protected void StartTitle()
 	{
-		TitleScene.Register();
-		Application.LoadLevel(TitleScene.kName);
+		TitleScene.Load();
 		EngineHost.RunSeconds(2f);
+	}
+
+	/// <summary>
+	/// The title scene with a new profile of that name, the first.
+	/// </summary>
+	protected void StartWithProfile(string name)
+	{
+		StartTitle();
+		CreateProfile(name);
+	}
+
+	/// <summary>
+	/// Another profile of that name, through the profiles menu.
+	/// </summary>
+	protected void AddProfile(string name)
+	{
+		Click("MainMenu_ProfilesButton");
+		Click("Profiles_ProfileButton");
+		CreateProfile(name);
 	}
 
 	/// <summary>

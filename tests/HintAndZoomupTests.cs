@@ -172,7 +172,7 @@ public class HintAndZoomupTests : GameTest
 		Assert.False(ClockShows("Charged"));
 		Assert.Equal(1f, Alpha(m_head), 3);
 		Assert.Equal(mouth + new Vector3(0f, -10f, 0f), m_mouth.transform.position);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -223,7 +223,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -283,7 +283,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(0f, Alpha(m_help));
 		Assert.False(InventoryDisplay.Hidden);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -358,7 +358,7 @@ public class HintAndZoomupTests : GameTest
 		DifficultyManager.s_glintsEnabled = false;
 		EngineHost.RunSeconds(10f);
 		Assert.Equal(plays, Plays(glints[0]) + Plays(glints[1]));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	/// <summary>
@@ -420,7 +420,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Null(Zoomup.Current);
 		Assert.Equal(2, inside.m_messages.Count);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]

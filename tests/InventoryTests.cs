@@ -88,12 +88,10 @@ public class InventoryTests : GameTest
 		Assert.Equal(new string[] { "Key", "Gem", "Rope" }, new string[] { Shown(0), Shown(1), Shown(2) });
 		Assert.Equal(Layer.kIgnore, lockHole.layer);
 
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(Slot(2)));
-		EngineHost.RunSeconds(0.2f);
+		MoveMouseTo(Slot(2), 0.2f);
 		Assert.Equal("Rope", m_tab.m_tooltipTextMesh.Text);
 		EngineHost.ClickWorld(Slot(2));
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(40f, 100f, 0f)));
-		EngineHost.RunSeconds(0.2f);
+		MoveMouseTo(new Vector3(40f, 100f, 0f), 0.2f);
 		Assert.Same(rope, InventoryDisplay.CurrentlySelectedItem);
 		Assert.Same(rope.m_icon, m_bar.m_selectedItem.GetSpriteUV());
 		Assert.Equal(new Vector3(40f, 100f, -10f), m_bar.m_selectedItem.transform.position);
@@ -134,7 +132,7 @@ public class InventoryTests : GameTest
 		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
 		EngineHost.ClickWorld(Slot(2));
 		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -151,27 +149,22 @@ public class InventoryTests : GameTest
 			autoHide.MouseYHoverTop = -250f;
 			autoHide.m_animations = new SpriteAnimation[0];
 		});
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -330f, 0f)));
-		EngineHost.RunSeconds(1f);
+		MoveMouseTo(new Vector3(0f, -330f, 0f), 1f);
 		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
 
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
-		EngineHost.RunSeconds(1.5f);
+		MoveMouseTo(new Vector3(0f, -374f, 0f), 1.5f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
-		EngineHost.RunSeconds(0.3f);
+		MoveMouseTo(new Vector3(0f, 100f, 0f), 0.3f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
 
 		// Held down, a drag out of the bar keeps it up until the release.
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
-		EngineHost.RunSeconds(1.5f);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -300f, 0f)));
+		MoveMouseTo(new Vector3(0f, -374f, 0f), 1.5f);
+		MoveMouseTo(new Vector3(0f, -300f, 0f), 0f);
 		EngineHost.PressMouse(0);
 		EngineHost.RunSeconds(0.1f);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
-		EngineHost.RunSeconds(1.5f);
+		MoveMouseTo(new Vector3(0f, 100f, 0f), 1.5f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
 		EngineHost.ReleaseMouse(0);
 		EngineHost.RunSeconds(2f);
@@ -325,8 +318,7 @@ public class InventoryTests : GameTest
 	[Fact]
 	public void JournalPagesOpenNewestFirstTurnCloseAndKeepTheirOrderWithTheProfile()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		Book book = PlayIntoBook();
 		GameObject glow = ((BookButton)Object.FindObjectOfType(typeof(BookButton))).m_newEntryGlow.gameObject;
 		Assert.False(book.m_journalItems.active);

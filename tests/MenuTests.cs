@@ -17,12 +17,6 @@ public class MenuTests : GameTest
 		}
 	}
 
-	private void StartWithProfile(string name)
-	{
-		StartTitle();
-		CreateProfile(name);
-	}
-
 	/// <summary>
 	/// The preview sound playing now, at its volume; -1 when there is none.
 	/// </summary>
@@ -319,9 +313,7 @@ public class MenuTests : GameTest
 	public void TheWelcomeBoxNamesThePlayerAndNotYouOpensTheProfiles()
 	{
 		StartWithProfile("Ann");
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("Bob");
+		AddProfile("Bob");
 		Assert.True(Shows("Welcome,"));
 		Assert.True(Shows("Bob#2"));
 		Click("Not you?");

@@ -190,7 +190,7 @@ public class PuzzleTests1 : GameTest
 		BuildAssembly();
 		Skip("Opened");
 		Assert.True(Bool("BoxLocked").Value);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -247,7 +247,7 @@ public class PuzzleTests1 : GameTest
 		EngineHost.DragWorld(new Vector3(100f, 10f, 0f), new Vector3(100f + 100f * Mathf.Cos(up), 100f * Mathf.Sin(up), 0f), 4);
 		Assert.InRange(Int("Minute"), 354, 355);
 		Assert.True(Ran("Chime"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -317,7 +317,7 @@ public class PuzzleTests1 : GameTest
 		BuildDials();
 		Skip("Unlocked");
 		Assert.Equal(-270, Int("Dial B"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -395,7 +395,7 @@ public class PuzzleTests1 : GameTest
 		BuildDoor();
 		Skip("Door Opens");
 		Assert.Equal(new Vector3(0f, 0f, -50f), Find("Token A").position);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -504,7 +504,7 @@ public class PuzzleTests1 : GameTest
 		Skip("Inside Door Opens");
 		Assert.Equal(3, Int("topRight Ring Marble"));
 		Assert.Equal(0, Int("topLeft Marble"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -540,7 +540,7 @@ public class PuzzleTests1 : GameTest
 		BuildWaiting(type);
 		Assert.IsType(type, Puzzle.ActivePuzzle);
 		Skip("Solved");
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion

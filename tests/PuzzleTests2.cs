@@ -343,8 +343,7 @@ public class PuzzleTests2 : GameTest
 		// Held, a shard follows the input; on the wrong target or the table it goes back.
 		Vector3 home = m_shards[0].transform.position;
 		EngineHost.ClickWorld(new Vector3(-200f, -150f, 0f));
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(50f, 0f, 0f)));
-		EngineHost.RunSeconds(0.1f);
+		MoveMouseTo(new Vector3(50f, 0f, 0f), 0.1f);
 		Assert.Equal(new Vector2(50f, 0f), At(m_shards[0]));
 		EngineHost.ClickWorld(new Vector3(100f, 100f, 0f));
 		Assert.Equal(home, m_shards[0].transform.position);

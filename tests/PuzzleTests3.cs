@@ -101,11 +101,6 @@ public class PuzzleTests3 : GameTest
 		return new Vector3(step * (i % 4) - 1.5f * step, 1.5f * step - step * (i / 4), -1f);
 	}
 
-	private static void NoErrors()
-	{
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
-	}
-
 	#endregion
 
 	#region Shelf lights
@@ -662,22 +657,19 @@ public class PuzzleTests3 : GameTest
 		OpenZoomup();
 
 		// Pulled at 45 degrees it does not move.
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(Vector3.zero));
+		MoveMouseTo(Vector3.zero, 0f);
 		EngineHost.PressMouse(0);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(100f, 100f, 0f)));
-		EngineHost.RunSeconds(0.5f);
+		MoveMouseTo(new Vector3(100f, 100f, 0f), 0.5f);
 		Assert.True(slider.Dragging);
 		Assert.Equal(Vector3.zero, slider.transform.position);
 
 		// Pulled right it passes the peg it ignores and stops against the wall, which it is told of.
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(300f, 0f, 0f)));
-		EngineHost.RunSeconds(1f);
+		MoveMouseTo(new Vector3(300f, 0f, 0f), 1f);
 		Assert.Equal(new Vector3(110f, 0f, 0f), slider.transform.position);
 		Assert.Equal(new string[] { "Hit Wall" }, heard);
 
 		// Pulled back it leaves the wall; let go, the drag ends and the body is held.
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(-100f, 0f, 0f)));
-		EngineHost.RunSeconds(1.5f);
+		MoveMouseTo(new Vector3(-100f, 0f, 0f), 1.5f);
 		EngineHost.ReleaseMouse(0);
 		EngineHost.RunFrames(2, 1f / 30f);
 		Assert.True(slider.transform.position.x < 0f);

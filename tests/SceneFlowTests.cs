@@ -116,8 +116,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void ScenesChangeThroughBlackOrWhiteAndAGameSceneBecomesWherePlayResumes()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		EngineHost.RegisterScene(TitleScene.kStartScene, delegate { BuildGameScene(true); });
 		EngineHost.RegisterScene("Lighthouse", delegate { BuildGameScene(true); });
 		Click("MainMenu_PlayButton");
@@ -230,8 +229,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void FinishingUnlocksTheExtrasWhoseGalleryWallpapersAndBonusChapterDoTheirJobs()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		EngineHost.RegisterScene(TitleScene.kStandardEndScene, delegate
 		{
 			BuildGameScene(false);

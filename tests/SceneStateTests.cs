@@ -64,15 +64,6 @@ public class SceneStateTests : GameTest
 		return c.animation.IsPlaying(clip);
 	}
 
-	/// <summary>
-	/// The clip and time last posed on the object, or null.
-	/// </summary>
-	private static string Posed(Component c)
-	{
-		object clip = EngineHost.GetField(c.animation, "m_sampledClip");
-		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(c.animation, "m_sampledTime");
-	}
-
 	private static T Child<T>(string name, GameObject parent) where T : Component
 	{
 		GameObject go = new GameObject(name);
@@ -189,7 +180,7 @@ public class SceneStateTests : GameTest
 		Assert.True(Playing(door, "Swing"));
 		EngineHost.RunSeconds(0.8f);
 		Assert.True(Playing(door, "Slam"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -402,7 +393,7 @@ public class SceneStateTests : GameTest
 		burnt.Value = true;
 		EngineHost.RunFrames(2, 1f / 30f);
 		Assert.Null(GameObject.Find("Bare Desk(Clone)"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]

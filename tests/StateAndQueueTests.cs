@@ -54,24 +54,9 @@ public class StateAndQueueTests : GameTest
 		return step.m_animation.IsPlaying(step.m_clip.name);
 	}
 
-	/// <summary>
-	/// The clip and time last posed on the step's object, or null.
-	/// </summary>
-	private static string Posed(PlayAnimationAction step)
-	{
-		object clip = EngineHost.GetField(step.m_animation, "m_sampledClip");
-		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(step.m_animation, "m_sampledTime");
-	}
-
 	private string SavedState(string profile)
 	{
 		return File.ReadAllText(Path.Combine(ProfileManager.ProfilesFolder, profile, "state"));
-	}
-
-	private void StartWithProfile()
-	{
-		StartTitle();
-		CreateProfile("Ann");
 	}
 
 	private static SpriteUV MakeUV(string name, float x)
@@ -84,7 +69,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void StateReachesItsSubscribersAndIsKeptWithItsProfileOnly()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ClockHandMainScene hand = BuildHand();
 		hand.m_rotationStateVar.Value = 90;
 		Assert.Equal(90f, hand.transform.localEulerAngles.z, 2);
@@ -101,9 +86,7 @@ public class StateAndQueueTests : GameTest
 
 		Restart();
 		StartTitle();
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("Bob");
+		AddProfile("Bob");
 		hand = BuildHand();
 		Assert.Equal(0f, hand.transform.localEulerAngles.z, 2);
 		Assert.Equal(string.Empty, StateManager.CurrentLocationVar().Value);
@@ -118,7 +101,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void AMatchingCombinationStartsItsCriticalQueueOnlyThenAndItsEndSavesTheProfile()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Opened");
 		queue.m_requiresCritical = true;
 		PlayAnimationAction open = AddAnimation(queue, "Open", 1f);
@@ -159,7 +142,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void StepsPlayInOrderAWaitingStepHoldsTheQueueAndTheEndKeepsOrResetsClips()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Door");
 		PlayAnimationAction open = AddAnimation(queue, "Open", 1f);
 		open.m_persistIfNotSkipped = false;
@@ -177,14 +160,14 @@ public class StateAndQueueTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.False(Plays(light));
 		Assert.True(Plays(swing));
-		Assert.Equal("Open@0", Posed(open));
-		Assert.Null(Posed(light));
+		Assert.Equal("Open@0", Posed(open.m_animation));
+		Assert.Null(Posed(light.m_animation));
 	}
 
 	[Fact]
 	public void ALaunchedQueuePlaysBeforeItsParentGoesOnAndIsMadeCriticalWhenItNeedsIt()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue child = MakeQueue("Child");
 		child.m_requiresCritical = true;
 		PlayAnimationAction first = AddAnimation(child, "First", 1f);
@@ -206,7 +189,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void ACinematicFadesInAndHoldsTheQueueUntilTheMovieEnds()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Intro");
 		CinematicAction movie = AddStep<CinematicAction>(queue);
 		movie.m_movieClip = EngineHost.CreateMovieTexture("Intro", 2f);
@@ -231,7 +214,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void TurningTutorialsOffIsSavedAndThenTheTutorialSkipQueuePlays()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue skipTutorial = MakeQueue("Skip Tutorial");
 		PlayAnimationAction hide = AddAnimation(skipTutorial, "Hide", 1f);
 		ActionQueue tutorial = MakeQueue("Tutorial");
@@ -260,7 +243,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void GoingToTheQuitUrlOpensItAndQuitsButNotForAnAddressThatIsNotWeb()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		string file = Path.Combine(Application.streamingAssetsPath, GoToURLAction.kUrlFilePath);
 		string shipped = File.ReadAllText(file);
 		ActionQueue queue = MakeQueue("Quit");
@@ -326,7 +309,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(movie.m_movieClip.isPlaying);
 		Assert.Same(show.m_uv, picture.GetSpriteUV());
-		Assert.Equal("Open@3", Posed(open));
+		Assert.Equal("Open@3", Posed(open.m_animation));
 		Assert.False(skip.renderer.enabled);
 		Assert.Equal(Layer.kIgnore, skip.gameObject.layer);
 
@@ -340,7 +323,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Empty(hotspot.m_messages);
-		Assert.Equal("Close@3", Posed(close));
+		Assert.Equal("Close@3", Posed(close.m_animation));
 		Assert.False(SkippableLockout.Active);
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);

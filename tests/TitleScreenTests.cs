@@ -10,8 +10,7 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void MenuOpensAfterItsDelayWithNameEntryFirstWhenThereIsNoProfile()
 	{
-		TitleScene.Register();
-		Application.LoadLevel(TitleScene.kName);
+		TitleScene.Load();
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(Shows("EnterName_CasualOver_AlwaysOn"));
 		EngineHost.RunSeconds(1.5f);
@@ -38,9 +37,7 @@ public class TitleScreenTests : GameTest
 		Click("General_OK_Button");
 		Assert.True(Shows("MainMenu_PlayButton"));
 
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("bob");
+		AddProfile("bob");
 		Assert.True(Shows("Please enter a different name."));
 		Assert.Single(ProfileManager.Profiles);
 	}
@@ -66,11 +63,8 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void ProfilesMenuChoosesAddsAndDeletesAfterConfirming()
 	{
-		StartTitle();
-		CreateProfile("Ann");
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("Bob");
+		StartWithProfile("Ann");
+		AddProfile("Bob");
 		Click("MainMenu_ProfilesButton");
 		Assert.True(Shows("Bob"));
 		Click("Ann");
@@ -94,11 +88,8 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void AnUnreadableProfileIsDroppedWithANoticeAndOkLeadsOn()
 	{
-		StartTitle();
-		CreateProfile("Ann");
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("Bob");
+		StartWithProfile("Ann");
+		AddProfile("Bob");
 		File.WriteAllBytes(Path.Combine(ProfileManager.ProfilesFolder, "Bob", "state"), new byte[] { 0, 255, 254, 0 });
 
 		Restart();
@@ -113,8 +104,7 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void QuitAsksFirstAndNoReturnsToTheMenu()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		Click("MainMenu_QuitButton");
 		Assert.True(Shows("Are you sure you want to quit?"));
 		Click("GenericYesNo_NoOver");
@@ -128,8 +118,7 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void LockedExtrasShowTheNoticeWhilePlayAndCreditsAskForTheirScenes()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		Click("MainMenu_ExtrasButton");
 		Assert.True(Shows("Complete the main game to unlock the bonus content."));
 		Click("GenericContinue_Button");

@@ -26,12 +26,6 @@ public class InputRecorder : MonoBehaviour
 /// </summary>
 public class WorldInputTests : GameTest
 {
-	private static void Hover(Vector3 world, float seconds)
-	{
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(world));
-		EngineHost.RunSeconds(seconds);
-	}
-
 	private static AudioSource SourceOf(AudioClip clip)
 	{
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
@@ -75,11 +69,11 @@ public class WorldInputTests : GameTest
 		Assert.Equal(new string[] { "Down -190,10", "Up 100,-50", "DragEnded" }, piece.m_messages);
 		Assert.False(HybridInput.Dragging);
 
-		Hover(new Vector3(-200f, 200f, 0f), 0.5f);
+		MoveMouseTo(new Vector3(-200f, 200f, 0f), 0.5f);
 		Assert.Equal("Glowing", HybridInput.LastHovered.name);
 		Assert.True(glow.enabled);
 		Assert.Equal(0.5f, glow.material.color.a, 3);
-		Hover(new Vector3(0f, -300f, 0f), 0.5f);
+		MoveMouseTo(new Vector3(0f, -300f, 0f), 0.5f);
 		Assert.Null(HybridInput.LastHovered);
 		Assert.Equal(new Vector2(0f, -300f), HybridInput.LastInputPosition);
 		Assert.False(glow.enabled);
@@ -87,7 +81,7 @@ public class WorldInputTests : GameTest
 		// A click on empty space reaches no one.
 		EngineHost.ClickWorld(new Vector3(0f, -300f, 0f));
 		Assert.Equal(2, back.m_messages.Count);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -188,7 +182,7 @@ public class WorldInputTests : GameTest
 		EngineHost.DragWorld(new Vector3(0f, -300f, 0f), new Vector3(300f, -300f, 0f), 5);
 		Assert.Equal(1f, scrollbar.Value);
 
-		Hover(new Vector3(200f, -300f, 0f), 0.1f);
+		MoveMouseTo(new Vector3(200f, -300f, 0f), 0.1f);
 		EngineHost.PressMouse(0);
 		EngineHost.RunSeconds(1f);
 		EngineHost.ReleaseMouse(0);
