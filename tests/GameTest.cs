@@ -141,26 +141,35 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// A world object with a renderer and a square box collider.
+	/// A world object with a renderer and a square box collider, under the parent if one is given.
 	/// </summary>
-	protected static GameObject Box(string name, Vector3 position, float size)
+	protected static GameObject Box(string name, Vector3 position, float size, Transform parent = null)
 	{
-		GameObject box = new GameObject(name, typeof(BoxCollider), typeof(MeshRenderer));
-		box.transform.position = position;
-		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
-		box.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		GameObject box = Picture(name, position, parent);
+		box.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
 		return box;
 	}
 
 	/// <summary>
-	/// A picture: a renderer with a material and no collider.
+	/// A picture: a renderer with a material and no collider, under the parent if one is given.
 	/// </summary>
-	protected static GameObject Picture(string name, Vector3 at)
+	protected static GameObject Picture(string name, Vector3 at, Transform parent = null)
 	{
 		GameObject picture = new GameObject(name, typeof(MeshRenderer));
 		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
 		picture.transform.position = at;
+		picture.transform.parent = parent;
 		return picture;
+	}
+
+	/// <summary>
+	/// A new object of that name with the component, under the parent if one is given.
+	/// </summary>
+	protected static T Child<T>(string name, Transform parent) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.AddComponent<T>();
 	}
 
 	protected static T Asset<T>(string name) where T : ScriptableObject

@@ -47,10 +47,10 @@ public class HintAndZoomupTests : GameTest
 
 			m_hintButton = Box("Hint Button", kHintButton, 50f);
 			m_hintButton.AddComponent<HintButton>();
-			m_head = Shown("Puppet Head", m_hintButton).AddComponent<HintPuppetHead>();
-			m_mouth = Shown("Puppet Mouth", m_hintButton).AddComponent<HintPuppetMouth>();
+			m_head = Picture("Puppet Head", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetHead>();
+			m_mouth = Picture("Puppet Mouth", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetMouth>();
 			m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
-			m_arm = Shown("Clock Arm", null).AddComponent<Sprite>();
+			m_arm = Picture("Clock Arm", Vector3.zero).AddComponent<Sprite>();
 			m_armFrames = Frames("Arm", 9);
 			EngineHost.SetField(m_clock, "m_clockArmSprite", m_arm);
 			EngineHost.SetField(m_clock, "m_clockArmSpriteFrames", m_armFrames);
@@ -60,7 +60,7 @@ public class HintAndZoomupTests : GameTest
 			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
 			bar.m_items = new InventoryItem[0];
 			bar.m_slots = new InventoryDisplayItem[0];
-			m_help = Shown("Minigame Help", null).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
+			m_help = Picture("Minigame Help", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
 			m_help.m_textMesh = m_help.GetComponent<TextMesh>();
 			EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });
 			EngineHost.SetField(m_help, "m_fadeSpeedInSeconds", 0.5f);
@@ -72,17 +72,6 @@ public class HintAndZoomupTests : GameTest
 			}
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
-	}
-
-	private static GameObject Shown(string name, GameObject parent)
-	{
-		GameObject shown = Picture(name, Vector3.zero);
-		if (parent != null)
-		{
-			shown.transform.parent = parent.transform;
-		}
-
-		return shown;
 	}
 
 	private static SpriteUV[] Frames(string name, int count)
@@ -101,7 +90,7 @@ public class HintAndZoomupTests : GameTest
 	/// </summary>
 	private static SpriteAnimation Animated(string name, int count)
 	{
-		SpriteAnimation animation = Shown(name, null).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
+		SpriteAnimation animation = Picture(name, Vector3.zero).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
 		animation.m_sequence = TitleScene.MakeAsset<SpriteSequence>(name);
 		animation.m_sequence.sprites = Frames(name, count);
 		return animation;
@@ -134,8 +123,7 @@ public class HintAndZoomupTests : GameTest
 
 	private static StarLockPuzzle MakePuzzle(Transform parent, out PlayAnimationAction completion)
 	{
-		StarLockPuzzle puzzle = new GameObject("Puzzle").AddComponent<StarLockPuzzle>();
-		puzzle.transform.parent = parent;
+		StarLockPuzzle puzzle = Child<StarLockPuzzle>("Puzzle", parent);
 		ActionQueue queue = Queue("Open", 1f);
 		completion = (PlayAnimationAction)queue.m_actions[0];
 		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", queue);
@@ -236,7 +224,7 @@ public class HintAndZoomupTests : GameTest
 		{
 			puzzle = MakePuzzle(null, out completion);
 			SimpleHintButton simple = new GameObject("Simple Hint Button").AddComponent<SimpleHintButton>();
-			label = Shown("Label", null).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
+			label = Picture("Label", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
 			EngineHost.SetField(simple, "m_label", label);
 			EngineHost.SetField(simple, "m_emitter", new ParticleEmitter[0]);
 			foreach (string text in new string[] { "Hint", "Skip", "SkipCharging" })
@@ -379,8 +367,7 @@ public class HintAndZoomupTests : GameTest
 		BuildScene(delegate
 		{
 			zoomup = MakeZoomup(new Vector3(-400f, 300f, 0f));
-			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f).AddComponent<InputRecorder>();
-			inside.transform.parent = zoomup.m_root;
+			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f, zoomup.m_root).AddComponent<InputRecorder>();
 			puzzle = MakePuzzle(zoomup.m_root, out completion);
 		});
 		puzzle.Active = true;

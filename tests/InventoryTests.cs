@@ -12,8 +12,7 @@ public class InventoryTests : GameTest
 
 	private static GameObject Animated(string name, Transform parent)
 	{
-		GameObject animated = Picture(name, parent.position);
-		animated.transform.parent = parent;
+		GameObject animated = Picture(name, parent.position, parent);
 		animated.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(name, 0.5f);
 		return animated;
 	}
@@ -55,8 +54,7 @@ public class InventoryTests : GameTest
 			for (int i = 0; i < 3; i++)
 			{
 				Box("Slot " + i, Slot(i), 80f).AddComponent<InventoryButton>().m_slotNumber = i;
-				m_bar.m_slots[i] = Picture("Icon " + i, Slot(i) + Vector3.back).AddComponent<InventoryDisplayItem>();
-				m_bar.m_slots[i].transform.parent = m_bar.transform;
+				m_bar.m_slots[i] = Picture("Icon " + i, Slot(i) + Vector3.back, m_bar.transform).AddComponent<InventoryDisplayItem>();
 			}
 
 			m_bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
@@ -78,8 +76,7 @@ public class InventoryTests : GameTest
 		MultiItemHotspot door = Box("Door", new Vector3(0f, 100f, 0f), 100f).AddComponent<MultiItemHotspot>();
 		door.m_inventoryItems = new InventoryItem[] { key, gem };
 		door.m_onAllItemsUsedActionQueue = opened;
-		GameObject lockHole = Box("Lock", new Vector3(0f, 100f, -1f), 30f);
-		lockHole.transform.parent = door.transform;
+		GameObject lockHole = Box("Lock", new Vector3(0f, 100f, -1f), 30f, door.transform);
 		lockHole.AddComponent<ItemCatcher>();
 		key.m_enablers[0].Value = true;
 		rope.m_enablers[0].Value = true;
@@ -300,7 +297,7 @@ public class InventoryTests : GameTest
 			book.m_journalItems = new GameObject("Pages");
 			book.m_journalItems.transform.parent = book.transform;
 			book.m_journalPageData = new JournalPageData[] { Page("Intro", null, 0), Page("Map", Asset<StateBool>("MapPage"), 1), Page("Letter", Asset<StateBool>("LetterPage"), 2) };
-			Box("Close Book", new Vector3(300f, 300f, -1f), 60f).AddComponent<CloseBookButton>().transform.parent = book.transform;
+			Box("Close Book", new Vector3(300f, 300f, -1f), 60f, book.transform).AddComponent<CloseBookButton>();
 			BookButton button = Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>();
 			button.gameObject.AddComponent<Button3D>();
 			button.m_newEntryGlow = Picture("Journal Glow", new Vector3(450f, -330f, 1f)).AddComponent<Sprite>();
@@ -377,17 +374,15 @@ public class InventoryTests : GameTest
 			new GameObject("Lockout", typeof(SkippableLockout));
 			box = new GameObject("Puppet Box").AddComponent<PuppetBox>();
 			box.m_newElementSound = newPuppet;
-			doll = Picture("Doll", Vector3.zero).AddComponent<PuppetBoxElement>();
-			doll.transform.parent = box.transform;
+			doll = Picture("Doll", Vector3.zero, box.transform).AddComponent<PuppetBoxElement>();
 			doll.m_acquiredStateVar = Asset<StateBool>("DollFound");
 			doll.m_viewedStateVar = Asset<StateBool>("DollSeen");
 			doll.m_viewedAnimation = doll.gameObject.AddComponent<SpriteAnimation>();
 			doll.m_viewedAnimation.m_sequence = new SpriteSequence();
 			doll.m_viewedAnimation.m_sequence.sprites = new SpriteUV[] { Asset<SpriteUV>("DollWaves") };
-			GameObject close = Box("Close Box", new Vector3(300f, 300f, -1f), 60f);
+			GameObject close = Box("Close Box", new Vector3(300f, 300f, -1f), 60f, box.transform);
 			close.AddComponent<PuppetBoxCloseButton>();
 			close.AddComponent<Button3D>();
-			close.transform.parent = box.transform;
 			GameObject opener = Box("Puppets", new Vector3(350f, -330f, 0f), 80f);
 			opener.AddComponent<PuppetBoxButton>().m_statesRequired = new StateBool[] { unlocked };
 			opener.AddComponent<Button3D>();

@@ -158,10 +158,8 @@ public class MenuTests : GameTest
 		gui.m_inputBlocker = blocker.collider;
 		gui.m_titleSceneName = TitleScene.kName;
 		gui.m_buttonClickSounds = new AudioClip[0];
-		new GameObject("In-Game Menu").AddComponent<InGameMenu>().transform.parent = guiObject.transform;
-		SettingsMenu settings = new GameObject("Settings").AddComponent<SettingsMenu>();
-		settings.transform.parent = guiObject.transform;
-		EngineHost.SetField(settings, "m_menus", new SystemGUIMenuSignup[0]);
+		Child<InGameMenu>("In-Game Menu", guiObject.transform);
+		EngineHost.SetField(Child<SettingsMenu>("Settings", guiObject.transform), "m_menus", new SystemGUIMenuSignup[0]);
 		MakePlainCamera();
 		new GameObject("HUD").AddComponent<GameGUIManager>();
 		GameObject menuButton = Box("Menu Button", s_menuButtonPosition, 40f);

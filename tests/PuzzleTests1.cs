@@ -50,13 +50,6 @@ public class PuzzleTests1 : GameTest
 		ProfileManager.CurrentProfile = ProfileManager.GetLastProfile();
 	}
 
-	private static GameObject Piece(string name, Transform parent, Vector3 at, float size)
-	{
-		GameObject piece = Box(name, at, size);
-		piece.transform.parent = parent;
-		return piece;
-	}
-
 	private static int Int(string name)
 	{
 		return ((StateInt)StateManager.FindVariable(name)).Value;
@@ -92,7 +85,7 @@ public class PuzzleTests1 : GameTest
 
 	private static AssemblyPart Part(string name, Transform root, Vector3 at, bool canLift, params PartState[] states)
 	{
-		GameObject part = Piece(name, root, at, 60f);
+		GameObject part = Box(name, at, 60f, root);
 		part.AddComponent<Sprite>();
 		AssemblyPart assemblyPart = part.AddComponent<AssemblyPart>();
 		assemblyPart.m_canLift = canLift;
@@ -136,8 +129,7 @@ public class PuzzleTests1 : GameTest
 		{
 			StateBool shut = Asset<StateBool>("BoxShut");
 			StateBool locked = Asset<StateBool>("BoxLocked");
-			AssemblyPuzzle puzzle = new GameObject("Assembly").AddComponent<AssemblyPuzzle>();
-			puzzle.transform.parent = root;
+			AssemblyPuzzle puzzle = Child<AssemblyPuzzle>("Assembly", root);
 			AssemblyPart box = Part("Box", root, new Vector3(150f, 0f, 0f), false, Look("Open", false), Look("Shut", false, shut), Look("Locked", false, locked));
 			AssemblyPart lid = Part("Lid", root, new Vector3(-150f, 0f, 0f), true, Look("Lid", false), Look(null, true, shut));
 			AssemblyPart key = Part("Key", root, new Vector3(0f, -150f, 0f), true, Look("Key", false), Look(null, true, locked));
@@ -199,7 +191,7 @@ public class PuzzleTests1 : GameTest
 
 	private static ClockHand Hand(ClockPuzzle clock, string name, float x, int victory)
 	{
-		ClockHand hand = Piece(name, clock.transform, new Vector3(x, 0f, 0f), 40f).AddComponent<ClockHand>();
+		ClockHand hand = Box(name, new Vector3(x, 0f, 0f), 40f, clock.transform).AddComponent<ClockHand>();
 		hand.m_puzzle = clock;
 		hand.m_rotationStateVar = Asset<StateInt>(name);
 		hand.m_victoryAngle = victory;
@@ -215,8 +207,7 @@ public class PuzzleTests1 : GameTest
 	{
 		Scene(delegate(Transform root)
 		{
-			ClockPuzzle clock = new GameObject("Clock").AddComponent<ClockPuzzle>();
-			clock.transform.parent = root;
+			ClockPuzzle clock = Child<ClockPuzzle>("Clock", root);
 			clock.m_onCompleteActionQueue = Queue("Chime", 1f);
 			clock.m_clockHands = new ClockHand[] { Hand(clock, "Hour", -100f, 90), Hand(clock, "Minute", 100f, 0) };
 			new GameObject("Tower Hand").AddComponent<ClockHandMainScene>().m_rotationStateVar = clock.m_clockHands[0].m_rotationStateVar;
@@ -256,7 +247,7 @@ public class PuzzleTests1 : GameTest
 
 	private static GenericRotateToken Dial(GenericRotatePuzzle puzzle, string name, float x, int victory)
 	{
-		GenericRotateToken dial = Piece(name, puzzle.transform, new Vector3(x, 0f, 0f), 60f).AddComponent<GenericRotateToken>();
+		GenericRotateToken dial = Box(name, new Vector3(x, 0f, 0f), 60f, puzzle.transform).AddComponent<GenericRotateToken>();
 		EngineHost.SetField(dial, "m_angle", Asset<StateInt>(name));
 		EngineHost.SetField(dial, "m_parentPuzzle", puzzle);
 		EngineHost.SetField(dial, "m_victoryAngles", new int[] { victory });
@@ -272,8 +263,7 @@ public class PuzzleTests1 : GameTest
 	{
 		Scene(delegate(Transform root)
 		{
-			GenericRotatePuzzle puzzle = new GameObject("Dials").AddComponent<GenericRotatePuzzle>();
-			puzzle.transform.parent = root;
+			GenericRotatePuzzle puzzle = Child<GenericRotatePuzzle>("Dials", root);
 			EngineHost.SetField(puzzle, "m_initedStateVar", Asset<StateBool>("DialsInited"));
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("DialPlaced") });
 			EngineHost.SetField(puzzle, "m_tokens", new GenericRotateToken[] { Dial(puzzle, "Dial A", -100f, -180), Dial(puzzle, "Dial B", 100f, -270) });
@@ -326,7 +316,7 @@ public class PuzzleTests1 : GameTest
 
 	private static HouseDoorToken Token(HouseDoorPuzzle puzzle, string name, HouseDoorSlot start, int win)
 	{
-		HouseDoorToken token = Piece(name, puzzle.transform, Vector3.zero, 50f).AddComponent<HouseDoorToken>();
+		HouseDoorToken token = Box(name, Vector3.zero, 50f, puzzle.transform).AddComponent<HouseDoorToken>();
 		EngineHost.SetField(token, "m_parentPuzzle", puzzle);
 		EngineHost.SetField(token, "m_defaultSlot", start);
 		EngineHost.SetField(token, "m_winId", win);
@@ -345,8 +335,7 @@ public class PuzzleTests1 : GameTest
 	{
 		Scene(delegate(Transform root)
 		{
-			HouseDoorPuzzle puzzle = new GameObject("Door").AddComponent<HouseDoorPuzzle>();
-			puzzle.transform.parent = root;
+			HouseDoorPuzzle puzzle = Child<HouseDoorPuzzle>("Door", root);
 			HouseDoorSlot[] slots = new HouseDoorSlot[3];
 			for (int i = 0; i < slots.Length; i++)
 			{
@@ -404,7 +393,7 @@ public class PuzzleTests1 : GameTest
 
 	private static HouseInsideMarble Marble(HouseInsideDoorParent door, string name, Transform parent, Vector3 at, int id, HouseInsideDoorParent.MARBLE_COLORS colour, HouseInsideDoorParent.MARBLE_COLORS win)
 	{
-		GameObject piece = Piece(name, parent, at, 20f);
+		GameObject piece = Box(name, at, 20f, parent);
 		piece.AddComponent<Sprite>();
 		HouseInsideMarble marble = piece.AddComponent<HouseInsideMarble>();
 		EngineHost.SetField(marble, "m_colorStateInt", Asset<StateInt>(name));
@@ -425,9 +414,8 @@ public class PuzzleTests1 : GameTest
 		{
 			HouseInsideDoorParent.MARBLE_COLORS off = HouseInsideDoorParent.MARBLE_COLORS.OFF;
 			HouseInsideDoorParent.MARBLE_COLORS red = HouseInsideDoorParent.MARBLE_COLORS.RED;
-			HouseInsideDoorParent door = new GameObject("Inside Door").AddComponent<HouseInsideDoorParent>();
-			door.transform.parent = root;
-			HouseInsideConnector connector = Piece("Connector", root, Vector3.zero, 60f).AddComponent<HouseInsideConnector>();
+			HouseInsideDoorParent door = Child<HouseInsideDoorParent>("Inside Door", root);
+			HouseInsideConnector connector = Box("Connector", Vector3.zero, 60f, root).AddComponent<HouseInsideConnector>();
 			EngineHost.SetField(connector, "m_angle", Asset<StateInt>("Connector"));
 			EngineHost.SetField(connector, "m_rotateSpeedInSeconds", 0.2f);
 			EngineHost.SetField(connector, "m_howManyDegreeToRotate", 90);
@@ -437,7 +425,7 @@ public class PuzzleTests1 : GameTest
 			for (int i = 0; i < 4; i++)
 			{
 				Vector3 side = new Vector3(i == 0 || i == 3 ? -1f : 1f, i < 2 ? 1f : -1f, 0f);
-				rings[i] = Piece(corners[i] + " Ring", root, new Vector3(150f * side.x, 120f * side.y, 0f), 100f).AddComponent<HouseInsideRing>();
+				rings[i] = Box(corners[i] + " Ring", new Vector3(150f * side.x, 120f * side.y, 0f), 100f, root).AddComponent<HouseInsideRing>();
 				HouseInsideMarble inRing = Marble(door, corners[i] + " Ring Marble", rings[i].transform, rings[i].transform.position - Vector3.forward * 10f, 0, i == 0 ? red : off, i == 1 ? red : off);
 				EngineHost.SetField(inRing, "m_parentRing", rings[i]);
 				EngineHost.SetField(rings[i], "m_marbles", new HouseInsideMarble[] { inRing });

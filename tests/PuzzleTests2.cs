@@ -82,9 +82,8 @@ public class PuzzleTests2 : GameTest
 	/// </summary>
 	private static GameObject Piece(Transform root, string name, Vector3 at)
 	{
-		GameObject piece = Box(name, at, 80f);
+		GameObject piece = Box(name, at, 80f, root);
 		piece.AddComponent<Sprite>();
-		piece.transform.parent = root;
 		return piece;
 	}
 
@@ -167,8 +166,7 @@ public class PuzzleTests2 : GameTest
 		MarbleMatchMarble[] marbles = new MarbleMatchMarble[4];
 		System.Action<Transform> build = delegate(Transform root)
 		{
-			puzzle = new GameObject("Marbles").AddComponent<MarbleMatchPuzzle>();
-			puzzle.transform.parent = root;
+			puzzle = Child<MarbleMatchPuzzle>("Marbles", root);
 			puzzle.m_puzzleCompleteState = Asset<StateBool>("MarblesDone");
 			puzzle.m_marbleStates = Asset<StateBoolArray>("MarblesMatched");
 			puzzle.m_marbleColors = new Sprite[] { UV("White"), UV("Red"), UV("Blue") };
@@ -219,8 +217,7 @@ public class PuzzleTests2 : GameTest
 		PaintingPiece[] pieces = new PaintingPiece[2];
 		System.Action<Transform> build = delegate(Transform root)
 		{
-			PaintingPuzzle puzzle = new GameObject("Painting").AddComponent<PaintingPuzzle>();
-			puzzle.transform.parent = root;
+			PaintingPuzzle puzzle = Child<PaintingPuzzle>("Painting", root);
 			puzzle.m_puzzleEnableStates = new StateBool[] { open = Asset<StateBool>("PaintingOpen") };
 			puzzle.m_moveLimbSounds = Sound("Limb");
 			for (int i = 0; i < 2; i++)
@@ -262,8 +259,7 @@ public class PuzzleTests2 : GameTest
 		LighthousePuzzleShape[] shapes = new LighthousePuzzleShape[3];
 		System.Action<Transform> build = delegate(Transform root)
 		{
-			LighthousePuzzle puzzle = new GameObject("Lighthouse").AddComponent<LighthousePuzzle>();
-			puzzle.transform.parent = root;
+			LighthousePuzzle puzzle = Child<LighthousePuzzle>("Lighthouse", root);
 			puzzle.m_puzzleCompleteState = Asset<StateBool>("LighthouseDone");
 			puzzle.m_shapeTypes = new Sprite[] { UV("None"), UV("Circle"), UV("Square"), UV("Triangle") };
 			for (int i = 0; i < 3; i++)
@@ -313,8 +309,7 @@ public class PuzzleTests2 : GameTest
 	/// </summary>
 	private void Pottery(Transform root)
 	{
-		PotteryPuzzle puzzle = Box("Table", new Vector3(0f, 0f, 10f), 600f).AddComponent<PotteryPuzzle>();
-		puzzle.transform.parent = root;
+		PotteryPuzzle puzzle = Box("Table", new Vector3(0f, 0f, 10f), 600f, root).AddComponent<PotteryPuzzle>();
 		puzzle.m_puzzleEnableState = Asset<StateBool>("PotteryOpen");
 		puzzle.m_puzzleEnableState.Value = true;
 		puzzle.m_puzzleCompleteState = Asset<StateBool>("PotteryDone");
@@ -392,8 +387,7 @@ public class PuzzleTests2 : GameTest
 	/// </summary>
 	private void Jigsaw(Transform root)
 	{
-		m_jigsaw = Box("Board", new Vector3(0f, 0f, 10f), 600f).AddComponent<JigsawPuzzle>();
-		m_jigsaw.transform.parent = root;
+		m_jigsaw = Box("Board", new Vector3(0f, 0f, 10f), 600f, root).AddComponent<JigsawPuzzle>();
 		m_jigsaw.m_loosePieceZ = -10f;
 		m_jigsaw.m_pieces = m_pieces;
 		m_jigsaw.m_dragger = new GameObject("Dragger", typeof(Draggable)).AddComponent<JigsawPieceDragger>();

@@ -42,15 +42,6 @@ public class SceneFlowTests : GameTest
 		return node ? new GameObject("Node", typeof(Node)) : null;
 	}
 
-	private static GameObject Box(string name, Vector3 position, float size, Transform parent)
-	{
-		GameObject box = new GameObject(name, typeof(BoxCollider));
-		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
-		box.transform.parent = parent;
-		box.transform.position = position;
-		return box;
-	}
-
 	/// <summary>
 	/// The colour of the scene's cover, without its alpha.
 	/// </summary>
@@ -85,8 +76,8 @@ public class SceneFlowTests : GameTest
 			MakePlainCamera();
 			MakeFader();
 			new GameObject("Input").AddComponent<HybridInput>();
-			GameObject logo = Box("Logo", Vector3.zero, 700f, null);
-			screen = logo.AddComponent<MeshRenderer>();
+			GameObject logo = Box("Logo", Vector3.zero, 700f);
+			screen = logo.renderer;
 			screen.sharedMaterial = new Material(Shader.Find("Logo"));
 			logo.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip("LogoFade", 2f);
 			DynamicLogoParade parade = logo.AddComponent<DynamicLogoParade>();
@@ -320,13 +311,13 @@ public class SceneFlowTests : GameTest
 		gallery.m_pages = new GameObject[] { new GameObject("Gallery 0"), new GameObject("Gallery 1") };
 		gallery.m_conceptArtPrefabs = new GameObject[] { new GameObject("Art 0"), new GameObject("Art 1") };
 		gallery.m_displayObject = new GameObject("Display");
-		gallery.m_fullBlocker = Box("Photo Blocker", new Vector3(0f, 0f, -1f), 2000f, null);
+		gallery.m_fullBlocker = Box("Photo Blocker", new Vector3(0f, 0f, -1f), 2000f);
 		gallery.m_fullBlocker.AddComponent<PhotoGalleryBlocker>();
-		gallery.m_navButtons = new PhotoGalleryNavButton[] { Box("Gallery Back", kBack, 100f, null).AddComponent<PhotoGalleryNavButton>(), Box("Gallery Next", kNext, 100f, null).AddComponent<PhotoGalleryNavButton>() };
+		gallery.m_navButtons = new PhotoGalleryNavButton[] { Box("Gallery Back", kBack, 100f).AddComponent<PhotoGalleryNavButton>(), Box("Gallery Next", kNext, 100f).AddComponent<PhotoGalleryNavButton>() };
 		gallery.m_navButtons[1].m_navType = PhotoGalleryNavButton.NavType.Next;
 		Wallpapers wallpapers = new GameObject("Wallpapers").AddComponent<Wallpapers>();
 		wallpapers.m_pages = new GameObject[] { new GameObject("Wallpapers 0"), new GameObject("Wallpapers 1") };
-		wallpapers.m_navButtons = new WallpapersNavButton[] { Box("Wallpaper Back", kBack, 100f, null).AddComponent<WallpapersNavButton>(), Box("Wallpaper Next", kNext, 100f, null).AddComponent<WallpapersNavButton>() };
+		wallpapers.m_navButtons = new WallpapersNavButton[] { Box("Wallpaper Back", kBack, 100f).AddComponent<WallpapersNavButton>(), Box("Wallpaper Next", kNext, 100f).AddComponent<WallpapersNavButton>() };
 		wallpapers.m_navButtons[1].m_navType = WallpapersNavButton.NavType.Next;
 		for (int i = 0; i < 2; i++)
 		{
@@ -334,14 +325,14 @@ public class SceneFlowTests : GameTest
 			Box("Wallpaper " + i, kThumb, 100f, wallpapers.m_pages[i].transform).AddComponent<WallpapersButton>().m_fileName = "Wallpaper" + i + ".jpg";
 		}
 
-		Box("Concept Art Tab", kGalleryTab, 100f, null).AddComponent<ExtrasConceptArtButton>();
-		Box("Wallpaper Tab", kWallpaperTab, 100f, null).AddComponent<ExtrasWallpaperButton>();
-		ExtrasBonusChapterButton bonus = Box("Bonus Chapter", kBonus, 100f, null).AddComponent<ExtrasBonusChapterButton>();
+		Box("Concept Art Tab", kGalleryTab, 100f).AddComponent<ExtrasConceptArtButton>();
+		Box("Wallpaper Tab", kWallpaperTab, 100f).AddComponent<ExtrasWallpaperButton>();
+		ExtrasBonusChapterButton bonus = Box("Bonus Chapter", kBonus, 100f).AddComponent<ExtrasBonusChapterButton>();
 		bonus.m_CEHasBeenStarted = started;
 		bonus.m_CECompleteVar = complete;
 		bonus.m_CEStartSceneName = "Bonus1";
 		bonus.m_CEEndSceneName = "BonusEnd";
 		bonus.m_locationStateVar = StateManager.CurrentLocationVar();
-		Box("Main Menu", kMainMenu, 100f, null).AddComponent<ExtrasMainMenuButton>().m_mainMenuScene = TitleScene.kName;
+		Box("Main Menu", kMainMenu, 100f).AddComponent<ExtrasMainMenuButton>().m_mainMenuScene = TitleScene.kName;
 	}
 }

@@ -33,14 +33,13 @@ public class SceneStateTests : GameTest
 	/// </summary>
 	private static AnimationController Animated(string name, GameObject parent, params AnimationClip[] clips)
 	{
-		GameObject go = new GameObject(name, typeof(Animation));
-		go.transform.parent = parent.transform;
+		Animation animation = Child<Animation>(name, parent.transform);
 		foreach (AnimationClip clip in clips)
 		{
-			go.animation.AddClip(clip, clip.name);
+			animation.AddClip(clip, clip.name);
 		}
 
-		return go.AddComponent<AnimationController>();
+		return animation.gameObject.AddComponent<AnimationController>();
 	}
 
 	/// <summary>
@@ -62,13 +61,6 @@ public class SceneStateTests : GameTest
 	private static bool Playing(Component c, string clip)
 	{
 		return c.animation.IsPlaying(clip);
-	}
-
-	private static T Child<T>(string name, GameObject parent) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 
 	private static SpriteSequence Sequence(Vector2[] offsets, params SpriteUV[] sprites)
@@ -228,9 +220,7 @@ public class SceneStateTests : GameTest
 		{
 			GameObject post = new GameObject("Post");
 			AddMetaState(post, lit);
-			GameObject go = new GameObject("Lamp", typeof(MeshRenderer));
-			go.renderer.sharedMaterial = new Material(Shader.Find("Sprite"));
-			go.transform.parent = post.transform;
+			GameObject go = Picture("Lamp", Vector3.zero, post.transform);
 			go.AddComponent<Sprite>();
 			go.AddComponent<SpriteAnimation>();
 			lamp = go.AddComponent<SpriteSequenceController>();
@@ -291,12 +281,12 @@ public class SceneStateTests : GameTest
 			GameObject clock = new GameObject("Clock");
 			clock.transform.parent = zoomups.transform;
 			AddMetaState(clock, wound);
-			SFXController ticking = Child<SFXController>("Ticking", clock);
+			SFXController ticking = Child<SFXController>("Ticking", clock.transform);
 			ticking.m_stateInfo = new SFXControllerInfo[] { Clips(10, new AudioClip[] { null }), Clips(11, wind, tick) };
-			Child<SFXController>("Stray", zoomups);
+			Child<SFXController>("Stray", zoomups.transform);
 			GameObject cave = new GameObject("Cave");
 			AddMetaState(cave, wound);
-			SFXController air = Child<SFXController>("Air", cave);
+			SFXController air = Child<SFXController>("Air", cave.transform);
 			air.audioType = AudioType.AMB;
 			air.m_stateInfo = new SFXControllerInfo[] { Clips(10, drip), Clips(11, gust) };
 		});
@@ -363,7 +353,7 @@ public class SceneStateTests : GameTest
 			bar.m_slots = new InventoryDisplayItem[] { Box("Slot", new Vector3(0f, -330f, 0f), 80f).AddComponent<InventoryDisplayItem>() };
 			GameObject desk = new GameObject("Desk");
 			AddMetaState(desk, taken, burnt);
-			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk);
+			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk.transform);
 			spawner.m_stateInfo = new ObjectSpawnerInfo[] { new ObjectSpawnerInfo(), new ObjectSpawnerInfo(), new ObjectSpawnerInfo() };
 			for (int i = 0; i < 3; i++)
 			{
