@@ -186,16 +186,44 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// A queue with no steps yet, as the editor makes it; steps are added with AddStep.
+	/// </summary>
+	protected static ActionQueue MakeQueue(string name)
+	{
+		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		return queue;
+	}
+
+	protected static T AddStep<T>(ActionQueue queue) where T : ActionQueueElement
+	{
+		return (T)queue.AddAction(typeof(T));
+	}
+
+	/// <summary>
+	/// A step playing a clip of that length on an object of the clip's name.
+	/// </summary>
+	protected static PlayAnimationAction AddAnimation(ActionQueue queue, string clip, float seconds)
+	{
+		PlayAnimationAction step = AddStep<PlayAnimationAction>(queue);
+		step.m_animation = new GameObject(clip).AddComponent<Animation>();
+		step.m_clip = EngineHost.CreateAnimationClip(clip, seconds);
+		return step;
+	}
+
+	/// <summary>
 	/// A queue that plays a clip of that length on an object of the clip's name.
 	/// </summary>
 	protected static ActionQueue Queue(string clip, float seconds)
 	{
-		ActionQueue queue = new GameObject(clip + " Queue").AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		PlayAnimationAction play = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		play.m_animation = new GameObject(clip).AddComponent<Animation>();
-		play.m_clip = EngineHost.CreateAnimationClip(clip, seconds);
+		ActionQueue queue = MakeQueue(clip + " Queue");
+		AddAnimation(queue, clip, seconds);
 		return queue;
+	}
+
+	protected static bool Plays(PlayAnimationAction step)
+	{
+		return step.m_animation.IsPlaying(step.m_clip.name);
 	}
 
 	/// <summary>
@@ -203,8 +231,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static bool Plays(ActionQueue queue)
 	{
-		PlayAnimationAction play = (PlayAnimationAction)queue.m_actions[0];
-		return play.m_animation.IsPlaying(play.m_clip.name);
+		return Plays((PlayAnimationAction)queue.m_actions[0]);
 	}
 
 	/// <summary>

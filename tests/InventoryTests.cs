@@ -194,9 +194,8 @@ public class InventoryTests : GameTest
 
 	private static ActionQueue GetItemQueue(InventoryItem item, StateBool var)
 	{
-		ActionQueue queue = new GameObject("Get " + var.name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		GetItemAction get = (GetItemAction)queue.AddAction(typeof(GetItemAction));
+		ActionQueue queue = MakeQueue("Get " + var.name);
+		GetItemAction get = AddStep<GetItemAction>(queue);
 		get.m_sprite = Picture(var.name + " In Scene", new Vector3(200f, 100f, 0f)).AddComponent<Sprite>();
 		get.m_sprite.m_spriteUV = Asset<SpriteUV>(var.name + "Picture");
 		get.m_item = item;

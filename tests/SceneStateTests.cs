@@ -394,7 +394,6 @@ public class SceneStateTests : GameTest
 		StateInt count = TitleScene.MakeAsset<StateInt>("Chimes");
 		Animation altar = null;
 		ActionQueue queue = null;
-		PlayAnimationAction step = null;
 		StaggeredAnimationPlay candles = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -402,7 +401,6 @@ public class SceneStateTests : GameTest
 			Box("Lockout", new Vector3(0f, 0f, -1f), 1024f).AddComponent<SkippableLockout>().gameObject.layer = Layer.kIgnore;
 			queue = Queue("Walk", 3f);
 			queue.m_requiresCritical = true;
-			step = (PlayAnimationAction)queue.m_actions[0];
 			AnimationClip ritual = EngineHost.CreateAnimationClip("Ritual", 1f);
 			ritual.events = new AnimationEvent[]
 			{
@@ -436,7 +434,7 @@ public class SceneStateTests : GameTest
 		Assert.Equal(0, count.Value);
 		Assert.True(gate.Value);
 		Assert.True(queue.IsCritical);
-		Assert.True(step.m_animation.IsPlaying("Walk"));
+		Assert.True(Plays(queue));
 		Assert.True(candles.m_animations[0].isPlaying);
 		Assert.False(candles.m_animations[1].isPlaying);
 		EngineHost.RunSeconds(0.5f);

@@ -23,37 +23,6 @@ public class StateAndQueueTests : GameTest
 		return hand;
 	}
 
-	/// <summary>
-	/// A queue with no steps yet, as the editor makes it; steps are added with AddStep.
-	/// </summary>
-	private static ActionQueue MakeQueue(string name)
-	{
-		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		return queue;
-	}
-
-	private static T AddStep<T>(ActionQueue queue) where T : ActionQueueElement
-	{
-		return (T)queue.AddAction(typeof(T));
-	}
-
-	/// <summary>
-	/// A step playing a clip of the given length on an object of its own.
-	/// </summary>
-	private static PlayAnimationAction AddAnimation(ActionQueue queue, string clip, float length)
-	{
-		PlayAnimationAction step = AddStep<PlayAnimationAction>(queue);
-		step.m_animation = new GameObject(clip).AddComponent<Animation>();
-		step.m_clip = EngineHost.CreateAnimationClip(clip, length);
-		return step;
-	}
-
-	private static bool Plays(PlayAnimationAction step)
-	{
-		return step.m_animation.IsPlaying(step.m_clip.name);
-	}
-
 	private string SavedState(string profile)
 	{
 		return File.ReadAllText(Path.Combine(ProfileManager.ProfilesFolder, profile, "state"));
@@ -215,13 +184,7 @@ public class StateAndQueueTests : GameTest
 	public void TurningTutorialsOffIsSavedAndThenTheTutorialSkipQueuePlays()
 	{
 		StartWithProfile("Ann");
-		ActionQueue skipTutorial = MakeQueue("Skip Tutorial");
-		PlayAnimationAction hide = AddAnimation(skipTutorial, "Hide", 1f);
-		ActionQueue tutorial = MakeQueue("Tutorial");
-		AddStep<TutorialSkipperAction>(tutorial).m_skipTutorialAQ = skipTutorial;
-		tutorial.StartActionQueue();
-		EngineHost.RunSeconds(0.5f);
-		Assert.False(Plays(hide));
+		Assert.False(Plays(StartTutorial()));
 
 		ActionQueue choice = MakeQueue("No Tutorials");
 		AddStep<TutorialEnablerAction>(choice).m_enable = false;
@@ -231,13 +194,20 @@ public class StateAndQueueTests : GameTest
 		StartTitle();
 		Assert.False(DifficultyManager.s_tutorialsEnabled);
 
-		skipTutorial = MakeQueue("Skip Tutorial");
-		hide = AddAnimation(skipTutorial, "Hide", 1f);
-		tutorial = MakeQueue("Tutorial");
+		Assert.True(Plays(StartTutorial()));
+	}
+
+	/// <summary>
+	/// Plays a tutorial whose skipper starts its skip queue, which is returned.
+	/// </summary>
+	private static ActionQueue StartTutorial()
+	{
+		ActionQueue skipTutorial = Queue("Hide", 1f);
+		ActionQueue tutorial = MakeQueue("Tutorial");
 		AddStep<TutorialSkipperAction>(tutorial).m_skipTutorialAQ = skipTutorial;
 		tutorial.StartActionQueue();
 		EngineHost.RunSeconds(0.5f);
-		Assert.True(Plays(hide));
+		return skipTutorial;
 	}
 
 	[Fact]
