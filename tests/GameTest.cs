@@ -16,7 +16,15 @@ public abstract class GameTest : IDisposable
 {
 	private static List<KeyValuePair<FieldInfo, object>> s_fresh;
 
+	protected static readonly Vector3 kHotspot = new Vector3(-450f, 330f, 0f);
+	protected static readonly Vector3 kSkip = new Vector3(450f, -330f, -1500f);
+
 	protected string m_data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	/// <summary>
+	/// The queue the puzzle of a scene built by BuildPuzzleScene plays on completion.
+	/// </summary>
+	protected ActionQueue m_completed;
 
 	protected GameTest()
 	{
@@ -318,6 +326,62 @@ public abstract class GameTest : IDisposable
 		zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
 		zoomup.m_targetAlpha = 0.5f;
 		return zoomup;
+	}
+
+	/// <summary>
+	/// A puzzle's game scene on the last profile (a new one, Ann, at first): the HUD (a 5 s minigame
+	/// time, subtitles, the skip button at kSkip under the hint controller), m_completed and a closed
+	/// zoom-up with its hotspot at kHotspot, whose root gets what build makes; then, if open, opened.
+	/// </summary>
+	protected void BuildPuzzleScene(Action<Transform> build, bool open)
+	{
+		if (ProfileManager.CurrentProfile == null)
+		{
+			ProfileManager.RefreshProfiles();
+			UserProfile last = ProfileManager.GetLastProfile();
+			ProfileManager.CurrentProfile = last != null ? last : ProfileManager.CreateProfile("Ann");
+		}
+
+		EngineHost.BuildScene(delegate
+		{
+			GameObject hud = MakeHud(kSkip);
+			hud.AddComponent<Subtitles>();
+			hud.GetComponent<DifficultyManager>().m_minigameShortTime = 5f;
+			HintButtonController controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
+			EngineHost.SetField(controller, "m_observers", new HintButtonObserver[] { GameObject.Find("Skip").GetComponent<SkipMinigameButton>() });
+			m_completed = Queue("Completed", 100f);
+			build(MakeZoomup(kHotspot).m_root);
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+		if (open)
+		{
+			OpenZoomup();
+		}
+	}
+
+	protected static void OpenZoomup()
+	{
+		EngineHost.ClickWorld(kHotspot);
+		EngineHost.RunSeconds(1f);
+	}
+
+	/// <summary>
+	/// Presses the skip button once the minigame time has charged it.
+	/// </summary>
+	protected static void SkipPuzzle()
+	{
+		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
+		EngineHost.ClickWorld(kSkip);
+		EngineHost.RunSeconds(0.1f);
+	}
+
+	/// <summary>
+	/// Saves the profile and starts the program again on the same data.
+	/// </summary>
+	protected void SaveAndRestart()
+	{
+		ProfileManager.CurrentProfile.Save();
+		Restart();
 	}
 
 	protected void StartTitle()

@@ -344,9 +344,8 @@ public class InventoryTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(Book.Open);
 		Assert.False(InteractTip.Suppressed);
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		StartTitle();
 		book = PlayIntoBook();
 		EngineHost.ClickWorld(new Vector3(450f, -330f, 0f));

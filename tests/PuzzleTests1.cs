@@ -7,48 +7,7 @@ using Xunit;
 /// </summary>
 public class PuzzleTests1 : GameTest
 {
-	private static readonly Vector3 kHotspot = new Vector3(-400f, 300f, 0f);
-	private static readonly Vector3 kSkip = new Vector3(400f, -330f, -1500f);
-
-	public PuzzleTests1()
-	{
-		ProfileManager.CurrentProfile = ProfileManager.CreateProfile("Ann");
-	}
-
 	#region Scene
-
-	/// <summary>
-	/// A game scene: the camera, the HUD (a 5 s minigame time, subtitles, the skip button) and a
-	/// zoom-up whose root gets the puzzle; then the zoom-up is opened.
-	/// </summary>
-	private static void Scene(System.Action<Transform> puzzle)
-	{
-		EngineHost.BuildScene(delegate
-		{
-			GameObject hud = MakeHud(kSkip);
-			hud.AddComponent<Subtitles>();
-			hud.GetComponent<DifficultyManager>().m_minigameShortTime = 5f;
-			puzzle(MakeZoomup(kHotspot).m_root);
-		});
-		EngineHost.RunFrames(1, 1f / 30f);
-		EngineHost.ClickWorld(kHotspot);
-		EngineHost.RunSeconds(1f);
-	}
-
-	/// <summary>
-	/// The next run of the program on the profile, saved first or as it was last saved.
-	/// </summary>
-	private void Reload(bool save)
-	{
-		if (save)
-		{
-			ProfileManager.CurrentProfile.Save();
-		}
-
-		Restart();
-		ProfileManager.RefreshProfiles();
-		ProfileManager.CurrentProfile = ProfileManager.GetLastProfile();
-	}
 
 	private static int Int(string name)
 	{
@@ -60,22 +19,15 @@ public class PuzzleTests1 : GameTest
 		return GameObject.Find(name).transform;
 	}
 
-	private static bool Ran(string clip)
-	{
-		return Find(clip).animation.IsPlaying(clip);
-	}
-
 	/// <summary>
 	/// The skip button refuses before the minigame time, then completes the puzzle.
 	/// </summary>
-	private static void Skip(string completion)
+	private void Skip()
 	{
 		EngineHost.ClickWorld(kSkip);
-		Assert.False(Ran(completion));
-		EngineHost.RunSeconds(5f);
-		EngineHost.ClickWorld(kSkip);
-		EngineHost.RunSeconds(0.2f);
-		Assert.True(Ran(completion));
+		Assert.False(Plays(m_completed));
+		SkipPuzzle();
+		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
 	}
 
@@ -123,9 +75,9 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// A box (at 150, 0) that its lid (-150, 0) shuts, then its key (0, -150) locks.
 	/// </summary>
-	private static void BuildAssembly()
+	private void BuildAssembly()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			StateBool shut = Asset<StateBool>("BoxShut");
 			StateBool locked = Asset<StateBool>("BoxLocked");
@@ -136,8 +88,8 @@ public class PuzzleTests1 : GameTest
 			puzzle.m_parts = new AssemblyPart[] { box, lid, key };
 			puzzle.m_reactions = new AssemblyReaction[] { Reaction(box, lid, shut, "Put the lid on."), Reaction(box, key, locked, "Lock it.", shut) };
 			puzzle.m_reactions[0].m_actionLaunch = Queue("Click", 1f);
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Opened", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -163,24 +115,24 @@ public class PuzzleTests1 : GameTest
 		EngineHost.ReleaseMouse(0);
 		EngineHost.Step(1f / 30f);
 		Assert.True(Bool("BoxShut").Value);
-		Assert.True(Ran("Click"));
+		Assert.True(Find("Click").animation.IsPlaying("Click"));
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal("Shut", Find("Box").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.False(Find("Lid").renderer.enabled);
 		Assert.Equal(Layer.kZoomupIgnore, Find("Lid").gameObject.layer);
-		Assert.False(Ran("Opened"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildAssembly();
 		Assert.Equal("Shut", Find("Box").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.False(Find("Lid").renderer.enabled);
 		EngineHost.DragWorld(new Vector3(0f, -150f, 0f), box, 4);
 		Assert.True(Bool("BoxLocked").Value);
-		Assert.True(Ran("Opened"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildAssembly();
-		Skip("Opened");
+		Skip();
 		Assert.True(Bool("BoxLocked").Value);
 		NoErrors();
 	}
@@ -203,15 +155,15 @@ public class PuzzleTests1 : GameTest
 	/// An hour hand (at -100, 0) to set to 90 and a minute hand (100, 0) to 0; the tower in the main
 	/// scene shows the hour hand.
 	/// </summary>
-	private static void BuildClock()
+	private void BuildClock()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			ClockPuzzle clock = Child<ClockPuzzle>("Clock", root);
-			clock.m_onCompleteActionQueue = Queue("Chime", 1f);
+			clock.m_onCompleteActionQueue = m_completed;
 			clock.m_clockHands = new ClockHand[] { Hand(clock, "Hour", -100f, 90), Hand(clock, "Minute", 100f, 0) };
 			new GameObject("Tower Hand").AddComponent<ClockHandMainScene>().m_rotationStateVar = clock.m_clockHands[0].m_rotationStateVar;
-		});
+		}, true);
 	}
 
 	[Fact]
@@ -226,9 +178,9 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(90, Int("Hour"));
 		Assert.Equal(90f, Find("Hour").localEulerAngles.z, 2);
 		Assert.Equal(90f, Find("Tower Hand").localEulerAngles.z, 2);
-		Assert.False(Ran("Chime"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildClock();
 		Assert.Equal(180f, Find("Minute").localEulerAngles.z, 2);
 		Assert.Equal(90f, Find("Tower Hand").localEulerAngles.z, 2);
@@ -237,7 +189,7 @@ public class PuzzleTests1 : GameTest
 		float up = 85f * Mathf.Deg2Rad;
 		EngineHost.DragWorld(new Vector3(100f, 10f, 0f), new Vector3(100f + 100f * Mathf.Cos(up), 100f * Mathf.Sin(up), 0f), 4);
 		Assert.InRange(Int("Minute"), 354, 355);
-		Assert.True(Ran("Chime"));
+		Assert.True(Plays(m_completed));
 		NoErrors();
 	}
 
@@ -259,16 +211,16 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// Dial A (at -100, 0) to turn to -180, dial B (100, 0) to -270, once their piece is placed.
 	/// </summary>
-	private static void BuildDials()
+	private void BuildDials()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			GenericRotatePuzzle puzzle = Child<GenericRotatePuzzle>("Dials", root);
 			EngineHost.SetField(puzzle, "m_initedStateVar", Asset<StateBool>("DialsInited"));
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("DialPlaced") });
 			EngineHost.SetField(puzzle, "m_tokens", new GenericRotateToken[] { Dial(puzzle, "Dial A", -100f, -180), Dial(puzzle, "Dial B", 100f, -270) });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Unlocked", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -291,21 +243,21 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(0f, Find("Dial B").localEulerAngles.z, 2);
 		Press(a, 2);
 		Assert.Equal(-180, Int("Dial A"));
-		Assert.False(Ran("Unlocked"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildDials();
 		Assert.Equal(180f, Find("Dial A").localEulerAngles.z, 2);
 		Press(b, 3);
-		Assert.True(Ran("Unlocked"));
+		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
 		// Solved, they turn no more.
 		Press(b, 1);
 		Assert.Equal(-270, Int("Dial B"));
 
-		Reload(false);
+		Restart();
 		BuildDials();
-		Skip("Unlocked");
+		Skip();
 		Assert.Equal(-270, Int("Dial B"));
 		NoErrors();
 	}
@@ -331,9 +283,9 @@ public class PuzzleTests1 : GameTest
 	/// Slots 1, 2 and 3 in a row (x -150, 0, 150), 2 joined to 1 and 3; token A starts on 1 and
 	/// belongs on 2, token B starts on 2 and belongs on 3.
 	/// </summary>
-	private static void BuildDoor()
+	private void BuildDoor()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			HouseDoorPuzzle puzzle = Child<HouseDoorPuzzle>("Door", root);
 			HouseDoorSlot[] slots = new HouseDoorSlot[3];
@@ -351,8 +303,8 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(puzzle, "m_houseDoorTokens", new HouseDoorToken[] { Token(puzzle, "Token A", slots[0], 2), Token(puzzle, "Token B", slots[1], 3) });
 			EngineHost.SetField(puzzle, "m_tokenState", Asset<StateBool>("TokensPlaced"));
 			EngineHost.SetField(puzzle, "m_doorHandleState", Asset<StateBool>("HandlePlaced"));
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Door Opens", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -371,18 +323,18 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(3, Int("Token B"));
 		Assert.Equal(new Vector3(150f, 0f, -50f), Find("Token B").position);
 		Assert.True(GameObject.Find("Token B Highlight").active);
-		Assert.False(Ran("Door Opens"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildDoor();
 		Assert.Equal(new Vector3(150f, 0f, -50f), Find("Token B").position);
 		Press(new Vector3(-150f, 0f, -50f), 1);
 		Assert.Equal(2, Int("Token A"));
-		Assert.True(Ran("Door Opens"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildDoor();
-		Skip("Door Opens");
+		Skip();
 		Assert.Equal(new Vector3(0f, 0f, -50f), Find("Token A").position);
 		NoErrors();
 	}
@@ -408,9 +360,9 @@ public class PuzzleTests1 : GameTest
 	/// Four rings of one socket (NW, NE, SE, SW at x +-150, y +-120) round a connector of four marbles
 	/// at the centre; the red marble of the north-west ring belongs in the north-east one.
 	/// </summary>
-	private static void BuildInsideDoor()
+	private void BuildInsideDoor()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			HouseInsideDoorParent.MARBLE_COLORS off = HouseInsideDoorParent.MARBLE_COLORS.OFF;
 			HouseInsideDoorParent.MARBLE_COLORS red = HouseInsideDoorParent.MARBLE_COLORS.RED;
@@ -448,8 +400,8 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(door, "m_rings", rings);
 			EngineHost.SetField(door, "m_connector", connector);
 			EngineHost.SetField(door, "m_redUV", Asset<SpriteUV>("Red"));
-			EngineHost.SetField(door, "m_actionQueueOnCompleted", Queue("Inside Door Opens", 1f));
-		});
+			EngineHost.SetField(door, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -473,7 +425,7 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(3, Int("topLeft Marble"));
 		Assert.False(Find("topRight Ring Marble").renderer.enabled);
 
-		Reload(true);
+		SaveAndRestart();
 		BuildInsideDoor();
 		Assert.Equal("Red", Find("topLeft Marble").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.Equal(270f, Find("Connector").localEulerAngles.z, 2);
@@ -485,11 +437,11 @@ public class PuzzleTests1 : GameTest
 		Press(Find("topLeft Marble").position, 1);
 		Assert.Equal(3, Int("topRight Ring Marble"));
 		Assert.True(Find("topRight Ring Marble").renderer.enabled);
-		Assert.True(Ran("Inside Door Opens"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildInsideDoor();
-		Skip("Inside Door Opens");
+		Skip();
 		Assert.Equal(3, Int("topRight Ring Marble"));
 		Assert.Equal(0, Int("topLeft Marble"));
 		NoErrors();
@@ -502,15 +454,15 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// The puzzle, waiting for two pieces to be placed.
 	/// </summary>
-	private static void BuildWaiting(System.Type type)
+	private void BuildWaiting(System.Type type)
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			Component puzzle = new GameObject("Puzzle").AddComponent(type);
 			puzzle.transform.parent = root;
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("Piece 1"), Asset<StateBool>("Piece 2") });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Solved", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Theory]
@@ -524,10 +476,10 @@ public class PuzzleTests1 : GameTest
 		Bool("Piece 2").Value = true;
 		Assert.IsType(type, Puzzle.ActivePuzzle);
 
-		Reload(true);
+		SaveAndRestart();
 		BuildWaiting(type);
 		Assert.IsType(type, Puzzle.ActivePuzzle);
-		Skip("Solved");
+		Skip();
 		NoErrors();
 	}
 

@@ -8,10 +8,6 @@ using Xunit;
 /// </summary>
 public class PuzzleTests2 : GameTest
 {
-	private static readonly Vector3 kHotspot = new Vector3(-450f, 320f, 0f);
-	private static readonly Vector3 kSkip = new Vector3(400f, -320f, -3000f);
-
-	private ActionQueue m_completed;
 	private JigsawPuzzle m_jigsaw;
 	private JigsawPiece[] m_pieces = new JigsawPiece[3];
 	private InventoryItem m_item;
@@ -21,45 +17,6 @@ public class PuzzleTests2 : GameTest
 	private InventoryItem[] m_rewards = new InventoryItem[0];
 
 	#region Scene
-
-	/// <summary>
-	/// The scene on the last profile (a new one at first): the camera, the HUD (difficulty, hint
-	/// meter, lockout, skip button), the completion queue and a zoom-up, opened from its hotspot,
-	/// whose root holds what build makes.
-	/// </summary>
-	private void Scene(System.Action<Transform> build)
-	{
-		ProfileManager.RefreshProfiles();
-		ProfileManager.CurrentProfile = ProfileManager.GetLastProfile() ?? ProfileManager.CreateProfile("Ann");
-		EngineHost.BuildScene(delegate
-		{
-			MakeHud(kSkip);
-			HintButtonController controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
-			Set(controller, "m_observers", new HintButtonObserver[] { GameObject.Find("Skip").GetComponent<SkipMinigameButton>() });
-			m_completed = Queue("Completed", 100f);
-			build(MakeZoomup(kHotspot).m_root);
-		});
-		EngineHost.ClickWorld(kHotspot);
-		EngineHost.RunSeconds(1f);
-	}
-
-	/// <summary>
-	/// Saves the profile, starts the program again and builds the scene again.
-	/// </summary>
-	private void Reload(System.Action<Transform> build)
-	{
-		ProfileManager.CurrentProfile.Save();
-		Restart();
-		Scene(build);
-	}
-
-	private static void Set(object target, params object[] fields)
-	{
-		for (int i = 0; i < fields.Length; i += 2)
-		{
-			EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
-		}
-	}
 
 	/// <summary>
 	/// A sprite showing the picture of its name.
@@ -126,14 +83,20 @@ public class PuzzleTests2 : GameTest
 			{
 				lights[i] = Picture("Light " + i, Vector3.zero).AddComponent<Sewer3Light>();
 				valves[i] = Piece(root, "Valve " + i, new Vector3(100f * i, 0f, 0f)).AddComponent<Sewer3Valve>();
-				Set(valves[i], "m_parent", sewer, "m_valveId", i + 1, "m_light", lights[i], "m_lightActive", Asset<StateBool>("ValveLit" + i));
+				EngineHost.SetField(valves[i], "m_parent", sewer);
+				EngineHost.SetField(valves[i], "m_valveId", i + 1);
+				EngineHost.SetField(valves[i], "m_light", lights[i]);
+				EngineHost.SetField(valves[i], "m_lightActive", Asset<StateBool>("ValveLit" + i));
 			}
 
 			StateBool handle = Asset<StateBool>("HandleFitted");
 			handle.Value = true;
-			Set(sewer, "m_missingStates", new StateBool[] { handle }, "m_winOrder", new int[] { 2, 3, 1 }, "m_winIndexStateVar", Asset<StateInt>("ValveStep"), "m_valves", valves);
+			EngineHost.SetField(sewer, "m_missingStates", new StateBool[] { handle });
+			EngineHost.SetField(sewer, "m_winOrder", new int[] { 2, 3, 1 });
+			EngineHost.SetField(sewer, "m_winIndexStateVar", Asset<StateInt>("ValveStep"));
+			EngineHost.SetField(sewer, "m_valves", valves);
 		};
-		Scene(build);
+		BuildPuzzleScene(build, true);
 
 		// Valve 2 is first; valve 1 then is wrong: the lights go out and the wrong queue runs.
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
@@ -144,7 +107,8 @@ public class PuzzleTests2 : GameTest
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
 		EngineHost.ClickWorld(new Vector3(200f, 0f, 0f));
 
-		Reload(build);
+		SaveAndRestart();
+		BuildPuzzleScene(build, true);
 		Assert.True(lights[1].renderer.enabled && lights[2].renderer.enabled);
 		Assert.False(lights[0].renderer.enabled);
 		EngineHost.ClickWorld(Vector3.zero);
@@ -179,9 +143,9 @@ public class PuzzleTests2 : GameTest
 			}
 
 			puzzle.m_marbles = marbles;
-			Set(puzzle, "m_actionQueueOnCompleted", m_completed);
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		};
-		Scene(build);
+		BuildPuzzleScene(build, true);
 		Assert.Equal("White", Shown(marbles[0]));
 
 		// A red and a blue show for a while, then turn back.
@@ -200,7 +164,8 @@ public class PuzzleTests2 : GameTest
 		EngineHost.ClickWorld(new Vector3(200f, 0f, 0f));
 		Assert.Equal(5000f, At(puzzle.m_selectedSprite).x);
 
-		Reload(build);
+		SaveAndRestart();
+		BuildPuzzleScene(build, true);
 		Assert.Equal("True False True False", puzzle.m_marbleStates.Serialize());
 		Assert.Equal("Red", Shown(marbles[2]));
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
@@ -229,9 +194,9 @@ public class PuzzleTests2 : GameTest
 			}
 
 			puzzle.m_pieces = pieces;
-			Set(puzzle, "m_actionQueueOnCompleted", m_completed);
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		};
-		Scene(build);
+		BuildPuzzleScene(build, true);
 
 		// Not open yet, a click does nothing; opened, a limb goes 1, 2, 3 and round to 1.
 		EngineHost.ClickWorld(Vector3.zero);
@@ -247,7 +212,8 @@ public class PuzzleTests2 : GameTest
 		EngineHost.ClickWorld(Vector3.zero);
 		Assert.Equal(1, pieces[0].m_intState.Value);
 
-		Reload(build);
+		SaveAndRestart();
+		BuildPuzzleScene(build, true);
 		Assert.Equal(1, pieces[0].m_intState.Value);
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
 		Assert.True(Plays(m_completed));
@@ -276,9 +242,9 @@ public class PuzzleTests2 : GameTest
 			rotator.m_puzzle = puzzle;
 			rotator.m_shapes = shapes;
 			Piece(root, "Reset", new Vector3(0f, -150f, 0f)).AddComponent<LighthousePuzzleResetButton>().m_puzzle = puzzle;
-			Set(puzzle, "m_actionQueueOnCompleted", m_completed);
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		};
-		Scene(build);
+		BuildPuzzleScene(build, true);
 		Assert.Equal("Circle", Shown(shapes[0]));
 
 		// A turn moves each shape on along an arc; a reset meanwhile is refused.
@@ -292,7 +258,8 @@ public class PuzzleTests2 : GameTest
 		Assert.Equal("Triangle Circle Square", Shown(shapes[0]) + " " + Shown(shapes[1]) + " " + Shown(shapes[2]));
 		Assert.False(Plays(m_completed));
 
-		Reload(build);
+		SaveAndRestart();
+		BuildPuzzleScene(build, true);
 		Assert.Equal("Triangle Circle Square", Shown(shapes[0]) + " " + Shown(shapes[1]) + " " + Shown(shapes[2]));
 		EngineHost.ClickWorld(new Vector3(0f, -150f, 0f));
 		Assert.Equal("Circle", Shown(shapes[0]));
@@ -327,13 +294,13 @@ public class PuzzleTests2 : GameTest
 		}
 
 		puzzle.m_targetPieces = m_targets;
-		Set(puzzle, "m_actionQueueOnCompleted", m_completed);
+		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 	}
 
 	[Fact]
 	public void PotteryShardsGoOnTheirTargetsElseBackAndSkipPlacesTheRest()
 	{
-		Scene(Pottery);
+		BuildPuzzleScene(Pottery, true);
 
 		// Held, a shard follows the input; on the wrong target or the table it goes back.
 		Vector3 home = m_shards[0].transform.position;
@@ -352,11 +319,11 @@ public class PuzzleTests2 : GameTest
 		Assert.True(Sounding("Good"));
 
 		// Kept; the skip button, once charged, places the other and completes it.
-		Reload(Pottery);
+		SaveAndRestart();
+		BuildPuzzleScene(Pottery, true);
 		Assert.Equal(5000f, At(m_shards[0]).x);
 		Assert.False(Plays(m_completed));
-		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
-		EngineHost.ClickWorld(kSkip);
+		SkipPuzzle();
 		Assert.True(m_targets[1].m_inPlaceState.Value);
 		Assert.Equal(5000f, At(m_shards[1]).x);
 		Assert.True(Plays(m_completed));
@@ -368,7 +335,7 @@ public class PuzzleTests2 : GameTest
 		InventoryItem vase = Asset<InventoryItem>("Vase");
 		vase.m_enablers = new StateBool[] { Asset<StateBool>("VaseFound") };
 		m_rewards = new InventoryItem[] { vase };
-		Scene(Pottery);
+		BuildPuzzleScene(Pottery, true);
 		for (int i = 0; i < 2; i++)
 		{
 			EngineHost.ClickWorld(new Vector3(100f * i - 200f, -150f, 0f));
@@ -396,7 +363,7 @@ public class PuzzleTests2 : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			m_pieces[i] = Piece(root, "Piece " + i, new Vector3(200f * i - 200f, -150f, 0f)).AddComponent<JigsawPiece>();
-			Set(m_pieces[i], "m_goalPoint", new Vector2(100f * i - 100f, 0f));
+			EngineHost.SetField(m_pieces[i], "m_goalPoint", new Vector2(100f * i - 100f, 0f));
 		}
 
 		m_pieces[0].m_joinsWith = new JigsawPiece[] { m_pieces[1] };
@@ -407,8 +374,9 @@ public class PuzzleTests2 : GameTest
 		m_pieces[2].m_item = m_item;
 		m_pieces[2].m_itemConsumedCountVar = Asset<StateInt>("JigsawPiecesUsed");
 		m_look = UV("Look").gameObject.AddComponent<JigsawAppearance>();
-		Set(m_look, "m_stateString", m_jigsaw.m_state, "m_index", 0);
-		Set(m_jigsaw, "m_actionQueueOnCompleted", m_completed);
+		EngineHost.SetField(m_look, "m_stateString", m_jigsaw.m_state);
+		EngineHost.SetField(m_look, "m_index", 0);
+		EngineHost.SetField(m_jigsaw, "m_actionQueueOnCompleted", m_completed);
 	}
 
 	/// <summary>
@@ -424,7 +392,7 @@ public class PuzzleTests2 : GameTest
 	[Fact]
 	public void JigsawPiecesSnapToTheirPlaceOrANeighbourAndAllInPlaceCompletes()
 	{
-		Scene(Jigsaw);
+		BuildPuzzleScene(Jigsaw, true);
 		Assert.False(m_pieces[2].renderer.enabled);
 		Assert.Null(Shown(m_look));
 
@@ -447,7 +415,8 @@ public class PuzzleTests2 : GameTest
 		Assert.Equal("Look", Shown(m_look));
 
 		// Kept; the last piece comes into play when its item is used on the board.
-		Reload(Jigsaw);
+		SaveAndRestart();
+		BuildPuzzleScene(Jigsaw, true);
 		Assert.True(m_pieces[0].AbsoluteInPlace && m_pieces[1].AbsoluteInPlace);
 		Assert.Equal(new Vector2(-100f, 0f), At(m_pieces[0]));
 		UseItem();
@@ -462,14 +431,13 @@ public class PuzzleTests2 : GameTest
 	[Fact]
 	public void ASkippedJigsawFliesItsLoosePiecesHomeAndTheLastMovedLiesOnTop()
 	{
-		Scene(Jigsaw);
+		BuildPuzzleScene(Jigsaw, true);
 		UseItem();
 		Drag(new Vector3(0f, -150f, 0f), new Vector3(-150f, -100f, 0f));
 		Assert.True(m_pieces[1].transform.position.z < m_pieces[0].transform.position.z);
 		Assert.Equal(Layer.kZoomup, m_pieces[2].gameObject.layer);
-		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
-		EngineHost.ClickWorld(kSkip);
-		EngineHost.RunSeconds(0.5f);
+		SkipPuzzle();
+		EngineHost.RunSeconds(0.4f);
 		Assert.False(Plays(m_completed));
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(new Vector2(0f, 0f), At(m_pieces[1]));

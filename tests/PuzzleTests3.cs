@@ -9,25 +9,9 @@ using Xunit;
 /// </summary>
 public class PuzzleTests3 : GameTest
 {
-	private static readonly Vector3 kHotspot = new Vector3(-450f, 330f, 0f);
-	private static readonly Vector3 kSkip = new Vector3(450f, -330f, -1500f);
 	private static readonly Vector3 kSlot = new Vector3(-100f, -330f, -1500f);
 
-	private Zoomup m_zoomup;
-	private ActionQueue m_completed;
-
 	#region Scene
-
-	private static void Set(object target, string field, object value)
-	{
-		EngineHost.SetField(target, "m_" + field, value);
-	}
-
-	private GameObject Inside(GameObject go)
-	{
-		go.transform.parent = m_zoomup.m_root;
-		return go;
-	}
 
 	private static AudioClip[] Clips(int count)
 	{
@@ -51,49 +35,10 @@ public class PuzzleTests3 : GameTest
 		return lit;
 	}
 
-	/// <summary>
-	/// A game scene for the last profile (else a new one): the camera, the HUD (difficulty, hint
-	/// meter, lockout, skip button), a closed zoom-up and its hotspot, the completion queue.
-	/// </summary>
-	private void Scene(System.Action objects)
-	{
-		if (ProfileManager.CurrentProfile == null)
-		{
-			ProfileManager.RefreshProfiles();
-			UserProfile last = ProfileManager.GetLastProfile();
-			ProfileManager.CurrentProfile = last != null ? last : ProfileManager.CreateProfile("Ann");
-		}
-
-		EngineHost.BuildScene(delegate
-		{
-			MakeHud(kSkip);
-			m_zoomup = MakeZoomup(kHotspot);
-			m_completed = Queue("Open", 1f);
-			objects();
-		});
-		EngineHost.RunFrames(1, 1f / 30f);
-	}
-
 	private void NewProfile()
 	{
 		Restart();
 		ProfileManager.CurrentProfile = ProfileManager.CreateProfile("Bob");
-	}
-
-	private static void OpenZoomup()
-	{
-		EngineHost.ClickWorld(kHotspot);
-		EngineHost.RunSeconds(1f);
-	}
-
-	/// <summary>
-	/// Skipping charges over the casual minigame time (45 s).
-	/// </summary>
-	private static void Skip()
-	{
-		EngineHost.RunSeconds(46f);
-		EngineHost.ClickWorld(kSkip);
-		EngineHost.RunSeconds(0.1f);
 	}
 
 	private static Vector3 Across(int i, float step)
@@ -112,26 +57,26 @@ public class PuzzleTests3 : GameTest
 	private ShelfPuzzleLight[] BuildShelf()
 	{
 		ShelfPuzzleLight[] lights = new ShelfPuzzleLight[3];
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			ShelfPuzzle shelf = Inside(new GameObject("Shelf")).AddComponent<ShelfPuzzle>();
+			ShelfPuzzle shelf = Child<ShelfPuzzle>("Shelf", root);
 			ShelfPuzzleButton[] buttons = new ShelfPuzzleButton[3];
 			for (int i = 2; i >= 0; i--)
 			{
-				lights[i] = Inside(Picture("Light " + i, new Vector3(100f * i - 100f, 100f, 0f))).AddComponent<ShelfPuzzleLight>();
-				Set(lights[i], "lightIndex", i);
-				buttons[i] = Inside(Box("Button " + i, new Vector3(100f * i - 100f, -100f, 0f), 50f)).AddComponent<ShelfPuzzleButton>();
-				Set(buttons[i], "parentPuzzle", shelf);
-				Set(buttons[i], "attachedLights", i == 2 ? new ShelfPuzzleLight[] { lights[2] } : new ShelfPuzzleLight[] { lights[i], lights[i + 1] });
+				lights[i] = Picture("Light " + i, new Vector3(100f * i - 100f, 100f, 0f), root).AddComponent<ShelfPuzzleLight>();
+				EngineHost.SetField(lights[i], "m_lightIndex", i);
+				buttons[i] = Box("Button " + i, new Vector3(100f * i - 100f, -100f, 0f), 50f, root).AddComponent<ShelfPuzzleButton>();
+				EngineHost.SetField(buttons[i], "m_parentPuzzle", shelf);
+				EngineHost.SetField(buttons[i], "m_attachedLights", i == 2 ? new ShelfPuzzleLight[] { lights[2] } : new ShelfPuzzleLight[] { lights[i], lights[i + 1] });
 			}
 
-			Set(shelf, "buttons", buttons);
-			Set(shelf, "lights", lights);
-			Set(shelf, "lightStates", Asset<StateBoolArray>("ShelfLights"));
-			Set(shelf, "solvedState", Asset<StateBool>("ShelfSolved"));
-			Set(shelf, "gemState", Asset<StateBool>("GemPlaced"));
-			Set(shelf, "actionQueueOnCompleted", m_completed);
-		});
+			EngineHost.SetField(shelf, "m_buttons", buttons);
+			EngineHost.SetField(shelf, "m_lights", lights);
+			EngineHost.SetField(shelf, "m_lightStates", Asset<StateBoolArray>("ShelfLights"));
+			EngineHost.SetField(shelf, "m_solvedState", Asset<StateBool>("ShelfSolved"));
+			EngineHost.SetField(shelf, "m_gemState", Asset<StateBool>("GemPlaced"));
+			EngineHost.SetField(shelf, "m_actionQueueOnCompleted", m_completed);
+		}, false);
 		return lights;
 	}
 
@@ -167,7 +112,7 @@ public class PuzzleTests3 : GameTest
 		lights = BuildShelf();
 		Bool("GemPlaced").Value = true;
 		OpenZoomup();
-		Skip();
+		SkipPuzzle();
 		Assert.Equal("111", Lit(lights));
 		Assert.True(Plays(m_completed));
 		NoErrors();
@@ -184,28 +129,28 @@ public class PuzzleTests3 : GameTest
 	private SimonSaysLight[] BuildSimon()
 	{
 		SimonSaysLight[] lights = new SimonSaysLight[5];
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			Camera.main.gameObject.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip("Shake", 0.5f);
-			SimonSaysPuzzle simon = Inside(new GameObject("Simon")).AddComponent<SimonSaysPuzzle>();
+			SimonSaysPuzzle simon = Child<SimonSaysPuzzle>("Simon", root);
 			for (int i = 0; i < lights.Length; i++)
 			{
-				lights[i] = Inside(Box("Light " + i, new Vector3(100f * i - 200f, 0f, 0f), 50f)).AddComponent<SimonSaysLight>();
+				lights[i] = Box("Light " + i, new Vector3(100f * i - 200f, 0f, 0f), 50f, root).AddComponent<SimonSaysLight>();
 				lights[i].m_puzzle = simon;
 			}
 
-			Inside(Picture("Puppeteer", new Vector3(0f, 200f, 0f))).AddComponent<SimonSaysPuppeteerPart>();
-			Set(simon, "lights", lights);
-			Set(simon, "successStateVars", new StateBool[] { Asset<StateBool>("Puppet1"), Asset<StateBool>("Puppet2") });
-			Set(simon, "puppeteerEyes", Inside(Picture("Eyes", new Vector3(0f, 150f, 0f))));
-			Set(simon, "evilEagle", Inside(Picture("Eagle", Vector3.zero)).AddComponent<SimonSaysEvilEagle>());
-			Set(simon, "preSequenceSound", Clips(1)[0]);
-			Set(simon, "sequenceSounds", Clips(5));
-			Set(simon, "successSound", Clips(1));
-			Set(simon, "failSound", Clips(1));
-			Set(simon, "puzzleDisableState", Asset<StateBool>("SimonDone"));
-			Set(simon, "actionQueueOnCompleted", m_completed);
-		});
+			Picture("Puppeteer", new Vector3(0f, 200f, 0f), root).AddComponent<SimonSaysPuppeteerPart>();
+			EngineHost.SetField(simon, "m_lights", lights);
+			EngineHost.SetField(simon, "m_successStateVars", new StateBool[] { Asset<StateBool>("Puppet1"), Asset<StateBool>("Puppet2") });
+			EngineHost.SetField(simon, "m_puppeteerEyes", Picture("Eyes", new Vector3(0f, 150f, 0f), root));
+			EngineHost.SetField(simon, "m_evilEagle", Picture("Eagle", Vector3.zero, root).AddComponent<SimonSaysEvilEagle>());
+			EngineHost.SetField(simon, "m_preSequenceSound", Clips(1)[0]);
+			EngineHost.SetField(simon, "m_sequenceSounds", Clips(5));
+			EngineHost.SetField(simon, "m_successSound", Clips(1));
+			EngineHost.SetField(simon, "m_failSound", Clips(1));
+			EngineHost.SetField(simon, "m_puzzleDisableState", Asset<StateBool>("SimonDone"));
+			EngineHost.SetField(simon, "m_actionQueueOnCompleted", m_completed);
+		}, false);
 		return lights;
 	}
 
@@ -264,11 +209,10 @@ public class PuzzleTests3 : GameTest
 		Assert.True(Bool("Puppet1").Value);
 		Assert.False(Bool("Puppet2").Value);
 		Assert.NotEqual(puppeteer, GameObject.Find("Puppeteer").transform.position);
-		ProfileManager.CurrentProfile.Save();
 
 		// The dropped puppet is kept; a wrong press revives it, with the eagle's flash and the
 		// camera shaking, and starts again from four lights.
-		Restart();
+		SaveAndRestart();
 		lights = BuildSimon();
 		Assert.True(Bool("Puppet1").Value);
 		OpenZoomup();
@@ -287,7 +231,7 @@ public class PuzzleTests3 : GameTest
 		NewProfile();
 		lights = BuildSimon();
 		OpenZoomup();
-		Skip();
+		SkipPuzzle();
 		Assert.True(Plays(m_completed));
 		EngineHost.RunSeconds(3f);
 		Assert.Equal("00000", Lit(lights));
@@ -312,7 +256,7 @@ public class PuzzleTests3 : GameTest
 	private SliderPuzzle BuildSlider()
 	{
 		SliderPuzzle slider = null;
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			InventoryItem item = Asset<InventoryItem>("TilePieces");
 			item.m_icon = Asset<SpriteUV>("TilePiecesIcon");
@@ -326,13 +270,13 @@ public class PuzzleTests3 : GameTest
 			InventoryTab tab = new GameObject("Tab").AddComponent<InventoryTab>();
 			tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
 			tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
-			slider = Inside(Box("Board", Vector3.zero, 300f)).AddComponent<SliderPuzzle>();
+			slider = Box("Board", Vector3.zero, 300f, root).AddComponent<SliderPuzzle>();
 			slider.m_tilePieces = item;
 			slider.m_tiles = new SliderTile[16];
 			slider.m_tileStates = new StateInt[16];
 			for (int i = 0; i < 16; i++)
 			{
-				slider.m_tiles[i] = Inside(Box("Tile " + i, Across(i, 60f), 60f)).AddComponent<SliderTile>();
+				slider.m_tiles[i] = Box("Tile " + i, Across(i, 60f), 60f, root).AddComponent<SliderTile>();
 				slider.m_tiles[i].m_puzzle = slider;
 				slider.m_tiles[i].gameObject.AddComponent<Sprite>().m_spriteUV = Asset<SpriteUV>("Tile" + i);
 				slider.m_tileStates[i] = Asset<StateInt>("SliderTile" + i);
@@ -340,8 +284,8 @@ public class PuzzleTests3 : GameTest
 
 			slider.m_puzzleEnableState = Asset<StateBool>("SliderEnabled");
 			slider.m_slideSounds = Clips(1);
-			Set(slider, "actionQueueOnCompleted", m_completed);
-		});
+			EngineHost.SetField(slider, "m_actionQueueOnCompleted", m_completed);
+		}, false);
 		return slider;
 	}
 
@@ -401,9 +345,8 @@ public class PuzzleTests3 : GameTest
 		Assert.Equal(start, Layout(slider));
 		Slide(slider, 0, 10);
 		Assert.Equal("1 5 2 3 8 4 10 7 13 12 0 11 6 14 9 15", Layout(slider));
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		slider = BuildSlider();
 		OpenZoomup();
 		Assert.Equal("1 5 2 3 8 4 10 7 13 12 0 11 6 14 9 15", Layout(slider));
@@ -420,7 +363,7 @@ public class PuzzleTests3 : GameTest
 		slider.m_tilePieces.m_enablers[0].Value = true;
 		OpenZoomup();
 		UsePieces();
-		Skip();
+		SkipPuzzle();
 		Assert.Equal(kSolved, Layout(slider));
 		Assert.True(Plays(m_completed));
 		NoErrors();
@@ -436,24 +379,24 @@ public class PuzzleTests3 : GameTest
 	private ActionQueue BuildDoor()
 	{
 		ActionQueue placed = null;
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			StableDoorPuzzle door = Inside(new GameObject("Stable Door")).AddComponent<StableDoorPuzzle>();
+			StableDoorPuzzle door = Child<StableDoorPuzzle>("Stable Door", root);
 			StableDoorDial[] dials = new StableDoorDial[2];
 			for (int i = 0; i < 2; i++)
 			{
-				dials[i] = Inside(Box("Dial " + i, new Vector3(200f * i - 100f, 0f, 0f), 80f)).AddComponent<StableDoorDial>();
-				Set(dials[i], "angle", Asset<StateInt>("Dial" + i + "Angle"));
-				Set(dials[i], "parentPuzzle", door);
-				Set(dials[i], "victoryAngle", -120 - 180 * i);
-				Set(dials[i], "rotateSpeedInSeconds", 0.25f);
+				dials[i] = Box("Dial " + i, new Vector3(200f * i - 100f, 0f, 0f), 80f, root).AddComponent<StableDoorDial>();
+				EngineHost.SetField(dials[i], "m_angle", Asset<StateInt>("Dial" + i + "Angle"));
+				EngineHost.SetField(dials[i], "m_parentPuzzle", door);
+				EngineHost.SetField(dials[i], "m_victoryAngle", -120 - 180 * i);
+				EngineHost.SetField(dials[i], "m_rotateSpeedInSeconds", 0.25f);
 			}
 
 			placed = door.m_dialPlacedAQ = Queue("Dials Placed", 1f);
-			Set(door, "dialStates", new StateBool[] { Asset<StateBool>("Dial0Placed"), Asset<StateBool>("Dial1Placed") });
-			Set(door, "dials", dials);
-			Set(door, "actionQueueOnCompleted", m_completed);
-		});
+			EngineHost.SetField(door, "m_dialStates", new StateBool[] { Asset<StateBool>("Dial0Placed"), Asset<StateBool>("Dial1Placed") });
+			EngineHost.SetField(door, "m_dials", dials);
+			EngineHost.SetField(door, "m_actionQueueOnCompleted", m_completed);
+		}, false);
 		return placed;
 	}
 
@@ -478,9 +421,8 @@ public class PuzzleTests3 : GameTest
 		Press(left, 2);
 		Assert.Equal(240f, Turned(0), 2);
 		Assert.False(Plays(m_completed));
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		BuildDoor();
 		Assert.Equal(240f, Turned(0), 2);
 		OpenZoomup();
@@ -504,12 +446,11 @@ public class PuzzleTests3 : GameTest
 	private StarLockTile[] BuildStarLock()
 	{
 		StarLockTile[] tiles = new StarLockTile[16];
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			StateBool[] needs = new StateBool[] { null, Asset<StateBool>("LockFound"), Asset<StateBool>("LockOpened") };
-			MetaState meta = Inside(new GameObject("Star Lock")).AddComponent<MetaState>();
-			StarLockGame game = new GameObject("Game").AddComponent<StarLockGame>();
-			game.transform.parent = meta.transform;
+			MetaState meta = Child<MetaState>("Star Lock", root);
+			StarLockGame game = Child<StarLockGame>("Game", meta.transform);
 			meta.m_states = new MetaStateInfo[3];
 			game.m_stateInfo = new MinigameInfo[3];
 			for (int i = 0; i < 3; i++)
@@ -523,20 +464,18 @@ public class PuzzleTests3 : GameTest
 				game.m_stateInfo[i].completed = i == 2;
 			}
 
-			game.m_tiles = new GameObject("Tiles").AddComponent<StarLockTiles>();
-			game.m_tiles.transform.parent = game.transform;
+			game.m_tiles = Child<StarLockTiles>("Tiles", game.transform);
 			for (int i = 0; i < 16; i++)
 			{
-				tiles[i] = Box("Tile " + i, Across(i, 80f), 70f).AddComponent<StarLockTile>();
-				tiles[i].transform.parent = game.m_tiles.transform;
-				Set(tiles[i], "tileIndex", i);
+				tiles[i] = Box("Tile " + i, Across(i, 80f), 70f, game.m_tiles.transform).AddComponent<StarLockTile>();
+				EngineHost.SetField(tiles[i], "m_tileIndex", i);
 			}
 
-			Set(game.m_tiles, "tiles", tiles);
+			EngineHost.SetField(game.m_tiles, "m_tiles", tiles);
 			game.m_tileStates = Asset<StateBoolArray>("StarLockTiles");
 			game.m_successfulPlacementSFX = Clips(1);
-			Set(game, "actionQueueOnCompleted", m_completed);
-		});
+			EngineHost.SetField(game, "m_actionQueueOnCompleted", m_completed);
+		}, false);
 		return tiles;
 	}
 
@@ -640,21 +579,18 @@ public class PuzzleTests3 : GameTest
 	public void TheStarLockSliderDragsAlongAnAxisUntilItHitsSomethingAndReportsIt()
 	{
 		StarLockSlider slider = null;
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			slider = Inside(new GameObject("Slider", typeof(Rigidbody))).AddComponent<StarLockSlider>();
+			slider = Child<Rigidbody>("Slider", root).gameObject.AddComponent<StarLockSlider>();
 			slider.m_rigidbody = slider.rigidbody;
 			slider.rigidbody.isKinematic = true;
 			slider.rigidbody.useGravity = false;
-			GameObject grip = Box("Grip", Vector3.zero, 40f);
-			grip.transform.parent = slider.transform;
-			grip.AddComponent<StarLockCollider>().m_slider = slider.gameObject;
-			Inside(Box("Wall", new Vector3(150f, 0f, 0f), 40f));
-			slider.m_ignoreColliders = new Collider[] { Inside(Box("Peg", new Vector3(70f, 0f, 0f), 20f)).collider };
+			Box("Grip", Vector3.zero, 40f, slider.transform).AddComponent<StarLockCollider>().m_slider = slider.gameObject;
+			Box("Wall", new Vector3(150f, 0f, 0f), 40f, root);
+			slider.m_ignoreColliders = new Collider[] { Box("Peg", new Vector3(70f, 0f, 0f), 20f, root).collider };
 			slider.gameObject.AddComponent<SliderRecorder>();
-		});
+		}, true);
 		List<string> heard = slider.GetComponent<SliderRecorder>().m_heard;
-		OpenZoomup();
 
 		// Pulled at 45 degrees it does not move.
 		MoveMouseTo(Vector3.zero, 0f);
@@ -689,7 +625,7 @@ public class PuzzleTests3 : GameTest
 	private SteamClockLever[] BuildClock()
 	{
 		SteamClockLever[] levers = new SteamClockLever[3];
-		Scene(delegate
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			SteamClockPuzzle clock = new GameObject("Steam Clock").AddComponent<SteamClockPuzzle>();
 			clock.m_prerequisiteStates = new StateBool[] { Asset<StateBool>("ClockPowered") };
@@ -708,7 +644,7 @@ public class PuzzleTests3 : GameTest
 				levers[i].m_clickBeforeEnabledActionQueue = early;
 				levers[i].m_steamStates = i == 0 ? new StateBool[] { clock.m_steamStates[0] } : new StateBool[] { clock.m_steamStates[i - 1], clock.m_steamStates[i] };
 			}
-		});
+		}, false);
 		return levers;
 	}
 
@@ -727,10 +663,9 @@ public class PuzzleTests3 : GameTest
 		Assert.True(Plays(levers[2].m_clickBeforeEnabledActionQueue));
 		Assert.False(levers[2].m_leverState.Value);
 		Bool("ClockPowered").Value = true;
-		ProfileManager.CurrentProfile.Save();
 
 		// Powered, the clock starts with its steam off; each pull is saved.
-		Restart();
+		SaveAndRestart();
 		levers = BuildClock();
 		Assert.Equal("000", Steam());
 		EngineHost.ClickWorld(levers[2].transform.position);

@@ -46,9 +46,8 @@ public class StateAndQueueTests : GameTest
 		Assert.Equal(90f, GameObject.Find("Ring").transform.localEulerAngles.z, 2);
 		int seed = StateManager.HOSeed();
 		StateManager.CurrentLocationVar().Value = "Lighthouse";
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		StartTitle();
 		Assert.Equal(90f, BuildHand().transform.localEulerAngles.z, 2);
 		Assert.Equal(seed, StateManager.HOSeed());
