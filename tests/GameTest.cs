@@ -278,6 +278,71 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// A game scene's managers (the difficulty) and its SystemGUI with the input blocker, no modules.
+	/// </summary>
+	protected static GameObject MakeSystemGUI()
+	{
+		new GameObject("Managers").AddComponent<DifficultyManager>();
+		SystemGUI gui = new GameObject("SystemGUI").AddComponent<SystemGUI>();
+		gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
+		gui.m_guiTransitionDuration = 0.25f;
+		gui.m_inputBlocker = new GameObject("Input Blocker", typeof(BoxCollider)).collider;
+		gui.m_titleSceneName = TitleScene.kName;
+		gui.m_buttonClickSounds = new AudioClip[0];
+		return gui.gameObject;
+	}
+
+	/// <summary>
+	/// The HUD's inventory bar: count slots 100 apart from the first (a button with its item's icon
+	/// in front), the selected item's picture and the tab with the tooltip.
+	/// </summary>
+	protected static InventoryDisplay MakeInventoryBar(Vector3 first, int count, params InventoryItem[] items)
+	{
+		InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
+		bar.m_items = items;
+		bar.m_slots = new InventoryDisplayItem[count];
+		for (int i = 0; i < count; i++)
+		{
+			Vector3 slot = first + new Vector3(100f * i, 0f, 0f);
+			Box("Slot " + i, slot, 80f).AddComponent<InventoryButton>().m_slotNumber = i;
+			bar.m_slots[i] = Picture("Icon " + i, slot + Vector3.back, bar.transform).AddComponent<InventoryDisplayItem>();
+		}
+
+		bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
+		InventoryTab tab = new GameObject("Tab").AddComponent<InventoryTab>();
+		tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
+		tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+		return bar;
+	}
+
+	/// <summary>
+	/// The item presentation over the HUD: a full-screen catcher of the collecting click holding its
+	/// blackout, window, glow, item picture and name, each with a 0.5 s clip.
+	/// </summary>
+	protected static ItemPresentation MakePresentation()
+	{
+		ItemPresentation presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
+		GameObject[] parts = new GameObject[5];
+		string[] names = { "Blackout", "Window", "Glow", "Shown", "Name" };
+		for (int i = 0; i < parts.Length; i++)
+		{
+			parts[i] = Picture(names[i], presentation.transform.position, presentation.transform);
+			parts[i].AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(names[i], 0.5f);
+			parts[i].animation.playAutomatically = false;
+		}
+
+		presentation.s_blackout = parts[0];
+		presentation.s_window = parts[1];
+		presentation.s_glow = parts[2];
+		parts[2].AddComponent<SpriteAnimation>();
+		presentation.s_activeItem = parts[3];
+		parts[3].AddComponent<Sprite>();
+		presentation.s_itemName = parts[4];
+		parts[4].AddComponent<PixelCorrectSpriteText>();
+		return presentation;
+	}
+
+	/// <summary>
 	/// A game scene's camera, standing behind its zoom-ups and seeing the layers outside them, and
 	/// its HUD (difficulty, hint meter, lockout) with the minigame skip button at skip.
 	/// </summary>

@@ -57,9 +57,7 @@ public class HintAndZoomupTests : GameTest
 			EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
 			EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
 			EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
-			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			bar.m_items = new InventoryItem[0];
-			bar.m_slots = new InventoryDisplayItem[0];
+			MakeInventoryBar(Vector3.zero, 0);
 			m_help = Picture("Minigame Help", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
 			m_help.m_textMesh = m_help.GetComponent<TextMesh>();
 			EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });

@@ -10,13 +10,6 @@ public class InventoryTests : GameTest
 	private InventoryDisplay m_bar;
 	private InventoryTab m_tab;
 
-	private static GameObject Animated(string name, Transform parent)
-	{
-		GameObject animated = Picture(name, parent.position, parent);
-		animated.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(name, 0.5f);
-		return animated;
-	}
-
 	private static InventoryItem Item(string name)
 	{
 		InventoryItem item = Asset<InventoryItem>(name);
@@ -48,21 +41,10 @@ public class InventoryTests : GameTest
 		{
 			MakeCamera();
 			new GameObject("HUD", typeof(GameGUIManager));
-			m_bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			m_bar.m_items = items;
-			m_bar.m_slots = new InventoryDisplayItem[3];
-			for (int i = 0; i < 3; i++)
-			{
-				Box("Slot " + i, Slot(i), 80f).AddComponent<InventoryButton>().m_slotNumber = i;
-				m_bar.m_slots[i] = Picture("Icon " + i, Slot(i) + Vector3.back, m_bar.transform).AddComponent<InventoryDisplayItem>();
-			}
-
-			m_bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
-			m_tab = new GameObject("Tab").AddComponent<InventoryTab>();
-			m_tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
-			m_tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+			m_bar = MakeInventoryBar(Slot(0), 3, items);
 		});
 		EngineHost.RunSeconds(0.1f);
+		m_tab = GameObject.Find("Tab").GetComponent<InventoryTab>();
 	}
 
 	[Fact]
@@ -177,16 +159,7 @@ public class InventoryTests : GameTest
 		ItemPresentation presentation = null;
 		EngineHost.BuildScene(delegate
 		{
-			presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
-			Transform popup = presentation.transform;
-			presentation.s_blackout = Animated("Blackout", popup);
-			presentation.s_window = Animated("Window", popup);
-			presentation.s_glow = Animated("Glow", popup);
-			presentation.s_glow.AddComponent<SpriteAnimation>();
-			presentation.s_activeItem = Animated("Shown", popup);
-			presentation.s_activeItem.AddComponent<Sprite>();
-			presentation.s_itemName = Animated("Name", popup);
-			presentation.s_itemName.AddComponent<PixelCorrectSpriteText>();
+			presentation = MakePresentation();
 			Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>().m_attractRate = 800f;
 		});
 		return presentation;

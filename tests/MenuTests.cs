@@ -149,17 +149,9 @@ public class MenuTests : GameTest
 	/// </summary>
 	private static void BuildGameScene()
 	{
-		new GameObject("Managers").AddComponent<DifficultyManager>();
-		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
-		GameObject guiObject = new GameObject("SystemGUI");
-		SystemGUI gui = guiObject.AddComponent<SystemGUI>();
-		gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
-		gui.m_guiTransitionDuration = 0.25f;
-		gui.m_inputBlocker = blocker.collider;
-		gui.m_titleSceneName = TitleScene.kName;
-		gui.m_buttonClickSounds = new AudioClip[0];
-		Child<InGameMenu>("In-Game Menu", guiObject.transform);
-		EngineHost.SetField(Child<SettingsMenu>("Settings", guiObject.transform), "m_menus", new SystemGUIMenuSignup[0]);
+		Transform gui = MakeSystemGUI().transform;
+		Child<InGameMenu>("In-Game Menu", gui);
+		EngineHost.SetField(Child<SettingsMenu>("Settings", gui), "m_menus", new SystemGUIMenuSignup[0]);
 		MakePlainCamera();
 		new GameObject("HUD").AddComponent<GameGUIManager>();
 		GameObject menuButton = Box("Menu Button", s_menuButtonPosition, 40f);
@@ -262,12 +254,8 @@ public class MenuTests : GameTest
 		ProfileManager.CurrentProfile = ProfileManager.CreateProfile("Ann");
 		EngineHost.BuildScene(delegate
 		{
-			GameObject guiObject = new GameObject("SystemGUI");
-			SystemGUI gui = guiObject.AddComponent<SystemGUI>();
-			gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
-			gui.m_inputBlocker = new GameObject("Input Blocker", typeof(BoxCollider)).collider;
 			SystemGUIMenuSignup signup = new SystemGUIMenuSignup();
-			signup.menu = guiObject.AddComponent<SystemGUIMenu>();
+			signup.menu = MakeSystemGUI().AddComponent<SystemGUIMenu>();
 			EngineHost.SetField(signup.menu, "m_menuName", "main");
 			EngineHost.SetField(signup.menu, "m_area", ScriptableObject.CreateInstance<ScriptableRect>());
 			foreach (string platform in new string[] { "Desktop", "IOS" })

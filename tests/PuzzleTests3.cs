@@ -263,13 +263,7 @@ public class PuzzleTests3 : GameTest
 			item.m_enablers = new StateBool[] { Asset<StateBool>("TilePiece1"), Asset<StateBool>("TilePiece2") };
 			item.m_intSeekers = new StateInt[] { Asset<StateInt>("TilePiecesSought") };
 			item.m_intDisablers = new StateInt[] { Asset<StateInt>("TilePiecesUsed") };
-			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			bar.m_items = new InventoryItem[] { item };
-			bar.m_slots = new InventoryDisplayItem[] { Picture("Icon", kSlot + Vector3.back).AddComponent<InventoryDisplayItem>() };
-			Box("Slot", kSlot, 80f).AddComponent<InventoryButton>();
-			InventoryTab tab = new GameObject("Tab").AddComponent<InventoryTab>();
-			tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
-			tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+			MakeInventoryBar(kSlot, 1, item);
 			slider = Box("Board", Vector3.zero, 300f, root).AddComponent<SliderPuzzle>();
 			slider.m_tilePieces = item;
 			slider.m_tiles = new SliderTile[16];

@@ -31,14 +31,7 @@ public class SceneFlowTests : GameTest
 	{
 		MakePlainCamera();
 		MakeFader();
-		new GameObject("Managers").AddComponent<DifficultyManager>();
-		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
-		blocker.transform.position = new Vector3(0f, 0f, 50f);
-		SystemGUI gui = new GameObject("SystemGUI").AddComponent<SystemGUI>();
-		gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
-		gui.m_inputBlocker = blocker.collider;
-		gui.m_titleSceneName = TitleScene.kName;
-		gui.m_buttonClickSounds = new AudioClip[0];
+		MakeSystemGUI();
 		return node ? new GameObject("Node", typeof(Node)) : null;
 	}
 

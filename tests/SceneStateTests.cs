@@ -329,28 +329,8 @@ public class SceneStateTests : GameTest
 		EngineHost.BuildScene(delegate
 		{
 			MakeCamera();
-			ItemPresentation presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
-			GameObject[] parts = new GameObject[5];
-			for (int i = 0; i < parts.Length; i++)
-			{
-				parts[i] = new GameObject("Part " + i, typeof(MeshRenderer), typeof(Animation));
-				parts[i].renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-				parts[i].animation.clip = EngineHost.CreateAnimationClip("Part " + i, 0.5f);
-				parts[i].animation.playAutomatically = false;
-				parts[i].transform.parent = presentation.transform;
-			}
-
-			presentation.s_blackout = parts[0];
-			presentation.s_window = parts[1];
-			presentation.s_glow = parts[2];
-			parts[2].AddComponent<SpriteAnimation>();
-			presentation.s_activeItem = parts[3];
-			parts[3].AddComponent<Sprite>();
-			presentation.s_itemName = parts[4];
-			parts[4].AddComponent<PixelCorrectSpriteText>();
-			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			bar.m_items = new InventoryItem[] { key };
-			bar.m_slots = new InventoryDisplayItem[] { Box("Slot", new Vector3(0f, -330f, 0f), 80f).AddComponent<InventoryDisplayItem>() };
+			MakePresentation();
+			MakeInventoryBar(new Vector3(0f, -330f, 0f), 1, key);
 			GameObject desk = new GameObject("Desk");
 			AddMetaState(desk, taken, burnt);
 			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk.transform);
