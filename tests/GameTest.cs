@@ -22,7 +22,7 @@ public abstract class GameTest : IDisposable
 	protected string m_data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	/// <summary>
-	/// The queue the puzzle of a scene built by BuildPuzzleScene plays on completion.
+	/// The queue a test scene's puzzle plays on completion (BuildPuzzleScene makes it).
 	/// </summary>
 	protected ActionQueue m_completed;
 
@@ -178,6 +178,28 @@ public abstract class GameTest : IDisposable
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A silent clip of that length.
+	/// </summary>
+	protected static AudioClip Clip(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100f), 1, 44100, false, false);
+	}
+
+	/// <summary>
+	/// That many clips of that name, of 0.5 s.
+	/// </summary>
+	protected static AudioClip[] Sounds(string name, int count)
+	{
+		AudioClip[] clips = new AudioClip[count];
+		for (int i = 0; i < count; i++)
+		{
+			clips[i] = Clip(name, 0.5f);
+		}
+
+		return clips;
 	}
 
 	protected static T Asset<T>(string name) where T : ScriptableObject

@@ -34,9 +34,9 @@ public class HintAndZoomupTests : GameTest
 	{
 		EngineHost.BuildScene(delegate
 		{
-			TitleScene.MakeAsset<StateString>(StateManager.kCurrentLocationName);
-			m_gateOpen = TitleScene.MakeAsset<StateBool>("GateOpen");
-			m_bridgeFixed = TitleScene.MakeAsset<StateBool>("BridgeFixed");
+			Asset<StateString>(StateManager.kCurrentLocationName);
+			m_gateOpen = Asset<StateBool>("GateOpen");
+			m_bridgeFixed = Asset<StateBool>("BridgeFixed");
 
 			GameObject hud = MakeHud(kSkipButton);
 			hud.AddComponent<HintFinder>();
@@ -77,7 +77,7 @@ public class HintAndZoomupTests : GameTest
 		SpriteUV[] frames = new SpriteUV[count];
 		for (int i = 0; i < count; i++)
 		{
-			frames[i] = TitleScene.MakeAsset<SpriteUV>(name + i);
+			frames[i] = Asset<SpriteUV>(name + i);
 		}
 
 		return frames;
@@ -89,7 +89,7 @@ public class HintAndZoomupTests : GameTest
 	private static SpriteAnimation Animated(string name, int count)
 	{
 		SpriteAnimation animation = Picture(name, Vector3.zero).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
-		animation.m_sequence = TitleScene.MakeAsset<SpriteSequence>(name);
+		animation.m_sequence = Asset<SpriteSequence>(name);
 		animation.m_sequence.sprites = Frames(name, count);
 		return animation;
 	}
@@ -119,12 +119,14 @@ public class HintAndZoomupTests : GameTest
 		return ((SpriteAnimation)EngineHost.GetField(m_clock, "m_clock" + animation + "Anim")).gameObject.active;
 	}
 
-	private static StarLockPuzzle MakePuzzle(Transform parent, out PlayAnimationAction completion)
+	/// <summary>
+	/// A puzzle under the parent that plays m_completed on completion.
+	/// </summary>
+	private StarLockPuzzle MakePuzzle(Transform parent)
 	{
 		StarLockPuzzle puzzle = Child<StarLockPuzzle>("Puzzle", parent);
-		ActionQueue queue = Queue("Open", 1f);
-		completion = (PlayAnimationAction)queue.m_actions[0];
-		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", queue);
+		m_completed = Queue("Open", 1f);
+		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		return puzzle;
 	}
 
@@ -216,23 +218,22 @@ public class HintAndZoomupTests : GameTest
 	public void InAPuzzleTheButtonSkipsItOnceSkippingHasCharged()
 	{
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
 		Local3dText label = null;
 		BuildScene(delegate
 		{
-			puzzle = MakePuzzle(null, out completion);
+			puzzle = MakePuzzle(null);
 			SimpleHintButton simple = new GameObject("Simple Hint Button").AddComponent<SimpleHintButton>();
 			label = Picture("Label", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
 			EngineHost.SetField(simple, "m_label", label);
 			EngineHost.SetField(simple, "m_emitter", new ParticleEmitter[0]);
 			foreach (string text in new string[] { "Hint", "Skip", "SkipCharging" })
 			{
-				TaggedText tagged = TitleScene.MakeAsset<TaggedText>(text);
+				TaggedText tagged = Asset<TaggedText>(text);
 				tagged.text = text;
 				EngineHost.SetField(simple, "m_" + char.ToLower(text[0]) + text.Substring(1) + "Text", tagged);
 			}
 		});
-		puzzle.m_helpPopup = TitleScene.MakeAsset<TaggedText>("StarLockHelp");
+		puzzle.m_helpPopup = Asset<TaggedText>("StarLockHelp");
 		puzzle.m_helpPopup.text = "Swap the tiles.\\nTwo taps swap two.";
 		puzzle.Active = true;
 		EngineHost.RunSeconds(1f);
@@ -261,7 +262,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.ClickWorld(kSkipButton);
 		EngineHost.RunSeconds(0.1f);
 		Assert.False(puzzle.Active);
-		Assert.True(completion.m_animation.IsPlaying("Open"));
+		Assert.True(Plays(m_completed));
 		Assert.Null(HintStatus.RegisteredHintUser);
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
@@ -276,8 +277,7 @@ public class HintAndZoomupTests : GameTest
 	public void WithSkippingOffAPuzzleNeverCharges()
 	{
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
-		BuildScene(delegate { puzzle = MakePuzzle(null, out completion); });
+		BuildScene(delegate { puzzle = MakePuzzle(null); });
 		DifficultyManager.s_minigameTime = 0f;
 		puzzle.Active = true;
 		EngineHost.RunSeconds(60f);
@@ -295,8 +295,8 @@ public class HintAndZoomupTests : GameTest
 		SpriteAnimation[] glints = new SpriteAnimation[2];
 		BuildScene(delegate
 		{
-			lit = TitleScene.MakeAsset<StateBool>("LampLit");
-			taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
+			lit = Asset<StateBool>("LampLit");
+			taken = Asset<StateBool>("KeyTaken");
 			new GameObject("Glint Controller").AddComponent<GlintController>().m_glintDelay = 2f;
 			for (int i = 0; i < glints.Length; i++)
 			{
@@ -361,12 +361,11 @@ public class HintAndZoomupTests : GameTest
 		Zoomup zoomup = null;
 		InputRecorder inside = null;
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
 		BuildScene(delegate
 		{
 			zoomup = MakeZoomup(new Vector3(-400f, 300f, 0f));
 			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f, zoomup.m_root).AddComponent<InputRecorder>();
-			puzzle = MakePuzzle(zoomup.m_root, out completion);
+			puzzle = MakePuzzle(zoomup.m_root);
 		});
 		puzzle.Active = true;
 		Assert.Null(HintStatus.RegisteredHintUser);

@@ -337,7 +337,7 @@ public class InventoryTests : GameTest
 		PuppetBox box = null;
 		PuppetBoxElement doll = null;
 		StateBool unlocked = Asset<StateBool>("BoxUnlocked");
-		AudioClip newPuppet = AudioClip.Create("New Puppet", 44100 * 5, 1, 44100, false, false);
+		AudioClip newPuppet = Clip("New Puppet", 5f);
 		EngineHost.BuildScene(delegate
 		{
 			MakeCamera();

@@ -44,11 +44,6 @@ public class PuzzleTests2 : GameTest
 		return piece;
 	}
 
-	private static AudioClip[] Sound(string name)
-	{
-		return new AudioClip[] { AudioClip.Create(name, 22050, 1, 44100, false, false) };
-	}
-
 	private static bool Sounding(string name)
 	{
 		return GameObject.Find(name) != null;
@@ -184,7 +179,7 @@ public class PuzzleTests2 : GameTest
 		{
 			PaintingPuzzle puzzle = Child<PaintingPuzzle>("Painting", root);
 			puzzle.m_puzzleEnableStates = new StateBool[] { open = Asset<StateBool>("PaintingOpen") };
-			puzzle.m_moveLimbSounds = Sound("Limb");
+			puzzle.m_moveLimbSounds = Sounds("Limb", 1);
 			for (int i = 0; i < 2; i++)
 			{
 				pieces[i] = new GameObject("Limb " + i).AddComponent<PaintingPiece>();
@@ -281,8 +276,8 @@ public class PuzzleTests2 : GameTest
 		puzzle.m_puzzleEnableState.Value = true;
 		puzzle.m_puzzleCompleteState = Asset<StateBool>("PotteryDone");
 		puzzle.m_rewardItems = m_rewards;
-		puzzle.m_badPlacementSounds = Sound("Bad");
-		puzzle.m_goodPlacementSounds = Sound("Good");
+		puzzle.m_badPlacementSounds = Sounds("Bad", 1);
+		puzzle.m_goodPlacementSounds = Sounds("Good", 1);
 		for (int i = 0; i < 2; i++)
 		{
 			m_shards[i] = Piece(root, "Shard " + i, new Vector3(100f * i - 200f, -150f, 0f)).AddComponent<PotteryDraggablePiece>();
@@ -359,7 +354,7 @@ public class PuzzleTests2 : GameTest
 		m_jigsaw.m_pieces = m_pieces;
 		m_jigsaw.m_dragger = new GameObject("Dragger", typeof(Draggable)).AddComponent<JigsawPieceDragger>();
 		m_jigsaw.m_state = Asset<StateString>("JigsawLayout");
-		m_jigsaw.m_placementSounds = Sound("Snap");
+		m_jigsaw.m_placementSounds = Sounds("Snap", 1);
 		for (int i = 0; i < 3; i++)
 		{
 			m_pieces[i] = Piece(root, "Piece " + i, new Vector3(200f * i - 200f, -150f, 0f)).AddComponent<JigsawPiece>();

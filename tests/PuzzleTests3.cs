@@ -13,17 +13,6 @@ public class PuzzleTests3 : GameTest
 
 	#region Scene
 
-	private static AudioClip[] Clips(int count)
-	{
-		AudioClip[] clips = new AudioClip[count];
-		for (int i = 0; i < count; i++)
-		{
-			clips[i] = AudioClip.Create("Clip " + i, 4410, 1, 44100, false, false);
-		}
-
-		return clips;
-	}
-
 	private static string Lit(Component[] parts)
 	{
 		string lit = string.Empty;
@@ -144,10 +133,10 @@ public class PuzzleTests3 : GameTest
 			EngineHost.SetField(simon, "m_successStateVars", new StateBool[] { Asset<StateBool>("Puppet1"), Asset<StateBool>("Puppet2") });
 			EngineHost.SetField(simon, "m_puppeteerEyes", Picture("Eyes", new Vector3(0f, 150f, 0f), root));
 			EngineHost.SetField(simon, "m_evilEagle", Picture("Eagle", Vector3.zero, root).AddComponent<SimonSaysEvilEagle>());
-			EngineHost.SetField(simon, "m_preSequenceSound", Clips(1)[0]);
-			EngineHost.SetField(simon, "m_sequenceSounds", Clips(5));
-			EngineHost.SetField(simon, "m_successSound", Clips(1));
-			EngineHost.SetField(simon, "m_failSound", Clips(1));
+			EngineHost.SetField(simon, "m_preSequenceSound", Clip("Ready", 0.5f));
+			EngineHost.SetField(simon, "m_sequenceSounds", Sounds("Note", 5));
+			EngineHost.SetField(simon, "m_successSound", Sounds("Success", 1));
+			EngineHost.SetField(simon, "m_failSound", Sounds("Fail", 1));
 			EngineHost.SetField(simon, "m_puzzleDisableState", Asset<StateBool>("SimonDone"));
 			EngineHost.SetField(simon, "m_actionQueueOnCompleted", m_completed);
 		}, false);
@@ -277,7 +266,7 @@ public class PuzzleTests3 : GameTest
 			}
 
 			slider.m_puzzleEnableState = Asset<StateBool>("SliderEnabled");
-			slider.m_slideSounds = Clips(1);
+			slider.m_slideSounds = Sounds("Slide", 1);
 			EngineHost.SetField(slider, "m_actionQueueOnCompleted", m_completed);
 		}, false);
 		return slider;
@@ -467,7 +456,7 @@ public class PuzzleTests3 : GameTest
 
 			EngineHost.SetField(game.m_tiles, "m_tiles", tiles);
 			game.m_tileStates = Asset<StateBoolArray>("StarLockTiles");
-			game.m_successfulPlacementSFX = Clips(1);
+			game.m_successfulPlacementSFX = Sounds("Placed", 1);
 			EngineHost.SetField(game, "m_actionQueueOnCompleted", m_completed);
 		}, false);
 		return tiles;
@@ -634,7 +623,7 @@ public class PuzzleTests3 : GameTest
 				levers[i] = Box("Lever " + i, new Vector3(100f * i - 100f, 0f, 0f), 50f).AddComponent<SteamClockLever>();
 				levers[i].m_puzzle = clock;
 				levers[i].m_leverState = clock.m_leverStates[i] = Asset<StateBool>("Lever" + i);
-				levers[i].m_leverSounds = Clips(1);
+				levers[i].m_leverSounds = Sounds("Lever", 1);
 				levers[i].m_clickBeforeEnabledActionQueue = early;
 				levers[i].m_steamStates = i == 0 ? new StateBool[] { clock.m_steamStates[0] } : new StateBool[] { clock.m_steamStates[i - 1], clock.m_steamStates[i] };
 			}

@@ -130,7 +130,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void CreditsPageThroughWithSpoilersHiddenUntilTheGameIsDoneThenLeaveThroughWhite()
 	{
-		StateBool spoilers = TitleScene.MakeAsset<StateBool>("GameComplete");
+		StateBool spoilers = Asset<StateBool>("GameComplete");
 		EngineHost.RegisterScene(TitleScene.kCreditsScene, delegate
 		{
 			MakePlainCamera();
@@ -174,8 +174,8 @@ public class SceneFlowTests : GameTest
 	public void ANodesBadgeShowsOnceAllItsStatesAreSetAnimatedWhenThatHappensInPlay()
 	{
 		StartTitle();
-		StateBool crate = TitleScene.MakeAsset<StateBool>("CrateOpened");
-		StateBool key = TitleScene.MakeAsset<StateBool>("KeyFound");
+		StateBool crate = Asset<StateBool>("CrateOpened");
+		StateBool key = Asset<StateBool>("KeyFound");
 		bool titleInitOnly = false;
 		Animation badge = null;
 		EngineHost.RegisterScene("Dock", delegate
@@ -225,8 +225,8 @@ public class SceneFlowTests : GameTest
 		Assert.Equal("LoadLevel " + TitleScene.kStandardEndScene, LastRequest());
 
 		Restart();
-		StateBool started = TitleScene.MakeAsset<StateBool>("BonusStarted");
-		StateBool complete = TitleScene.MakeAsset<StateBool>("BonusComplete");
+		StateBool started = Asset<StateBool>("BonusStarted");
+		StateBool complete = Asset<StateBool>("BonusComplete");
 		EngineHost.RegisterScene(TitleScene.kExtrasScene, delegate { BuildExtras(started, complete); });
 		EngineHost.RegisterScene("Bonus1", delegate { BuildGameScene(true); });
 		EngineHost.RegisterScene("Bonus2", delegate { BuildGameScene(true); });

@@ -65,7 +65,7 @@ public class SceneStateTests : GameTest
 
 	private static SpriteSequence Sequence(Vector2[] offsets, params SpriteUV[] sprites)
 	{
-		SpriteSequence sequence = TitleScene.MakeAsset<SpriteSequence>("Sequence");
+		SpriteSequence sequence = Asset<SpriteSequence>("Sequence");
 		sequence.sprites = sprites;
 		sequence.offsets = offsets != null ? offsets : new Vector2[0];
 		return sequence;
@@ -102,11 +102,6 @@ public class SceneStateTests : GameTest
 		return info;
 	}
 
-	private static AudioClip Sound(string name, float seconds)
-	{
-		return AudioClip.Create(name, (int)(seconds * 44100f), 1, 44100, false, false);
-	}
-
 	private static bool Plays(AudioClip clip)
 	{
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
@@ -133,17 +128,14 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void AStateChangePlaysItsClipsInOrderAndABackwardOneItsAlternateOnceAnEventAllowsIt()
 	{
-		StateBool open = TitleScene.MakeAsset<StateBool>("ShedOpen");
+		StateBool open = Asset<StateBool>("ShedOpen");
 		AnimationController door = null;
 		EngineHost.BuildScene(delegate
 		{
 			GameObject shed = new GameObject("Shed");
 			AddMetaState(shed, open);
 			AnimationClip swing = EngineHost.CreateAnimationClip("Swing", 1f, WrapMode.Loop);
-			AnimationEvent release = new AnimationEvent();
-			release.time = 1f;
-			release.functionName = "AllowTransitions";
-			swing.AddEvent(release);
+			swing.AddEvent(Event(1f, "AllowTransitions", null, 0));
 			door = Animated("Door", shed, EngineHost.CreateAnimationClip("Shut", 1f), EngineHost.CreateAnimationClip("Open", 1f), swing, EngineHost.CreateAnimationClip("Slam", 0.5f));
 			door.gameObject.AddComponent<AnimEvents>();
 			door.m_isBiDirectional = true;
@@ -178,7 +170,7 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void RandomDelaysRecurAndAnEmptyStepRestsOnTheLastClip()
 	{
-		StateBool gone = TitleScene.MakeAsset<StateBool>("BirdGone");
+		StateBool gone = Asset<StateBool>("BirdGone");
 		AnimationController bird = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -208,12 +200,12 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void SpriteSequencesFollowTheStateFrameByFrameFadingAndRestartingWithTheirClip()
 	{
-		StateBool lit = TitleScene.MakeAsset<StateBool>("LampLit");
-		SpriteUV dark = TitleScene.MakeAsset<SpriteUV>("Dark");
-		SpriteUV a = TitleScene.MakeAsset<SpriteUV>("A");
-		SpriteUV b = TitleScene.MakeAsset<SpriteUV>("B");
-		SpriteUV c = TitleScene.MakeAsset<SpriteUV>("C");
-		SpriteUV d = TitleScene.MakeAsset<SpriteUV>("D");
+		StateBool lit = Asset<StateBool>("LampLit");
+		SpriteUV dark = Asset<SpriteUV>("Dark");
+		SpriteUV a = Asset<SpriteUV>("A");
+		SpriteUV b = Asset<SpriteUV>("B");
+		SpriteUV c = Asset<SpriteUV>("C");
+		SpriteUV d = Asset<SpriteUV>("D");
 		SpriteSequenceController lamp = null;
 		Animation flame = null;
 		EngineHost.BuildScene(delegate
@@ -268,11 +260,11 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void SoundsFollowTheStateAndInAZoomupWaitUntilItOpens()
 	{
-		StateBool wound = TitleScene.MakeAsset<StateBool>("ClockWound");
-		AudioClip wind = Sound("Wind", 1f);
-		AudioClip tick = Sound("Tick", 0.5f);
-		AudioClip drip = Sound("Drip", 2f);
-		AudioClip gust = Sound("Gust", 2f);
+		StateBool wound = Asset<StateBool>("ClockWound");
+		AudioClip wind = Clip("Wind", 1f);
+		AudioClip tick = Clip("Tick", 0.5f);
+		AudioClip drip = Clip("Drip", 2f);
+		AudioClip gust = Clip("Gust", 2f);
 		GameObject zoomups = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -321,9 +313,9 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void ASpawnerReplacesItsObjectOnAChangeOnceNoItemIsPresented()
 	{
-		StateBool taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
-		StateBool burnt = TitleScene.MakeAsset<StateBool>("DeskBurnt");
-		InventoryItem key = TitleScene.MakeAsset<InventoryItem>("Key");
+		StateBool taken = Asset<StateBool>("KeyTaken");
+		StateBool burnt = Asset<StateBool>("DeskBurnt");
+		InventoryItem key = Asset<InventoryItem>("Key");
 		key.m_name = "Key";
 		key.m_enablers = new StateBool[] { taken };
 		EngineHost.BuildScene(delegate
@@ -369,9 +361,9 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void AnimationEventsSetAndCountStateStartQueuesAndHoldTheLockout()
 	{
-		StateBool bell = TitleScene.MakeAsset<StateBool>("BellRung");
-		StateBool gate = TitleScene.MakeAsset<StateBool>("GateOpen");
-		StateInt count = TitleScene.MakeAsset<StateInt>("Chimes");
+		StateBool bell = Asset<StateBool>("BellRung");
+		StateBool gate = Asset<StateBool>("GateOpen");
+		StateInt count = Asset<StateInt>("Chimes");
 		Animation altar = null;
 		ActionQueue queue = null;
 		StaggeredAnimationPlay candles = null;
@@ -425,8 +417,8 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void PeriodicParticlesBurstWithTheirSoundInTheStatesThatAllowAtTheQuality()
 	{
-		StateBool calm = TitleScene.MakeAsset<StateBool>("SeaCalm");
-		AudioClip splash = Sound("Splash", 0.5f);
+		StateBool calm = Asset<StateBool>("SeaCalm");
+		AudioClip splash = Clip("Splash", 0.5f);
 		PeriodicParticles spray = null;
 		ParticleEmitter sparkle = null;
 		EngineHost.BuildScene(delegate

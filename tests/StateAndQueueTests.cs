@@ -16,7 +16,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.BuildScene(delegate
 		{
 			hand = new GameObject("Clock Hand").AddComponent<ClockHandMainScene>();
-			hand.m_rotationStateVar = TitleScene.MakeAsset<StateInt>("ClockAngle");
+			hand.m_rotationStateVar = Asset<StateInt>("ClockAngle");
 			EngineHost.SetField(new GameObject("Ring").AddComponent<RingAngleSync>(), "m_ringAngleStateVar", hand.m_rotationStateVar);
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
@@ -30,7 +30,7 @@ public class StateAndQueueTests : GameTest
 
 	private static SpriteUV MakeUV(string name, float x)
 	{
-		SpriteUV uv = TitleScene.MakeAsset<SpriteUV>(name);
+		SpriteUV uv = Asset<SpriteUV>(name);
 		uv.m_rect = new Rect(x, 0f, 0.5f, 1f);
 		return uv;
 	}
@@ -77,7 +77,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.BuildScene(delegate
 		{
 			checker = new GameObject("Lock").AddComponent<IntCombinationChecker>();
-			checker.m_stateVars = new StateInt[] { TitleScene.MakeAsset<StateInt>("Dial1"), TitleScene.MakeAsset<StateInt>("Dial2") };
+			checker.m_stateVars = new StateInt[] { Asset<StateInt>("Dial1"), Asset<StateInt>("Dial2") };
 			checker.m_combination = new int[] { 3, 5 };
 			checker.m_actionQueueOnCompleted = queue;
 		});
@@ -331,7 +331,7 @@ public class StateAndQueueTests : GameTest
 	{
 		EngineHost.BuildScene(MakeCamera);
 		Lightning lightning = null;
-		AudioClip thunder = AudioClip.Create("Thunder", 44100, 1, 44100, false, false);
+		AudioClip thunder = Clip("Thunder", 1f);
 		EngineHost.BuildScene(delegate
 		{
 			lightning = Box("Lightning", Vector3.zero, 1024f).AddComponent<Lightning>();

@@ -322,10 +322,10 @@ public class WorldInputTests : GameTest
 	[Fact]
 	public void EffectsPlayAtTheirVolumeAndMusicAndAmbienceSwitch()
 	{
-		AudioClip click = AudioClip.Create("Click", 4410, 1, 44100, false, false);
-		AudioClip rain = AudioClip.Create("Rain", 44100, 1, 44100, false, false);
-		AudioClip theme = AudioClip.Create("Theme", 441000, 1, 44100, false, false);
-		AudioClip night = AudioClip.Create("Night", 441000, 1, 44100, false, false);
+		AudioClip click = Clip("Click", 0.1f);
+		AudioClip rain = Clip("Rain", 1f);
+		AudioClip theme = Clip("Theme", 10f);
+		AudioClip night = Clip("Night", 10f);
 		EngineHost.BuildScene(MakeCamera);
 		AudioManager.SFXVolume = 0.5f;
 
@@ -363,7 +363,7 @@ public class WorldInputTests : GameTest
 	public void ASubtitledLineShowsForItsTimeAndHUDItemsHideMeanwhile()
 	{
 		SubtitledAudio speech = Asset<SubtitledAudio>("Speech");
-		speech.clip = AudioClip.Create("Speech", 3 * 44100, 1, 44100, false, false);
+		speech.clip = Clip("Speech", 3f);
 		speech.lines = new SubtitleLine[] { Line("Hello there.", 0f, 1f), Line("Look up.", 1.5f, 2.5f) };
 		GameObject item = null;
 		EngineHost.BuildScene(delegate
