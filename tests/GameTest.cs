@@ -406,11 +406,9 @@ public abstract class GameTest : IDisposable
 			new GameObject(part).transform.parent = zoomup.m_frame;
 		}
 
-		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
+		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f, zoomup.m_frame);
 		zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
-		zoomup.m_closeButton.transform.parent = zoomup.m_frame;
-		zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero).renderer;
-		zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
+		zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero, new GameObject("Blackout Parent").transform).renderer;
 		zoomup.m_targetAlpha = 0.5f;
 		return zoomup;
 	}
