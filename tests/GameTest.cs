@@ -16,7 +16,15 @@ public abstract class GameTest : IDisposable
 {
 	private static List<KeyValuePair<FieldInfo, object>> s_fresh;
 
+	protected static readonly Vector3 kHotspot = new Vector3(-450f, 330f, 0f);
+	protected static readonly Vector3 kSkip = new Vector3(450f, -330f, -1500f);
+
 	protected string m_data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	/// <summary>
+	/// The queue a test scene's puzzle plays on completion (BuildPuzzleScene makes it).
+	/// </summary>
+	protected ActionQueue m_completed;
 
 	protected GameTest()
 	{
@@ -141,26 +149,57 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// A world object with a renderer and a square box collider.
+	/// A world object with a renderer and a square box collider, under the parent if one is given.
 	/// </summary>
-	protected static GameObject Box(string name, Vector3 position, float size)
+	protected static GameObject Box(string name, Vector3 position, float size, Transform parent = null)
 	{
-		GameObject box = new GameObject(name, typeof(BoxCollider), typeof(MeshRenderer));
-		box.transform.position = position;
-		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
-		box.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
+		GameObject box = Picture(name, position, parent);
+		box.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
 		return box;
 	}
 
 	/// <summary>
-	/// A picture: a renderer with a material and no collider.
+	/// A picture: a renderer with a material and no collider, under the parent if one is given.
 	/// </summary>
-	protected static GameObject Picture(string name, Vector3 at)
+	protected static GameObject Picture(string name, Vector3 at, Transform parent = null)
 	{
 		GameObject picture = new GameObject(name, typeof(MeshRenderer));
 		picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
 		picture.transform.position = at;
+		picture.transform.parent = parent;
 		return picture;
+	}
+
+	/// <summary>
+	/// A new object of that name with the component, under the parent if one is given.
+	/// </summary>
+	protected static T Child<T>(string name, Transform parent) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A silent clip of that length.
+	/// </summary>
+	protected static AudioClip Clip(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100f), 1, 44100, false, false);
+	}
+
+	/// <summary>
+	/// That many clips of that name, of 0.5 s.
+	/// </summary>
+	protected static AudioClip[] Sounds(string name, int count)
+	{
+		AudioClip[] clips = new AudioClip[count];
+		for (int i = 0; i < count; i++)
+		{
+			clips[i] = Clip(name, 0.5f);
+		}
+
+		return clips;
 	}
 
 	protected static T Asset<T>(string name) where T : ScriptableObject
@@ -177,16 +216,44 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// A queue with no steps yet, as the editor makes it; steps are added with AddStep.
+	/// </summary>
+	protected static ActionQueue MakeQueue(string name)
+	{
+		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
+		queue.m_actions = new ActionQueueElement[0];
+		return queue;
+	}
+
+	protected static T AddStep<T>(ActionQueue queue) where T : ActionQueueElement
+	{
+		return (T)queue.AddAction(typeof(T));
+	}
+
+	/// <summary>
+	/// A step playing a clip of that length on an object of the clip's name.
+	/// </summary>
+	protected static PlayAnimationAction AddAnimation(ActionQueue queue, string clip, float seconds)
+	{
+		PlayAnimationAction step = AddStep<PlayAnimationAction>(queue);
+		step.m_animation = new GameObject(clip).AddComponent<Animation>();
+		step.m_clip = EngineHost.CreateAnimationClip(clip, seconds);
+		return step;
+	}
+
+	/// <summary>
 	/// A queue that plays a clip of that length on an object of the clip's name.
 	/// </summary>
 	protected static ActionQueue Queue(string clip, float seconds)
 	{
-		ActionQueue queue = new GameObject(clip + " Queue").AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		PlayAnimationAction play = (PlayAnimationAction)queue.AddAction(typeof(PlayAnimationAction));
-		play.m_animation = new GameObject(clip).AddComponent<Animation>();
-		play.m_clip = EngineHost.CreateAnimationClip(clip, seconds);
+		ActionQueue queue = MakeQueue(clip + " Queue");
+		AddAnimation(queue, clip, seconds);
 		return queue;
+	}
+
+	protected static bool Plays(PlayAnimationAction step)
+	{
+		return step.m_animation.IsPlaying(step.m_clip.name);
 	}
 
 	/// <summary>
@@ -194,8 +261,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static bool Plays(ActionQueue queue)
 	{
-		PlayAnimationAction play = (PlayAnimationAction)queue.m_actions[0];
-		return play.m_animation.IsPlaying(play.m_clip.name);
+		return Plays((PlayAnimationAction)queue.m_actions[0]);
 	}
 
 	/// <summary>
@@ -208,6 +274,94 @@ public abstract class GameTest : IDisposable
 			EngineHost.ClickWorld(at);
 			EngineHost.RunSeconds(0.3f);
 		}
+	}
+
+	/// <summary>
+	/// Moves the mouse over a world point (through Camera.main) and runs that many seconds.
+	/// </summary>
+	protected static void MoveMouseTo(Vector3 world, float seconds)
+	{
+		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(world));
+		EngineHost.RunSeconds(seconds);
+	}
+
+	/// <summary>
+	/// The clip and time last posed on the object's animation, or null.
+	/// </summary>
+	protected static string Posed(Component c)
+	{
+		object clip = EngineHost.GetField(c.animation, "m_sampledClip");
+		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(c.animation, "m_sampledTime");
+	}
+
+	protected static void NoErrors()
+	{
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+	}
+
+	/// <summary>
+	/// A game scene's managers (the difficulty) and its SystemGUI with the input blocker, no modules.
+	/// </summary>
+	protected static GameObject MakeSystemGUI()
+	{
+		new GameObject("Managers").AddComponent<DifficultyManager>();
+		SystemGUI gui = new GameObject("SystemGUI").AddComponent<SystemGUI>();
+		gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
+		gui.m_guiTransitionDuration = 0.25f;
+		gui.m_inputBlocker = new GameObject("Input Blocker", typeof(BoxCollider)).collider;
+		gui.m_titleSceneName = TitleScene.kName;
+		gui.m_buttonClickSounds = new AudioClip[0];
+		return gui.gameObject;
+	}
+
+	/// <summary>
+	/// The HUD's inventory bar: count slots 100 apart from the first (a button with its item's icon
+	/// in front), the selected item's picture and the tab with the tooltip.
+	/// </summary>
+	protected static InventoryDisplay MakeInventoryBar(Vector3 first, int count, params InventoryItem[] items)
+	{
+		InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
+		bar.m_items = items;
+		bar.m_slots = new InventoryDisplayItem[count];
+		for (int i = 0; i < count; i++)
+		{
+			Vector3 slot = first + new Vector3(100f * i, 0f, 0f);
+			Box("Slot " + i, slot, 80f).AddComponent<InventoryButton>().m_slotNumber = i;
+			bar.m_slots[i] = Picture("Icon " + i, slot + Vector3.back, bar.transform).AddComponent<InventoryDisplayItem>();
+		}
+
+		bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
+		InventoryTab tab = new GameObject("Tab").AddComponent<InventoryTab>();
+		tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
+		tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+		return bar;
+	}
+
+	/// <summary>
+	/// The item presentation over the HUD: a full-screen catcher of the collecting click holding its
+	/// blackout, window, glow, item picture and name, each with a 0.5 s clip.
+	/// </summary>
+	protected static ItemPresentation MakePresentation()
+	{
+		ItemPresentation presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
+		GameObject[] parts = new GameObject[5];
+		string[] names = { "Blackout", "Window", "Glow", "Shown", "Name" };
+		for (int i = 0; i < parts.Length; i++)
+		{
+			parts[i] = Picture(names[i], presentation.transform.position, presentation.transform);
+			parts[i].AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(names[i], 0.5f);
+			parts[i].animation.playAutomatically = false;
+		}
+
+		presentation.s_blackout = parts[0];
+		presentation.s_window = parts[1];
+		presentation.s_glow = parts[2];
+		parts[2].AddComponent<SpriteAnimation>();
+		presentation.s_activeItem = parts[3];
+		parts[3].AddComponent<Sprite>();
+		presentation.s_itemName = parts[4];
+		parts[4].AddComponent<PixelCorrectSpriteText>();
+		return presentation;
 	}
 
 	/// <summary>
@@ -252,20 +406,92 @@ public abstract class GameTest : IDisposable
 			new GameObject(part).transform.parent = zoomup.m_frame;
 		}
 
-		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f);
+		zoomup.m_closeButton = Box("Close Button", Vector3.zero, 20f, zoomup.m_frame);
 		zoomup.m_closeButton.AddComponent<ZoomupCloseButton>();
-		zoomup.m_closeButton.transform.parent = zoomup.m_frame;
-		zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero).renderer;
-		zoomup.m_blackout.transform.parent = new GameObject("Blackout Parent").transform;
+		zoomup.m_blackout = (MeshRenderer)Picture("Blackout", Vector3.zero, new GameObject("Blackout Parent").transform).renderer;
 		zoomup.m_targetAlpha = 0.5f;
 		return zoomup;
 	}
 
+	/// <summary>
+	/// A puzzle's game scene on the last profile (a new one, Ann, at first): the HUD (a 5 s minigame
+	/// time, subtitles, the skip button at kSkip under the hint controller), m_completed and a closed
+	/// zoom-up with its hotspot at kHotspot, whose root gets what build makes; then, if open, opened.
+	/// </summary>
+	protected void BuildPuzzleScene(Action<Transform> build, bool open)
+	{
+		if (ProfileManager.CurrentProfile == null)
+		{
+			ProfileManager.RefreshProfiles();
+			UserProfile last = ProfileManager.GetLastProfile();
+			ProfileManager.CurrentProfile = last != null ? last : ProfileManager.CreateProfile("Ann");
+		}
+
+		EngineHost.BuildScene(delegate
+		{
+			GameObject hud = MakeHud(kSkip);
+			hud.AddComponent<Subtitles>();
+			hud.GetComponent<DifficultyManager>().m_minigameShortTime = 5f;
+			HintButtonController controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
+			EngineHost.SetField(controller, "m_observers", new HintButtonObserver[] { GameObject.Find("Skip").GetComponent<SkipMinigameButton>() });
+			m_completed = Queue("Completed", 100f);
+			build(MakeZoomup(kHotspot).m_root);
+		});
+		EngineHost.RunFrames(1, 1f / 30f);
+		if (open)
+		{
+			OpenZoomup();
+		}
+	}
+
+	protected static void OpenZoomup()
+	{
+		EngineHost.ClickWorld(kHotspot);
+		EngineHost.RunSeconds(1f);
+	}
+
+	/// <summary>
+	/// Presses the skip button once the minigame time has charged it.
+	/// </summary>
+	protected static void SkipPuzzle()
+	{
+		EngineHost.RunSeconds(DifficultyManager.s_minigameTime + 1f);
+		EngineHost.ClickWorld(kSkip);
+		EngineHost.RunSeconds(0.1f);
+	}
+
+	/// <summary>
+	/// Saves the profile and starts the program again on the same data.
+	/// </summary>
+	protected void SaveAndRestart()
+	{
+		ProfileManager.CurrentProfile.Save();
+		Restart();
+	}
+
 	protected void StartTitle()
 	{
-		TitleScene.Register();
-		Application.LoadLevel(TitleScene.kName);
+		TitleScene.Load();
 		EngineHost.RunSeconds(2f);
+	}
+
+	/// <summary>
+	/// The title scene with a new profile of that name, the first.
+	/// </summary>
+	protected void StartWithProfile(string name)
+	{
+		StartTitle();
+		CreateProfile(name);
+	}
+
+	/// <summary>
+	/// Another profile of that name, through the profiles menu.
+	/// </summary>
+	protected void AddProfile(string name)
+	{
+		Click("MainMenu_ProfilesButton");
+		Click("Profiles_ProfileButton");
+		CreateProfile(name);
 	}
 
 	/// <summary>

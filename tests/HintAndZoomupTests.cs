@@ -34,9 +34,9 @@ public class HintAndZoomupTests : GameTest
 	{
 		EngineHost.BuildScene(delegate
 		{
-			TitleScene.MakeAsset<StateString>(StateManager.kCurrentLocationName);
-			m_gateOpen = TitleScene.MakeAsset<StateBool>("GateOpen");
-			m_bridgeFixed = TitleScene.MakeAsset<StateBool>("BridgeFixed");
+			Asset<StateString>(StateManager.kCurrentLocationName);
+			m_gateOpen = Asset<StateBool>("GateOpen");
+			m_bridgeFixed = Asset<StateBool>("BridgeFixed");
 
 			GameObject hud = MakeHud(kSkipButton);
 			hud.AddComponent<HintFinder>();
@@ -47,20 +47,18 @@ public class HintAndZoomupTests : GameTest
 
 			m_hintButton = Box("Hint Button", kHintButton, 50f);
 			m_hintButton.AddComponent<HintButton>();
-			m_head = Shown("Puppet Head", m_hintButton).AddComponent<HintPuppetHead>();
-			m_mouth = Shown("Puppet Mouth", m_hintButton).AddComponent<HintPuppetMouth>();
+			m_head = Picture("Puppet Head", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetHead>();
+			m_mouth = Picture("Puppet Mouth", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetMouth>();
 			m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
-			m_arm = Shown("Clock Arm", null).AddComponent<Sprite>();
+			m_arm = Picture("Clock Arm", Vector3.zero).AddComponent<Sprite>();
 			m_armFrames = Frames("Arm", 9);
 			EngineHost.SetField(m_clock, "m_clockArmSprite", m_arm);
 			EngineHost.SetField(m_clock, "m_clockArmSpriteFrames", m_armFrames);
 			EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
 			EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
 			EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
-			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			bar.m_items = new InventoryItem[0];
-			bar.m_slots = new InventoryDisplayItem[0];
-			m_help = Shown("Minigame Help", null).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
+			MakeInventoryBar(Vector3.zero, 0);
+			m_help = Picture("Minigame Help", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
 			m_help.m_textMesh = m_help.GetComponent<TextMesh>();
 			EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });
 			EngineHost.SetField(m_help, "m_fadeSpeedInSeconds", 0.5f);
@@ -74,23 +72,12 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunFrames(1, 1f / 30f);
 	}
 
-	private static GameObject Shown(string name, GameObject parent)
-	{
-		GameObject shown = Picture(name, Vector3.zero);
-		if (parent != null)
-		{
-			shown.transform.parent = parent.transform;
-		}
-
-		return shown;
-	}
-
 	private static SpriteUV[] Frames(string name, int count)
 	{
 		SpriteUV[] frames = new SpriteUV[count];
 		for (int i = 0; i < count; i++)
 		{
-			frames[i] = TitleScene.MakeAsset<SpriteUV>(name + i);
+			frames[i] = Asset<SpriteUV>(name + i);
 		}
 
 		return frames;
@@ -101,8 +88,8 @@ public class HintAndZoomupTests : GameTest
 	/// </summary>
 	private static SpriteAnimation Animated(string name, int count)
 	{
-		SpriteAnimation animation = Shown(name, null).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
-		animation.m_sequence = TitleScene.MakeAsset<SpriteSequence>(name);
+		SpriteAnimation animation = Picture(name, Vector3.zero).AddComponent<Sprite>().gameObject.AddComponent<SpriteAnimation>();
+		animation.m_sequence = Asset<SpriteSequence>(name);
 		animation.m_sequence.sprites = Frames(name, count);
 		return animation;
 	}
@@ -132,13 +119,14 @@ public class HintAndZoomupTests : GameTest
 		return ((SpriteAnimation)EngineHost.GetField(m_clock, "m_clock" + animation + "Anim")).gameObject.active;
 	}
 
-	private static StarLockPuzzle MakePuzzle(Transform parent, out PlayAnimationAction completion)
+	/// <summary>
+	/// A puzzle under the parent that plays m_completed on completion.
+	/// </summary>
+	private StarLockPuzzle MakePuzzle(Transform parent)
 	{
-		StarLockPuzzle puzzle = new GameObject("Puzzle").AddComponent<StarLockPuzzle>();
-		puzzle.transform.parent = parent;
-		ActionQueue queue = Queue("Open", 1f);
-		completion = (PlayAnimationAction)queue.m_actions[0];
-		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", queue);
+		StarLockPuzzle puzzle = Child<StarLockPuzzle>("Puzzle", parent);
+		m_completed = Queue("Open", 1f);
+		EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		return puzzle;
 	}
 
@@ -172,7 +160,7 @@ public class HintAndZoomupTests : GameTest
 		Assert.False(ClockShows("Charged"));
 		Assert.Equal(1f, Alpha(m_head), 3);
 		Assert.Equal(mouth + new Vector3(0f, -10f, 0f), m_mouth.transform.position);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -223,30 +211,29 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
 	public void InAPuzzleTheButtonSkipsItOnceSkippingHasCharged()
 	{
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
 		Local3dText label = null;
 		BuildScene(delegate
 		{
-			puzzle = MakePuzzle(null, out completion);
+			puzzle = MakePuzzle(null);
 			SimpleHintButton simple = new GameObject("Simple Hint Button").AddComponent<SimpleHintButton>();
-			label = Shown("Label", null).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
+			label = Picture("Label", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<Local3dText>();
 			EngineHost.SetField(simple, "m_label", label);
 			EngineHost.SetField(simple, "m_emitter", new ParticleEmitter[0]);
 			foreach (string text in new string[] { "Hint", "Skip", "SkipCharging" })
 			{
-				TaggedText tagged = TitleScene.MakeAsset<TaggedText>(text);
+				TaggedText tagged = Asset<TaggedText>(text);
 				tagged.text = text;
 				EngineHost.SetField(simple, "m_" + char.ToLower(text[0]) + text.Substring(1) + "Text", tagged);
 			}
 		});
-		puzzle.m_helpPopup = TitleScene.MakeAsset<TaggedText>("StarLockHelp");
+		puzzle.m_helpPopup = Asset<TaggedText>("StarLockHelp");
 		puzzle.m_helpPopup.text = "Swap the tiles.\\nTwo taps swap two.";
 		puzzle.Active = true;
 		EngineHost.RunSeconds(1f);
@@ -275,7 +262,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.ClickWorld(kSkipButton);
 		EngineHost.RunSeconds(0.1f);
 		Assert.False(puzzle.Active);
-		Assert.True(completion.m_animation.IsPlaying("Open"));
+		Assert.True(Plays(m_completed));
 		Assert.Null(HintStatus.RegisteredHintUser);
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
@@ -283,15 +270,14 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(0f, Alpha(m_help));
 		Assert.False(InventoryDisplay.Hidden);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
 	public void WithSkippingOffAPuzzleNeverCharges()
 	{
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
-		BuildScene(delegate { puzzle = MakePuzzle(null, out completion); });
+		BuildScene(delegate { puzzle = MakePuzzle(null); });
 		DifficultyManager.s_minigameTime = 0f;
 		puzzle.Active = true;
 		EngineHost.RunSeconds(60f);
@@ -309,8 +295,8 @@ public class HintAndZoomupTests : GameTest
 		SpriteAnimation[] glints = new SpriteAnimation[2];
 		BuildScene(delegate
 		{
-			lit = TitleScene.MakeAsset<StateBool>("LampLit");
-			taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
+			lit = Asset<StateBool>("LampLit");
+			taken = Asset<StateBool>("KeyTaken");
 			new GameObject("Glint Controller").AddComponent<GlintController>().m_glintDelay = 2f;
 			for (int i = 0; i < glints.Length; i++)
 			{
@@ -358,7 +344,7 @@ public class HintAndZoomupTests : GameTest
 		DifficultyManager.s_glintsEnabled = false;
 		EngineHost.RunSeconds(10f);
 		Assert.Equal(plays, Plays(glints[0]) + Plays(glints[1]));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	/// <summary>
@@ -375,13 +361,11 @@ public class HintAndZoomupTests : GameTest
 		Zoomup zoomup = null;
 		InputRecorder inside = null;
 		StarLockPuzzle puzzle = null;
-		PlayAnimationAction completion = null;
 		BuildScene(delegate
 		{
 			zoomup = MakeZoomup(new Vector3(-400f, 300f, 0f));
-			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f).AddComponent<InputRecorder>();
-			inside.transform.parent = zoomup.m_root;
-			puzzle = MakePuzzle(zoomup.m_root, out completion);
+			inside = Box("Inside", new Vector3(50f, 50f, 0f), 50f, zoomup.m_root).AddComponent<InputRecorder>();
+			puzzle = MakePuzzle(zoomup.m_root);
 		});
 		puzzle.Active = true;
 		Assert.Null(HintStatus.RegisteredHintUser);
@@ -420,7 +404,7 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Null(Zoomup.Current);
 		Assert.Equal(2, inside.m_messages.Count);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]

@@ -10,14 +10,6 @@ public class InventoryTests : GameTest
 	private InventoryDisplay m_bar;
 	private InventoryTab m_tab;
 
-	private static GameObject Animated(string name, Transform parent)
-	{
-		GameObject animated = Picture(name, parent.position);
-		animated.transform.parent = parent;
-		animated.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip(name, 0.5f);
-		return animated;
-	}
-
 	private static InventoryItem Item(string name)
 	{
 		InventoryItem item = Asset<InventoryItem>(name);
@@ -49,22 +41,10 @@ public class InventoryTests : GameTest
 		{
 			MakeCamera();
 			new GameObject("HUD", typeof(GameGUIManager));
-			m_bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			m_bar.m_items = items;
-			m_bar.m_slots = new InventoryDisplayItem[3];
-			for (int i = 0; i < 3; i++)
-			{
-				Box("Slot " + i, Slot(i), 80f).AddComponent<InventoryButton>().m_slotNumber = i;
-				m_bar.m_slots[i] = Picture("Icon " + i, Slot(i) + Vector3.back).AddComponent<InventoryDisplayItem>();
-				m_bar.m_slots[i].transform.parent = m_bar.transform;
-			}
-
-			m_bar.m_selectedItem = Picture("Hand", new Vector3(0f, 0f, -10f)).AddComponent<Sprite>();
-			m_tab = new GameObject("Tab").AddComponent<InventoryTab>();
-			m_tab.m_tooltipTextMesh = Picture("Tip", Vector3.zero).AddComponent<PixelCorrectSpriteText>();
-			m_tab.m_tooltipBacking = Picture("Tip Backing", Vector3.zero).AddComponent<Sprite>();
+			m_bar = MakeInventoryBar(Slot(0), 3, items);
 		});
 		EngineHost.RunSeconds(0.1f);
+		m_tab = GameObject.Find("Tab").GetComponent<InventoryTab>();
 	}
 
 	[Fact]
@@ -78,8 +58,7 @@ public class InventoryTests : GameTest
 		MultiItemHotspot door = Box("Door", new Vector3(0f, 100f, 0f), 100f).AddComponent<MultiItemHotspot>();
 		door.m_inventoryItems = new InventoryItem[] { key, gem };
 		door.m_onAllItemsUsedActionQueue = opened;
-		GameObject lockHole = Box("Lock", new Vector3(0f, 100f, -1f), 30f);
-		lockHole.transform.parent = door.transform;
+		GameObject lockHole = Box("Lock", new Vector3(0f, 100f, -1f), 30f, door.transform);
 		lockHole.AddComponent<ItemCatcher>();
 		key.m_enablers[0].Value = true;
 		rope.m_enablers[0].Value = true;
@@ -88,12 +67,10 @@ public class InventoryTests : GameTest
 		Assert.Equal(new string[] { "Key", "Gem", "Rope" }, new string[] { Shown(0), Shown(1), Shown(2) });
 		Assert.Equal(Layer.kIgnore, lockHole.layer);
 
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(Slot(2)));
-		EngineHost.RunSeconds(0.2f);
+		MoveMouseTo(Slot(2), 0.2f);
 		Assert.Equal("Rope", m_tab.m_tooltipTextMesh.Text);
 		EngineHost.ClickWorld(Slot(2));
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(40f, 100f, 0f)));
-		EngineHost.RunSeconds(0.2f);
+		MoveMouseTo(new Vector3(40f, 100f, 0f), 0.2f);
 		Assert.Same(rope, InventoryDisplay.CurrentlySelectedItem);
 		Assert.Same(rope.m_icon, m_bar.m_selectedItem.GetSpriteUV());
 		Assert.Equal(new Vector3(40f, 100f, -10f), m_bar.m_selectedItem.transform.position);
@@ -134,7 +111,7 @@ public class InventoryTests : GameTest
 		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
 		EngineHost.ClickWorld(Slot(2));
 		Assert.Null(InventoryDisplay.CurrentlySelectedItem);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -151,27 +128,22 @@ public class InventoryTests : GameTest
 			autoHide.MouseYHoverTop = -250f;
 			autoHide.m_animations = new SpriteAnimation[0];
 		});
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -330f, 0f)));
-		EngineHost.RunSeconds(1f);
+		MoveMouseTo(new Vector3(0f, -330f, 0f), 1f);
 		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
 
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
-		EngineHost.RunSeconds(1.5f);
+		MoveMouseTo(new Vector3(0f, -374f, 0f), 1.5f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
-		EngineHost.RunSeconds(0.3f);
+		MoveMouseTo(new Vector3(0f, 100f, 0f), 0.3f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal(new Vector3(0f, -100f, 0f), m_bar.transform.position);
 
 		// Held down, a drag out of the bar keeps it up until the release.
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -374f, 0f)));
-		EngineHost.RunSeconds(1.5f);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, -300f, 0f)));
+		MoveMouseTo(new Vector3(0f, -374f, 0f), 1.5f);
+		MoveMouseTo(new Vector3(0f, -300f, 0f), 0f);
 		EngineHost.PressMouse(0);
 		EngineHost.RunSeconds(0.1f);
-		EngineHost.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(0f, 100f, 0f)));
-		EngineHost.RunSeconds(1.5f);
+		MoveMouseTo(new Vector3(0f, 100f, 0f), 1.5f);
 		Assert.Equal(Vector3.zero, m_bar.transform.position);
 		EngineHost.ReleaseMouse(0);
 		EngineHost.RunSeconds(2f);
@@ -187,16 +159,7 @@ public class InventoryTests : GameTest
 		ItemPresentation presentation = null;
 		EngineHost.BuildScene(delegate
 		{
-			presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
-			Transform popup = presentation.transform;
-			presentation.s_blackout = Animated("Blackout", popup);
-			presentation.s_window = Animated("Window", popup);
-			presentation.s_glow = Animated("Glow", popup);
-			presentation.s_glow.AddComponent<SpriteAnimation>();
-			presentation.s_activeItem = Animated("Shown", popup);
-			presentation.s_activeItem.AddComponent<Sprite>();
-			presentation.s_itemName = Animated("Name", popup);
-			presentation.s_itemName.AddComponent<PixelCorrectSpriteText>();
+			presentation = MakePresentation();
 			Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>().m_attractRate = 800f;
 		});
 		return presentation;
@@ -204,9 +167,8 @@ public class InventoryTests : GameTest
 
 	private static ActionQueue GetItemQueue(InventoryItem item, StateBool var)
 	{
-		ActionQueue queue = new GameObject("Get " + var.name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		GetItemAction get = (GetItemAction)queue.AddAction(typeof(GetItemAction));
+		ActionQueue queue = MakeQueue("Get " + var.name);
+		GetItemAction get = AddStep<GetItemAction>(queue);
 		get.m_sprite = Picture(var.name + " In Scene", new Vector3(200f, 100f, 0f)).AddComponent<Sprite>();
 		get.m_sprite.m_spriteUV = Asset<SpriteUV>(var.name + "Picture");
 		get.m_item = item;
@@ -307,7 +269,7 @@ public class InventoryTests : GameTest
 			book.m_journalItems = new GameObject("Pages");
 			book.m_journalItems.transform.parent = book.transform;
 			book.m_journalPageData = new JournalPageData[] { Page("Intro", null, 0), Page("Map", Asset<StateBool>("MapPage"), 1), Page("Letter", Asset<StateBool>("LetterPage"), 2) };
-			Box("Close Book", new Vector3(300f, 300f, -1f), 60f).AddComponent<CloseBookButton>().transform.parent = book.transform;
+			Box("Close Book", new Vector3(300f, 300f, -1f), 60f, book.transform).AddComponent<CloseBookButton>();
 			BookButton button = Box("Journal", new Vector3(450f, -330f, 0f), 80f).AddComponent<BookButton>();
 			button.gameObject.AddComponent<Button3D>();
 			button.m_newEntryGlow = Picture("Journal Glow", new Vector3(450f, -330f, 1f)).AddComponent<Sprite>();
@@ -325,8 +287,7 @@ public class InventoryTests : GameTest
 	[Fact]
 	public void JournalPagesOpenNewestFirstTurnCloseAndKeepTheirOrderWithTheProfile()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		Book book = PlayIntoBook();
 		GameObject glow = ((BookButton)Object.FindObjectOfType(typeof(BookButton))).m_newEntryGlow.gameObject;
 		Assert.False(book.m_journalItems.active);
@@ -356,9 +317,8 @@ public class InventoryTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(Book.Open);
 		Assert.False(InteractTip.Suppressed);
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		StartTitle();
 		book = PlayIntoBook();
 		EngineHost.ClickWorld(new Vector3(450f, -330f, 0f));
@@ -377,7 +337,7 @@ public class InventoryTests : GameTest
 		PuppetBox box = null;
 		PuppetBoxElement doll = null;
 		StateBool unlocked = Asset<StateBool>("BoxUnlocked");
-		AudioClip newPuppet = AudioClip.Create("New Puppet", 44100 * 5, 1, 44100, false, false);
+		AudioClip newPuppet = Clip("New Puppet", 5f);
 		EngineHost.BuildScene(delegate
 		{
 			MakeCamera();
@@ -385,17 +345,15 @@ public class InventoryTests : GameTest
 			new GameObject("Lockout", typeof(SkippableLockout));
 			box = new GameObject("Puppet Box").AddComponent<PuppetBox>();
 			box.m_newElementSound = newPuppet;
-			doll = Picture("Doll", Vector3.zero).AddComponent<PuppetBoxElement>();
-			doll.transform.parent = box.transform;
+			doll = Picture("Doll", Vector3.zero, box.transform).AddComponent<PuppetBoxElement>();
 			doll.m_acquiredStateVar = Asset<StateBool>("DollFound");
 			doll.m_viewedStateVar = Asset<StateBool>("DollSeen");
 			doll.m_viewedAnimation = doll.gameObject.AddComponent<SpriteAnimation>();
 			doll.m_viewedAnimation.m_sequence = new SpriteSequence();
 			doll.m_viewedAnimation.m_sequence.sprites = new SpriteUV[] { Asset<SpriteUV>("DollWaves") };
-			GameObject close = Box("Close Box", new Vector3(300f, 300f, -1f), 60f);
+			GameObject close = Box("Close Box", new Vector3(300f, 300f, -1f), 60f, box.transform);
 			close.AddComponent<PuppetBoxCloseButton>();
 			close.AddComponent<Button3D>();
-			close.transform.parent = box.transform;
 			GameObject opener = Box("Puppets", new Vector3(350f, -330f, 0f), 80f);
 			opener.AddComponent<PuppetBoxButton>().m_statesRequired = new StateBool[] { unlocked };
 			opener.AddComponent<Button3D>();

@@ -7,55 +7,7 @@ using Xunit;
 /// </summary>
 public class PuzzleTests1 : GameTest
 {
-	private static readonly Vector3 kHotspot = new Vector3(-400f, 300f, 0f);
-	private static readonly Vector3 kSkip = new Vector3(400f, -330f, -1500f);
-
-	public PuzzleTests1()
-	{
-		ProfileManager.CurrentProfile = ProfileManager.CreateProfile("Ann");
-	}
-
 	#region Scene
-
-	/// <summary>
-	/// A game scene: the camera, the HUD (a 5 s minigame time, subtitles, the skip button) and a
-	/// zoom-up whose root gets the puzzle; then the zoom-up is opened.
-	/// </summary>
-	private static void Scene(System.Action<Transform> puzzle)
-	{
-		EngineHost.BuildScene(delegate
-		{
-			GameObject hud = MakeHud(kSkip);
-			hud.AddComponent<Subtitles>();
-			hud.GetComponent<DifficultyManager>().m_minigameShortTime = 5f;
-			puzzle(MakeZoomup(kHotspot).m_root);
-		});
-		EngineHost.RunFrames(1, 1f / 30f);
-		EngineHost.ClickWorld(kHotspot);
-		EngineHost.RunSeconds(1f);
-	}
-
-	/// <summary>
-	/// The next run of the program on the profile, saved first or as it was last saved.
-	/// </summary>
-	private void Reload(bool save)
-	{
-		if (save)
-		{
-			ProfileManager.CurrentProfile.Save();
-		}
-
-		Restart();
-		ProfileManager.RefreshProfiles();
-		ProfileManager.CurrentProfile = ProfileManager.GetLastProfile();
-	}
-
-	private static GameObject Piece(string name, Transform parent, Vector3 at, float size)
-	{
-		GameObject piece = Box(name, at, size);
-		piece.transform.parent = parent;
-		return piece;
-	}
 
 	private static int Int(string name)
 	{
@@ -67,22 +19,15 @@ public class PuzzleTests1 : GameTest
 		return GameObject.Find(name).transform;
 	}
 
-	private static bool Ran(string clip)
-	{
-		return Find(clip).animation.IsPlaying(clip);
-	}
-
 	/// <summary>
 	/// The skip button refuses before the minigame time, then completes the puzzle.
 	/// </summary>
-	private static void Skip(string completion)
+	private void Skip()
 	{
 		EngineHost.ClickWorld(kSkip);
-		Assert.False(Ran(completion));
-		EngineHost.RunSeconds(5f);
-		EngineHost.ClickWorld(kSkip);
-		EngineHost.RunSeconds(0.2f);
-		Assert.True(Ran(completion));
+		Assert.False(Plays(m_completed));
+		SkipPuzzle();
+		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
 	}
 
@@ -92,7 +37,7 @@ public class PuzzleTests1 : GameTest
 
 	private static AssemblyPart Part(string name, Transform root, Vector3 at, bool canLift, params PartState[] states)
 	{
-		GameObject part = Piece(name, root, at, 60f);
+		GameObject part = Box(name, at, 60f, root);
 		part.AddComponent<Sprite>();
 		AssemblyPart assemblyPart = part.AddComponent<AssemblyPart>();
 		assemblyPart.m_canLift = canLift;
@@ -130,22 +75,21 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// A box (at 150, 0) that its lid (-150, 0) shuts, then its key (0, -150) locks.
 	/// </summary>
-	private static void BuildAssembly()
+	private void BuildAssembly()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			StateBool shut = Asset<StateBool>("BoxShut");
 			StateBool locked = Asset<StateBool>("BoxLocked");
-			AssemblyPuzzle puzzle = new GameObject("Assembly").AddComponent<AssemblyPuzzle>();
-			puzzle.transform.parent = root;
+			AssemblyPuzzle puzzle = Child<AssemblyPuzzle>("Assembly", root);
 			AssemblyPart box = Part("Box", root, new Vector3(150f, 0f, 0f), false, Look("Open", false), Look("Shut", false, shut), Look("Locked", false, locked));
 			AssemblyPart lid = Part("Lid", root, new Vector3(-150f, 0f, 0f), true, Look("Lid", false), Look(null, true, shut));
 			AssemblyPart key = Part("Key", root, new Vector3(0f, -150f, 0f), true, Look("Key", false), Look(null, true, locked));
 			puzzle.m_parts = new AssemblyPart[] { box, lid, key };
 			puzzle.m_reactions = new AssemblyReaction[] { Reaction(box, lid, shut, "Put the lid on."), Reaction(box, key, locked, "Lock it.", shut) };
 			puzzle.m_reactions[0].m_actionLaunch = Queue("Click", 1f);
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Opened", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -171,26 +115,26 @@ public class PuzzleTests1 : GameTest
 		EngineHost.ReleaseMouse(0);
 		EngineHost.Step(1f / 30f);
 		Assert.True(Bool("BoxShut").Value);
-		Assert.True(Ran("Click"));
+		Assert.True(Find("Click").animation.IsPlaying("Click"));
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal("Shut", Find("Box").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.False(Find("Lid").renderer.enabled);
 		Assert.Equal(Layer.kZoomupIgnore, Find("Lid").gameObject.layer);
-		Assert.False(Ran("Opened"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildAssembly();
 		Assert.Equal("Shut", Find("Box").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.False(Find("Lid").renderer.enabled);
 		EngineHost.DragWorld(new Vector3(0f, -150f, 0f), box, 4);
 		Assert.True(Bool("BoxLocked").Value);
-		Assert.True(Ran("Opened"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildAssembly();
-		Skip("Opened");
+		Skip();
 		Assert.True(Bool("BoxLocked").Value);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -199,7 +143,7 @@ public class PuzzleTests1 : GameTest
 
 	private static ClockHand Hand(ClockPuzzle clock, string name, float x, int victory)
 	{
-		ClockHand hand = Piece(name, clock.transform, new Vector3(x, 0f, 0f), 40f).AddComponent<ClockHand>();
+		ClockHand hand = Box(name, new Vector3(x, 0f, 0f), 40f, clock.transform).AddComponent<ClockHand>();
 		hand.m_puzzle = clock;
 		hand.m_rotationStateVar = Asset<StateInt>(name);
 		hand.m_victoryAngle = victory;
@@ -211,16 +155,15 @@ public class PuzzleTests1 : GameTest
 	/// An hour hand (at -100, 0) to set to 90 and a minute hand (100, 0) to 0; the tower in the main
 	/// scene shows the hour hand.
 	/// </summary>
-	private static void BuildClock()
+	private void BuildClock()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			ClockPuzzle clock = new GameObject("Clock").AddComponent<ClockPuzzle>();
-			clock.transform.parent = root;
-			clock.m_onCompleteActionQueue = Queue("Chime", 1f);
+			ClockPuzzle clock = Child<ClockPuzzle>("Clock", root);
+			clock.m_onCompleteActionQueue = m_completed;
 			clock.m_clockHands = new ClockHand[] { Hand(clock, "Hour", -100f, 90), Hand(clock, "Minute", 100f, 0) };
 			new GameObject("Tower Hand").AddComponent<ClockHandMainScene>().m_rotationStateVar = clock.m_clockHands[0].m_rotationStateVar;
-		});
+		}, true);
 	}
 
 	[Fact]
@@ -235,9 +178,9 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(90, Int("Hour"));
 		Assert.Equal(90f, Find("Hour").localEulerAngles.z, 2);
 		Assert.Equal(90f, Find("Tower Hand").localEulerAngles.z, 2);
-		Assert.False(Ran("Chime"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildClock();
 		Assert.Equal(180f, Find("Minute").localEulerAngles.z, 2);
 		Assert.Equal(90f, Find("Tower Hand").localEulerAngles.z, 2);
@@ -246,8 +189,8 @@ public class PuzzleTests1 : GameTest
 		float up = 85f * Mathf.Deg2Rad;
 		EngineHost.DragWorld(new Vector3(100f, 10f, 0f), new Vector3(100f + 100f * Mathf.Cos(up), 100f * Mathf.Sin(up), 0f), 4);
 		Assert.InRange(Int("Minute"), 354, 355);
-		Assert.True(Ran("Chime"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		Assert.True(Plays(m_completed));
+		NoErrors();
 	}
 
 	#endregion
@@ -256,7 +199,7 @@ public class PuzzleTests1 : GameTest
 
 	private static GenericRotateToken Dial(GenericRotatePuzzle puzzle, string name, float x, int victory)
 	{
-		GenericRotateToken dial = Piece(name, puzzle.transform, new Vector3(x, 0f, 0f), 60f).AddComponent<GenericRotateToken>();
+		GenericRotateToken dial = Box(name, new Vector3(x, 0f, 0f), 60f, puzzle.transform).AddComponent<GenericRotateToken>();
 		EngineHost.SetField(dial, "m_angle", Asset<StateInt>(name));
 		EngineHost.SetField(dial, "m_parentPuzzle", puzzle);
 		EngineHost.SetField(dial, "m_victoryAngles", new int[] { victory });
@@ -268,17 +211,16 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// Dial A (at -100, 0) to turn to -180, dial B (100, 0) to -270, once their piece is placed.
 	/// </summary>
-	private static void BuildDials()
+	private void BuildDials()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			GenericRotatePuzzle puzzle = new GameObject("Dials").AddComponent<GenericRotatePuzzle>();
-			puzzle.transform.parent = root;
+			GenericRotatePuzzle puzzle = Child<GenericRotatePuzzle>("Dials", root);
 			EngineHost.SetField(puzzle, "m_initedStateVar", Asset<StateBool>("DialsInited"));
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("DialPlaced") });
 			EngineHost.SetField(puzzle, "m_tokens", new GenericRotateToken[] { Dial(puzzle, "Dial A", -100f, -180), Dial(puzzle, "Dial B", 100f, -270) });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Unlocked", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -301,23 +243,23 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(0f, Find("Dial B").localEulerAngles.z, 2);
 		Press(a, 2);
 		Assert.Equal(-180, Int("Dial A"));
-		Assert.False(Ran("Unlocked"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildDials();
 		Assert.Equal(180f, Find("Dial A").localEulerAngles.z, 2);
 		Press(b, 3);
-		Assert.True(Ran("Unlocked"));
+		Assert.True(Plays(m_completed));
 		Assert.Null(Puzzle.ActivePuzzle);
 		// Solved, they turn no more.
 		Press(b, 1);
 		Assert.Equal(-270, Int("Dial B"));
 
-		Reload(false);
+		Restart();
 		BuildDials();
-		Skip("Unlocked");
+		Skip();
 		Assert.Equal(-270, Int("Dial B"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -326,7 +268,7 @@ public class PuzzleTests1 : GameTest
 
 	private static HouseDoorToken Token(HouseDoorPuzzle puzzle, string name, HouseDoorSlot start, int win)
 	{
-		HouseDoorToken token = Piece(name, puzzle.transform, Vector3.zero, 50f).AddComponent<HouseDoorToken>();
+		HouseDoorToken token = Box(name, Vector3.zero, 50f, puzzle.transform).AddComponent<HouseDoorToken>();
 		EngineHost.SetField(token, "m_parentPuzzle", puzzle);
 		EngineHost.SetField(token, "m_defaultSlot", start);
 		EngineHost.SetField(token, "m_winId", win);
@@ -341,12 +283,11 @@ public class PuzzleTests1 : GameTest
 	/// Slots 1, 2 and 3 in a row (x -150, 0, 150), 2 joined to 1 and 3; token A starts on 1 and
 	/// belongs on 2, token B starts on 2 and belongs on 3.
 	/// </summary>
-	private static void BuildDoor()
+	private void BuildDoor()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
-			HouseDoorPuzzle puzzle = new GameObject("Door").AddComponent<HouseDoorPuzzle>();
-			puzzle.transform.parent = root;
+			HouseDoorPuzzle puzzle = Child<HouseDoorPuzzle>("Door", root);
 			HouseDoorSlot[] slots = new HouseDoorSlot[3];
 			for (int i = 0; i < slots.Length; i++)
 			{
@@ -362,8 +303,8 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(puzzle, "m_houseDoorTokens", new HouseDoorToken[] { Token(puzzle, "Token A", slots[0], 2), Token(puzzle, "Token B", slots[1], 3) });
 			EngineHost.SetField(puzzle, "m_tokenState", Asset<StateBool>("TokensPlaced"));
 			EngineHost.SetField(puzzle, "m_doorHandleState", Asset<StateBool>("HandlePlaced"));
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Door Opens", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -382,20 +323,20 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(3, Int("Token B"));
 		Assert.Equal(new Vector3(150f, 0f, -50f), Find("Token B").position);
 		Assert.True(GameObject.Find("Token B Highlight").active);
-		Assert.False(Ran("Door Opens"));
+		Assert.False(Plays(m_completed));
 
-		Reload(true);
+		SaveAndRestart();
 		BuildDoor();
 		Assert.Equal(new Vector3(150f, 0f, -50f), Find("Token B").position);
 		Press(new Vector3(-150f, 0f, -50f), 1);
 		Assert.Equal(2, Int("Token A"));
-		Assert.True(Ran("Door Opens"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildDoor();
-		Skip("Door Opens");
+		Skip();
 		Assert.Equal(new Vector3(0f, 0f, -50f), Find("Token A").position);
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -404,7 +345,7 @@ public class PuzzleTests1 : GameTest
 
 	private static HouseInsideMarble Marble(HouseInsideDoorParent door, string name, Transform parent, Vector3 at, int id, HouseInsideDoorParent.MARBLE_COLORS colour, HouseInsideDoorParent.MARBLE_COLORS win)
 	{
-		GameObject piece = Piece(name, parent, at, 20f);
+		GameObject piece = Box(name, at, 20f, parent);
 		piece.AddComponent<Sprite>();
 		HouseInsideMarble marble = piece.AddComponent<HouseInsideMarble>();
 		EngineHost.SetField(marble, "m_colorStateInt", Asset<StateInt>(name));
@@ -419,15 +360,14 @@ public class PuzzleTests1 : GameTest
 	/// Four rings of one socket (NW, NE, SE, SW at x +-150, y +-120) round a connector of four marbles
 	/// at the centre; the red marble of the north-west ring belongs in the north-east one.
 	/// </summary>
-	private static void BuildInsideDoor()
+	private void BuildInsideDoor()
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			HouseInsideDoorParent.MARBLE_COLORS off = HouseInsideDoorParent.MARBLE_COLORS.OFF;
 			HouseInsideDoorParent.MARBLE_COLORS red = HouseInsideDoorParent.MARBLE_COLORS.RED;
-			HouseInsideDoorParent door = new GameObject("Inside Door").AddComponent<HouseInsideDoorParent>();
-			door.transform.parent = root;
-			HouseInsideConnector connector = Piece("Connector", root, Vector3.zero, 60f).AddComponent<HouseInsideConnector>();
+			HouseInsideDoorParent door = Child<HouseInsideDoorParent>("Inside Door", root);
+			HouseInsideConnector connector = Box("Connector", Vector3.zero, 60f, root).AddComponent<HouseInsideConnector>();
 			EngineHost.SetField(connector, "m_angle", Asset<StateInt>("Connector"));
 			EngineHost.SetField(connector, "m_rotateSpeedInSeconds", 0.2f);
 			EngineHost.SetField(connector, "m_howManyDegreeToRotate", 90);
@@ -437,7 +377,7 @@ public class PuzzleTests1 : GameTest
 			for (int i = 0; i < 4; i++)
 			{
 				Vector3 side = new Vector3(i == 0 || i == 3 ? -1f : 1f, i < 2 ? 1f : -1f, 0f);
-				rings[i] = Piece(corners[i] + " Ring", root, new Vector3(150f * side.x, 120f * side.y, 0f), 100f).AddComponent<HouseInsideRing>();
+				rings[i] = Box(corners[i] + " Ring", new Vector3(150f * side.x, 120f * side.y, 0f), 100f, root).AddComponent<HouseInsideRing>();
 				HouseInsideMarble inRing = Marble(door, corners[i] + " Ring Marble", rings[i].transform, rings[i].transform.position - Vector3.forward * 10f, 0, i == 0 ? red : off, i == 1 ? red : off);
 				EngineHost.SetField(inRing, "m_parentRing", rings[i]);
 				EngineHost.SetField(rings[i], "m_marbles", new HouseInsideMarble[] { inRing });
@@ -460,8 +400,8 @@ public class PuzzleTests1 : GameTest
 			EngineHost.SetField(door, "m_rings", rings);
 			EngineHost.SetField(door, "m_connector", connector);
 			EngineHost.SetField(door, "m_redUV", Asset<SpriteUV>("Red"));
-			EngineHost.SetField(door, "m_actionQueueOnCompleted", Queue("Inside Door Opens", 1f));
-		});
+			EngineHost.SetField(door, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Fact]
@@ -485,7 +425,7 @@ public class PuzzleTests1 : GameTest
 		Assert.Equal(3, Int("topLeft Marble"));
 		Assert.False(Find("topRight Ring Marble").renderer.enabled);
 
-		Reload(true);
+		SaveAndRestart();
 		BuildInsideDoor();
 		Assert.Equal("Red", Find("topLeft Marble").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.Equal(270f, Find("Connector").localEulerAngles.z, 2);
@@ -497,14 +437,14 @@ public class PuzzleTests1 : GameTest
 		Press(Find("topLeft Marble").position, 1);
 		Assert.Equal(3, Int("topRight Ring Marble"));
 		Assert.True(Find("topRight Ring Marble").renderer.enabled);
-		Assert.True(Ran("Inside Door Opens"));
+		Assert.True(Plays(m_completed));
 
-		Reload(false);
+		Restart();
 		BuildInsideDoor();
-		Skip("Inside Door Opens");
+		Skip();
 		Assert.Equal(3, Int("topRight Ring Marble"));
 		Assert.Equal(0, Int("topLeft Marble"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	#endregion
@@ -514,15 +454,15 @@ public class PuzzleTests1 : GameTest
 	/// <summary>
 	/// The puzzle, waiting for two pieces to be placed.
 	/// </summary>
-	private static void BuildWaiting(System.Type type)
+	private void BuildWaiting(System.Type type)
 	{
-		Scene(delegate(Transform root)
+		BuildPuzzleScene(delegate(Transform root)
 		{
 			Component puzzle = new GameObject("Puzzle").AddComponent(type);
 			puzzle.transform.parent = root;
 			EngineHost.SetField(puzzle, "m_tokenStates", new StateBool[] { Asset<StateBool>("Piece 1"), Asset<StateBool>("Piece 2") });
-			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", Queue("Solved", 1f));
-		});
+			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
+		}, true);
 	}
 
 	[Theory]
@@ -536,11 +476,11 @@ public class PuzzleTests1 : GameTest
 		Bool("Piece 2").Value = true;
 		Assert.IsType(type, Puzzle.ActivePuzzle);
 
-		Reload(true);
+		SaveAndRestart();
 		BuildWaiting(type);
 		Assert.IsType(type, Puzzle.ActivePuzzle);
-		Skip("Solved");
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		Skip();
+		NoErrors();
 	}
 
 	#endregion

@@ -31,24 +31,8 @@ public class SceneFlowTests : GameTest
 	{
 		MakePlainCamera();
 		MakeFader();
-		new GameObject("Managers").AddComponent<DifficultyManager>();
-		GameObject blocker = new GameObject("Input Blocker", typeof(BoxCollider));
-		blocker.transform.position = new Vector3(0f, 0f, 50f);
-		SystemGUI gui = new GameObject("SystemGUI").AddComponent<SystemGUI>();
-		gui.m_guiSkin = ScriptableObject.CreateInstance<GUISkin>();
-		gui.m_inputBlocker = blocker.collider;
-		gui.m_titleSceneName = TitleScene.kName;
-		gui.m_buttonClickSounds = new AudioClip[0];
+		MakeSystemGUI();
 		return node ? new GameObject("Node", typeof(Node)) : null;
-	}
-
-	private static GameObject Box(string name, Vector3 position, float size, Transform parent)
-	{
-		GameObject box = new GameObject(name, typeof(BoxCollider));
-		((BoxCollider)box.collider).size = new Vector3(size, size, 1f);
-		box.transform.parent = parent;
-		box.transform.position = position;
-		return box;
 	}
 
 	/// <summary>
@@ -85,8 +69,8 @@ public class SceneFlowTests : GameTest
 			MakePlainCamera();
 			MakeFader();
 			new GameObject("Input").AddComponent<HybridInput>();
-			GameObject logo = Box("Logo", Vector3.zero, 700f, null);
-			screen = logo.AddComponent<MeshRenderer>();
+			GameObject logo = Box("Logo", Vector3.zero, 700f);
+			screen = logo.renderer;
 			screen.sharedMaterial = new Material(Shader.Find("Logo"));
 			logo.AddComponent<Animation>().clip = EngineHost.CreateAnimationClip("LogoFade", 2f);
 			DynamicLogoParade parade = logo.AddComponent<DynamicLogoParade>();
@@ -116,8 +100,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void ScenesChangeThroughBlackOrWhiteAndAGameSceneBecomesWherePlayResumes()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		EngineHost.RegisterScene(TitleScene.kStartScene, delegate { BuildGameScene(true); });
 		EngineHost.RegisterScene("Lighthouse", delegate { BuildGameScene(true); });
 		Click("MainMenu_PlayButton");
@@ -147,7 +130,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void CreditsPageThroughWithSpoilersHiddenUntilTheGameIsDoneThenLeaveThroughWhite()
 	{
-		StateBool spoilers = TitleScene.MakeAsset<StateBool>("GameComplete");
+		StateBool spoilers = Asset<StateBool>("GameComplete");
 		EngineHost.RegisterScene(TitleScene.kCreditsScene, delegate
 		{
 			MakePlainCamera();
@@ -191,8 +174,8 @@ public class SceneFlowTests : GameTest
 	public void ANodesBadgeShowsOnceAllItsStatesAreSetAnimatedWhenThatHappensInPlay()
 	{
 		StartTitle();
-		StateBool crate = TitleScene.MakeAsset<StateBool>("CrateOpened");
-		StateBool key = TitleScene.MakeAsset<StateBool>("KeyFound");
+		StateBool crate = Asset<StateBool>("CrateOpened");
+		StateBool key = Asset<StateBool>("KeyFound");
 		bool titleInitOnly = false;
 		Animation badge = null;
 		EngineHost.RegisterScene("Dock", delegate
@@ -230,8 +213,7 @@ public class SceneFlowTests : GameTest
 	[Fact]
 	public void FinishingUnlocksTheExtrasWhoseGalleryWallpapersAndBonusChapterDoTheirJobs()
 	{
-		StartTitle();
-		CreateProfile("Ann");
+		StartWithProfile("Ann");
 		EngineHost.RegisterScene(TitleScene.kStandardEndScene, delegate
 		{
 			BuildGameScene(false);
@@ -243,8 +225,8 @@ public class SceneFlowTests : GameTest
 		Assert.Equal("LoadLevel " + TitleScene.kStandardEndScene, LastRequest());
 
 		Restart();
-		StateBool started = TitleScene.MakeAsset<StateBool>("BonusStarted");
-		StateBool complete = TitleScene.MakeAsset<StateBool>("BonusComplete");
+		StateBool started = Asset<StateBool>("BonusStarted");
+		StateBool complete = Asset<StateBool>("BonusComplete");
 		EngineHost.RegisterScene(TitleScene.kExtrasScene, delegate { BuildExtras(started, complete); });
 		EngineHost.RegisterScene("Bonus1", delegate { BuildGameScene(true); });
 		EngineHost.RegisterScene("Bonus2", delegate { BuildGameScene(true); });
@@ -322,13 +304,13 @@ public class SceneFlowTests : GameTest
 		gallery.m_pages = new GameObject[] { new GameObject("Gallery 0"), new GameObject("Gallery 1") };
 		gallery.m_conceptArtPrefabs = new GameObject[] { new GameObject("Art 0"), new GameObject("Art 1") };
 		gallery.m_displayObject = new GameObject("Display");
-		gallery.m_fullBlocker = Box("Photo Blocker", new Vector3(0f, 0f, -1f), 2000f, null);
+		gallery.m_fullBlocker = Box("Photo Blocker", new Vector3(0f, 0f, -1f), 2000f);
 		gallery.m_fullBlocker.AddComponent<PhotoGalleryBlocker>();
-		gallery.m_navButtons = new PhotoGalleryNavButton[] { Box("Gallery Back", kBack, 100f, null).AddComponent<PhotoGalleryNavButton>(), Box("Gallery Next", kNext, 100f, null).AddComponent<PhotoGalleryNavButton>() };
+		gallery.m_navButtons = new PhotoGalleryNavButton[] { Box("Gallery Back", kBack, 100f).AddComponent<PhotoGalleryNavButton>(), Box("Gallery Next", kNext, 100f).AddComponent<PhotoGalleryNavButton>() };
 		gallery.m_navButtons[1].m_navType = PhotoGalleryNavButton.NavType.Next;
 		Wallpapers wallpapers = new GameObject("Wallpapers").AddComponent<Wallpapers>();
 		wallpapers.m_pages = new GameObject[] { new GameObject("Wallpapers 0"), new GameObject("Wallpapers 1") };
-		wallpapers.m_navButtons = new WallpapersNavButton[] { Box("Wallpaper Back", kBack, 100f, null).AddComponent<WallpapersNavButton>(), Box("Wallpaper Next", kNext, 100f, null).AddComponent<WallpapersNavButton>() };
+		wallpapers.m_navButtons = new WallpapersNavButton[] { Box("Wallpaper Back", kBack, 100f).AddComponent<WallpapersNavButton>(), Box("Wallpaper Next", kNext, 100f).AddComponent<WallpapersNavButton>() };
 		wallpapers.m_navButtons[1].m_navType = WallpapersNavButton.NavType.Next;
 		for (int i = 0; i < 2; i++)
 		{
@@ -336,14 +318,14 @@ public class SceneFlowTests : GameTest
 			Box("Wallpaper " + i, kThumb, 100f, wallpapers.m_pages[i].transform).AddComponent<WallpapersButton>().m_fileName = "Wallpaper" + i + ".jpg";
 		}
 
-		Box("Concept Art Tab", kGalleryTab, 100f, null).AddComponent<ExtrasConceptArtButton>();
-		Box("Wallpaper Tab", kWallpaperTab, 100f, null).AddComponent<ExtrasWallpaperButton>();
-		ExtrasBonusChapterButton bonus = Box("Bonus Chapter", kBonus, 100f, null).AddComponent<ExtrasBonusChapterButton>();
+		Box("Concept Art Tab", kGalleryTab, 100f).AddComponent<ExtrasConceptArtButton>();
+		Box("Wallpaper Tab", kWallpaperTab, 100f).AddComponent<ExtrasWallpaperButton>();
+		ExtrasBonusChapterButton bonus = Box("Bonus Chapter", kBonus, 100f).AddComponent<ExtrasBonusChapterButton>();
 		bonus.m_CEHasBeenStarted = started;
 		bonus.m_CECompleteVar = complete;
 		bonus.m_CEStartSceneName = "Bonus1";
 		bonus.m_CEEndSceneName = "BonusEnd";
 		bonus.m_locationStateVar = StateManager.CurrentLocationVar();
-		Box("Main Menu", kMainMenu, 100f, null).AddComponent<ExtrasMainMenuButton>().m_mainMenuScene = TitleScene.kName;
+		Box("Main Menu", kMainMenu, 100f).AddComponent<ExtrasMainMenuButton>().m_mainMenuScene = TitleScene.kName;
 	}
 }

@@ -33,14 +33,13 @@ public class SceneStateTests : GameTest
 	/// </summary>
 	private static AnimationController Animated(string name, GameObject parent, params AnimationClip[] clips)
 	{
-		GameObject go = new GameObject(name, typeof(Animation));
-		go.transform.parent = parent.transform;
+		Animation animation = Child<Animation>(name, parent.transform);
 		foreach (AnimationClip clip in clips)
 		{
-			go.animation.AddClip(clip, clip.name);
+			animation.AddClip(clip, clip.name);
 		}
 
-		return go.AddComponent<AnimationController>();
+		return animation.gameObject.AddComponent<AnimationController>();
 	}
 
 	/// <summary>
@@ -64,25 +63,9 @@ public class SceneStateTests : GameTest
 		return c.animation.IsPlaying(clip);
 	}
 
-	/// <summary>
-	/// The clip and time last posed on the object, or null.
-	/// </summary>
-	private static string Posed(Component c)
-	{
-		object clip = EngineHost.GetField(c.animation, "m_sampledClip");
-		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(c.animation, "m_sampledTime");
-	}
-
-	private static T Child<T>(string name, GameObject parent) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
 	private static SpriteSequence Sequence(Vector2[] offsets, params SpriteUV[] sprites)
 	{
-		SpriteSequence sequence = TitleScene.MakeAsset<SpriteSequence>("Sequence");
+		SpriteSequence sequence = Asset<SpriteSequence>("Sequence");
 		sequence.sprites = sprites;
 		sequence.offsets = offsets != null ? offsets : new Vector2[0];
 		return sequence;
@@ -119,11 +102,6 @@ public class SceneStateTests : GameTest
 		return info;
 	}
 
-	private static AudioClip Sound(string name, float seconds)
-	{
-		return AudioClip.Create(name, (int)(seconds * 44100f), 1, 44100, false, false);
-	}
-
 	private static bool Plays(AudioClip clip)
 	{
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
@@ -150,17 +128,14 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void AStateChangePlaysItsClipsInOrderAndABackwardOneItsAlternateOnceAnEventAllowsIt()
 	{
-		StateBool open = TitleScene.MakeAsset<StateBool>("ShedOpen");
+		StateBool open = Asset<StateBool>("ShedOpen");
 		AnimationController door = null;
 		EngineHost.BuildScene(delegate
 		{
 			GameObject shed = new GameObject("Shed");
 			AddMetaState(shed, open);
 			AnimationClip swing = EngineHost.CreateAnimationClip("Swing", 1f, WrapMode.Loop);
-			AnimationEvent release = new AnimationEvent();
-			release.time = 1f;
-			release.functionName = "AllowTransitions";
-			swing.AddEvent(release);
+			swing.AddEvent(Event(1f, "AllowTransitions", null, 0));
 			door = Animated("Door", shed, EngineHost.CreateAnimationClip("Shut", 1f), EngineHost.CreateAnimationClip("Open", 1f), swing, EngineHost.CreateAnimationClip("Slam", 0.5f));
 			door.gameObject.AddComponent<AnimEvents>();
 			door.m_isBiDirectional = true;
@@ -189,13 +164,13 @@ public class SceneStateTests : GameTest
 		Assert.True(Playing(door, "Swing"));
 		EngineHost.RunSeconds(0.8f);
 		Assert.True(Playing(door, "Slam"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
 	public void RandomDelaysRecurAndAnEmptyStepRestsOnTheLastClip()
 	{
-		StateBool gone = TitleScene.MakeAsset<StateBool>("BirdGone");
+		StateBool gone = Asset<StateBool>("BirdGone");
 		AnimationController bird = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -225,21 +200,19 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void SpriteSequencesFollowTheStateFrameByFrameFadingAndRestartingWithTheirClip()
 	{
-		StateBool lit = TitleScene.MakeAsset<StateBool>("LampLit");
-		SpriteUV dark = TitleScene.MakeAsset<SpriteUV>("Dark");
-		SpriteUV a = TitleScene.MakeAsset<SpriteUV>("A");
-		SpriteUV b = TitleScene.MakeAsset<SpriteUV>("B");
-		SpriteUV c = TitleScene.MakeAsset<SpriteUV>("C");
-		SpriteUV d = TitleScene.MakeAsset<SpriteUV>("D");
+		StateBool lit = Asset<StateBool>("LampLit");
+		SpriteUV dark = Asset<SpriteUV>("Dark");
+		SpriteUV a = Asset<SpriteUV>("A");
+		SpriteUV b = Asset<SpriteUV>("B");
+		SpriteUV c = Asset<SpriteUV>("C");
+		SpriteUV d = Asset<SpriteUV>("D");
 		SpriteSequenceController lamp = null;
 		Animation flame = null;
 		EngineHost.BuildScene(delegate
 		{
 			GameObject post = new GameObject("Post");
 			AddMetaState(post, lit);
-			GameObject go = new GameObject("Lamp", typeof(MeshRenderer));
-			go.renderer.sharedMaterial = new Material(Shader.Find("Sprite"));
-			go.transform.parent = post.transform;
+			GameObject go = Picture("Lamp", Vector3.zero, post.transform);
 			go.AddComponent<Sprite>();
 			go.AddComponent<SpriteAnimation>();
 			lamp = go.AddComponent<SpriteSequenceController>();
@@ -287,11 +260,11 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void SoundsFollowTheStateAndInAZoomupWaitUntilItOpens()
 	{
-		StateBool wound = TitleScene.MakeAsset<StateBool>("ClockWound");
-		AudioClip wind = Sound("Wind", 1f);
-		AudioClip tick = Sound("Tick", 0.5f);
-		AudioClip drip = Sound("Drip", 2f);
-		AudioClip gust = Sound("Gust", 2f);
+		StateBool wound = Asset<StateBool>("ClockWound");
+		AudioClip wind = Clip("Wind", 1f);
+		AudioClip tick = Clip("Tick", 0.5f);
+		AudioClip drip = Clip("Drip", 2f);
+		AudioClip gust = Clip("Gust", 2f);
 		GameObject zoomups = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -300,12 +273,12 @@ public class SceneStateTests : GameTest
 			GameObject clock = new GameObject("Clock");
 			clock.transform.parent = zoomups.transform;
 			AddMetaState(clock, wound);
-			SFXController ticking = Child<SFXController>("Ticking", clock);
+			SFXController ticking = Child<SFXController>("Ticking", clock.transform);
 			ticking.m_stateInfo = new SFXControllerInfo[] { Clips(10, new AudioClip[] { null }), Clips(11, wind, tick) };
-			Child<SFXController>("Stray", zoomups);
+			Child<SFXController>("Stray", zoomups.transform);
 			GameObject cave = new GameObject("Cave");
 			AddMetaState(cave, wound);
-			SFXController air = Child<SFXController>("Air", cave);
+			SFXController air = Child<SFXController>("Air", cave.transform);
 			air.audioType = AudioType.AMB;
 			air.m_stateInfo = new SFXControllerInfo[] { Clips(10, drip), Clips(11, gust) };
 		});
@@ -340,39 +313,19 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void ASpawnerReplacesItsObjectOnAChangeOnceNoItemIsPresented()
 	{
-		StateBool taken = TitleScene.MakeAsset<StateBool>("KeyTaken");
-		StateBool burnt = TitleScene.MakeAsset<StateBool>("DeskBurnt");
-		InventoryItem key = TitleScene.MakeAsset<InventoryItem>("Key");
+		StateBool taken = Asset<StateBool>("KeyTaken");
+		StateBool burnt = Asset<StateBool>("DeskBurnt");
+		InventoryItem key = Asset<InventoryItem>("Key");
 		key.m_name = "Key";
 		key.m_enablers = new StateBool[] { taken };
 		EngineHost.BuildScene(delegate
 		{
 			MakeCamera();
-			ItemPresentation presentation = Box("Presentation", new Vector3(0f, 0f, -50f), 1024f).AddComponent<ItemPresentation>();
-			GameObject[] parts = new GameObject[5];
-			for (int i = 0; i < parts.Length; i++)
-			{
-				parts[i] = new GameObject("Part " + i, typeof(MeshRenderer), typeof(Animation));
-				parts[i].renderer.sharedMaterial = new Material(Shader.Find("Unlit"));
-				parts[i].animation.clip = EngineHost.CreateAnimationClip("Part " + i, 0.5f);
-				parts[i].animation.playAutomatically = false;
-				parts[i].transform.parent = presentation.transform;
-			}
-
-			presentation.s_blackout = parts[0];
-			presentation.s_window = parts[1];
-			presentation.s_glow = parts[2];
-			parts[2].AddComponent<SpriteAnimation>();
-			presentation.s_activeItem = parts[3];
-			parts[3].AddComponent<Sprite>();
-			presentation.s_itemName = parts[4];
-			parts[4].AddComponent<PixelCorrectSpriteText>();
-			InventoryDisplay bar = new GameObject("Inventory").AddComponent<InventoryDisplay>();
-			bar.m_items = new InventoryItem[] { key };
-			bar.m_slots = new InventoryDisplayItem[] { Box("Slot", new Vector3(0f, -330f, 0f), 80f).AddComponent<InventoryDisplayItem>() };
+			MakePresentation();
+			MakeInventoryBar(new Vector3(0f, -330f, 0f), 1, key);
 			GameObject desk = new GameObject("Desk");
 			AddMetaState(desk, taken, burnt);
-			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk);
+			ObjectSpawner spawner = Child<ObjectSpawner>("Desk Top", desk.transform);
 			spawner.m_stateInfo = new ObjectSpawnerInfo[] { new ObjectSpawnerInfo(), new ObjectSpawnerInfo(), new ObjectSpawnerInfo() };
 			for (int i = 0; i < 3; i++)
 			{
@@ -402,18 +355,17 @@ public class SceneStateTests : GameTest
 		burnt.Value = true;
 		EngineHost.RunFrames(2, 1f / 30f);
 		Assert.Null(GameObject.Find("Bare Desk(Clone)"));
-		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+		NoErrors();
 	}
 
 	[Fact]
 	public void AnimationEventsSetAndCountStateStartQueuesAndHoldTheLockout()
 	{
-		StateBool bell = TitleScene.MakeAsset<StateBool>("BellRung");
-		StateBool gate = TitleScene.MakeAsset<StateBool>("GateOpen");
-		StateInt count = TitleScene.MakeAsset<StateInt>("Chimes");
+		StateBool bell = Asset<StateBool>("BellRung");
+		StateBool gate = Asset<StateBool>("GateOpen");
+		StateInt count = Asset<StateInt>("Chimes");
 		Animation altar = null;
 		ActionQueue queue = null;
-		PlayAnimationAction step = null;
 		StaggeredAnimationPlay candles = null;
 		EngineHost.BuildScene(delegate
 		{
@@ -421,7 +373,6 @@ public class SceneStateTests : GameTest
 			Box("Lockout", new Vector3(0f, 0f, -1f), 1024f).AddComponent<SkippableLockout>().gameObject.layer = Layer.kIgnore;
 			queue = Queue("Walk", 3f);
 			queue.m_requiresCritical = true;
-			step = (PlayAnimationAction)queue.m_actions[0];
 			AnimationClip ritual = EngineHost.CreateAnimationClip("Ritual", 1f);
 			ritual.events = new AnimationEvent[]
 			{
@@ -455,7 +406,7 @@ public class SceneStateTests : GameTest
 		Assert.Equal(0, count.Value);
 		Assert.True(gate.Value);
 		Assert.True(queue.IsCritical);
-		Assert.True(step.m_animation.IsPlaying("Walk"));
+		Assert.True(Plays(queue));
 		Assert.True(candles.m_animations[0].isPlaying);
 		Assert.False(candles.m_animations[1].isPlaying);
 		EngineHost.RunSeconds(0.5f);
@@ -466,8 +417,8 @@ public class SceneStateTests : GameTest
 	[Fact]
 	public void PeriodicParticlesBurstWithTheirSoundInTheStatesThatAllowAtTheQuality()
 	{
-		StateBool calm = TitleScene.MakeAsset<StateBool>("SeaCalm");
-		AudioClip splash = Sound("Splash", 0.5f);
+		StateBool calm = Asset<StateBool>("SeaCalm");
+		AudioClip splash = Clip("Splash", 0.5f);
 		PeriodicParticles spray = null;
 		ParticleEmitter sparkle = null;
 		EngineHost.BuildScene(delegate

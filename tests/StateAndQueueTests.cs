@@ -16,51 +16,11 @@ public class StateAndQueueTests : GameTest
 		EngineHost.BuildScene(delegate
 		{
 			hand = new GameObject("Clock Hand").AddComponent<ClockHandMainScene>();
-			hand.m_rotationStateVar = TitleScene.MakeAsset<StateInt>("ClockAngle");
+			hand.m_rotationStateVar = Asset<StateInt>("ClockAngle");
 			EngineHost.SetField(new GameObject("Ring").AddComponent<RingAngleSync>(), "m_ringAngleStateVar", hand.m_rotationStateVar);
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
 		return hand;
-	}
-
-	/// <summary>
-	/// A queue with no steps yet, as the editor makes it; steps are added with AddStep.
-	/// </summary>
-	private static ActionQueue MakeQueue(string name)
-	{
-		ActionQueue queue = new GameObject(name).AddComponent<ActionQueue>();
-		queue.m_actions = new ActionQueueElement[0];
-		return queue;
-	}
-
-	private static T AddStep<T>(ActionQueue queue) where T : ActionQueueElement
-	{
-		return (T)queue.AddAction(typeof(T));
-	}
-
-	/// <summary>
-	/// A step playing a clip of the given length on an object of its own.
-	/// </summary>
-	private static PlayAnimationAction AddAnimation(ActionQueue queue, string clip, float length)
-	{
-		PlayAnimationAction step = AddStep<PlayAnimationAction>(queue);
-		step.m_animation = new GameObject(clip).AddComponent<Animation>();
-		step.m_clip = EngineHost.CreateAnimationClip(clip, length);
-		return step;
-	}
-
-	private static bool Plays(PlayAnimationAction step)
-	{
-		return step.m_animation.IsPlaying(step.m_clip.name);
-	}
-
-	/// <summary>
-	/// The clip and time last posed on the step's object, or null.
-	/// </summary>
-	private static string Posed(PlayAnimationAction step)
-	{
-		object clip = EngineHost.GetField(step.m_animation, "m_sampledClip");
-		return clip == null ? null : ((AnimationClip)clip).name + "@" + EngineHost.GetField(step.m_animation, "m_sampledTime");
 	}
 
 	private string SavedState(string profile)
@@ -68,15 +28,9 @@ public class StateAndQueueTests : GameTest
 		return File.ReadAllText(Path.Combine(ProfileManager.ProfilesFolder, profile, "state"));
 	}
 
-	private void StartWithProfile()
-	{
-		StartTitle();
-		CreateProfile("Ann");
-	}
-
 	private static SpriteUV MakeUV(string name, float x)
 	{
-		SpriteUV uv = TitleScene.MakeAsset<SpriteUV>(name);
+		SpriteUV uv = Asset<SpriteUV>(name);
 		uv.m_rect = new Rect(x, 0f, 0.5f, 1f);
 		return uv;
 	}
@@ -84,7 +38,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void StateReachesItsSubscribersAndIsKeptWithItsProfileOnly()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ClockHandMainScene hand = BuildHand();
 		hand.m_rotationStateVar.Value = 90;
 		Assert.Equal(90f, hand.transform.localEulerAngles.z, 2);
@@ -92,18 +46,15 @@ public class StateAndQueueTests : GameTest
 		Assert.Equal(90f, GameObject.Find("Ring").transform.localEulerAngles.z, 2);
 		int seed = StateManager.HOSeed();
 		StateManager.CurrentLocationVar().Value = "Lighthouse";
-		ProfileManager.CurrentProfile.Save();
 
-		Restart();
+		SaveAndRestart();
 		StartTitle();
 		Assert.Equal(90f, BuildHand().transform.localEulerAngles.z, 2);
 		Assert.Equal(seed, StateManager.HOSeed());
 
 		Restart();
 		StartTitle();
-		Click("MainMenu_ProfilesButton");
-		Click("Profiles_ProfileButton");
-		CreateProfile("Bob");
+		AddProfile("Bob");
 		hand = BuildHand();
 		Assert.Equal(0f, hand.transform.localEulerAngles.z, 2);
 		Assert.Equal(string.Empty, StateManager.CurrentLocationVar().Value);
@@ -118,7 +69,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void AMatchingCombinationStartsItsCriticalQueueOnlyThenAndItsEndSavesTheProfile()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Opened");
 		queue.m_requiresCritical = true;
 		PlayAnimationAction open = AddAnimation(queue, "Open", 1f);
@@ -126,7 +77,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.BuildScene(delegate
 		{
 			checker = new GameObject("Lock").AddComponent<IntCombinationChecker>();
-			checker.m_stateVars = new StateInt[] { TitleScene.MakeAsset<StateInt>("Dial1"), TitleScene.MakeAsset<StateInt>("Dial2") };
+			checker.m_stateVars = new StateInt[] { Asset<StateInt>("Dial1"), Asset<StateInt>("Dial2") };
 			checker.m_combination = new int[] { 3, 5 };
 			checker.m_actionQueueOnCompleted = queue;
 		});
@@ -159,7 +110,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void StepsPlayInOrderAWaitingStepHoldsTheQueueAndTheEndKeepsOrResetsClips()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Door");
 		PlayAnimationAction open = AddAnimation(queue, "Open", 1f);
 		open.m_persistIfNotSkipped = false;
@@ -177,14 +128,14 @@ public class StateAndQueueTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.False(Plays(light));
 		Assert.True(Plays(swing));
-		Assert.Equal("Open@0", Posed(open));
-		Assert.Null(Posed(light));
+		Assert.Equal("Open@0", Posed(open.m_animation));
+		Assert.Null(Posed(light.m_animation));
 	}
 
 	[Fact]
 	public void ALaunchedQueuePlaysBeforeItsParentGoesOnAndIsMadeCriticalWhenItNeedsIt()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue child = MakeQueue("Child");
 		child.m_requiresCritical = true;
 		PlayAnimationAction first = AddAnimation(child, "First", 1f);
@@ -206,7 +157,7 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void ACinematicFadesInAndHoldsTheQueueUntilTheMovieEnds()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		ActionQueue queue = MakeQueue("Intro");
 		CinematicAction movie = AddStep<CinematicAction>(queue);
 		movie.m_movieClip = EngineHost.CreateMovieTexture("Intro", 2f);
@@ -231,14 +182,8 @@ public class StateAndQueueTests : GameTest
 	[Fact]
 	public void TurningTutorialsOffIsSavedAndThenTheTutorialSkipQueuePlays()
 	{
-		StartWithProfile();
-		ActionQueue skipTutorial = MakeQueue("Skip Tutorial");
-		PlayAnimationAction hide = AddAnimation(skipTutorial, "Hide", 1f);
-		ActionQueue tutorial = MakeQueue("Tutorial");
-		AddStep<TutorialSkipperAction>(tutorial).m_skipTutorialAQ = skipTutorial;
-		tutorial.StartActionQueue();
-		EngineHost.RunSeconds(0.5f);
-		Assert.False(Plays(hide));
+		StartWithProfile("Ann");
+		Assert.False(Plays(StartTutorial()));
 
 		ActionQueue choice = MakeQueue("No Tutorials");
 		AddStep<TutorialEnablerAction>(choice).m_enable = false;
@@ -248,19 +193,26 @@ public class StateAndQueueTests : GameTest
 		StartTitle();
 		Assert.False(DifficultyManager.s_tutorialsEnabled);
 
-		skipTutorial = MakeQueue("Skip Tutorial");
-		hide = AddAnimation(skipTutorial, "Hide", 1f);
-		tutorial = MakeQueue("Tutorial");
+		Assert.True(Plays(StartTutorial()));
+	}
+
+	/// <summary>
+	/// Plays a tutorial whose skipper starts its skip queue, which is returned.
+	/// </summary>
+	private static ActionQueue StartTutorial()
+	{
+		ActionQueue skipTutorial = Queue("Hide", 1f);
+		ActionQueue tutorial = MakeQueue("Tutorial");
 		AddStep<TutorialSkipperAction>(tutorial).m_skipTutorialAQ = skipTutorial;
 		tutorial.StartActionQueue();
 		EngineHost.RunSeconds(0.5f);
-		Assert.True(Plays(hide));
+		return skipTutorial;
 	}
 
 	[Fact]
 	public void GoingToTheQuitUrlOpensItAndQuitsButNotForAnAddressThatIsNotWeb()
 	{
-		StartWithProfile();
+		StartWithProfile("Ann");
 		string file = Path.Combine(Application.streamingAssetsPath, GoToURLAction.kUrlFilePath);
 		string shipped = File.ReadAllText(file);
 		ActionQueue queue = MakeQueue("Quit");
@@ -326,7 +278,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(movie.m_movieClip.isPlaying);
 		Assert.Same(show.m_uv, picture.GetSpriteUV());
-		Assert.Equal("Open@3", Posed(open));
+		Assert.Equal("Open@3", Posed(open.m_animation));
 		Assert.False(skip.renderer.enabled);
 		Assert.Equal(Layer.kIgnore, skip.gameObject.layer);
 
@@ -340,7 +292,7 @@ public class StateAndQueueTests : GameTest
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Empty(hotspot.m_messages);
-		Assert.Equal("Close@3", Posed(close));
+		Assert.Equal("Close@3", Posed(close.m_animation));
 		Assert.False(SkippableLockout.Active);
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);
@@ -379,7 +331,7 @@ public class StateAndQueueTests : GameTest
 	{
 		EngineHost.BuildScene(MakeCamera);
 		Lightning lightning = null;
-		AudioClip thunder = AudioClip.Create("Thunder", 44100, 1, 44100, false, false);
+		AudioClip thunder = Clip("Thunder", 1f);
 		EngineHost.BuildScene(delegate
 		{
 			lightning = Box("Lightning", Vector3.zero, 1024f).AddComponent<Lightning>();
