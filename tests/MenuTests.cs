@@ -171,7 +171,7 @@ public class MenuTests : GameTest
 		bool cleanedUp = false;
 		SystemGUI.OnExitToTitleCleanup += delegate { cleanedUp = true; };
 
-		// The second click lands on the open menu's input blocker.
+		// The second click comes while the menu is open, when the HUD takes no input.
 		EngineHost.ClickWorld(s_menuButtonPosition);
 		EngineHost.ClickWorld(s_menuButtonPosition);
 		EngineHost.RunSeconds(1f);
