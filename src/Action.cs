@@ -46,6 +46,7 @@ public abstract class Action : ActionQueueElement
 	// the coroutine that the action queue should wait for
 	public override Coroutine StartAction()
 	{
+		m_skipping = false;
 		return StartCoroutine(_StartAction());
 	}
 	
@@ -78,7 +79,7 @@ public abstract class Action : ActionQueueElement
 		{
 			Debug.LogError("Critical Action does not override Skip()! Playing action normally", this);
 			m_skipping = true;
-			StartAction();
+			StartCoroutine(_StartAction());
 		}
 		
 		return null;	// no overhead

@@ -9,12 +9,14 @@ public class GiveDagHintAction : Action
     protected override IEnumerator _StartAction()
     {
         // Skip does the same as play, so skipping still gives the hint.
+        HintFinder.InitNextChallengeNode();
         HintStatus.GiveChallengeGraphHint(true);
         yield break;
     }
 
     public override Coroutine Skip()
     {
+        HintFinder.InitNextChallengeNode();
         HintStatus.GiveChallengeGraphHint(true);
         return null;
     }

@@ -73,11 +73,16 @@ public class HintClock : HintButtonObserver
 		m_clockUsedAnim.gameObject.active = false;
 		m_clockChargedAnim.gameObject.active = false;
 
-		// Static events are subscribed here and never removed, so a destroyed clock stays
-		// referenced by HintStatus.
+		// Static events are subscribed here and removed in OnDestroy.
 		HintStatus.OnHint += OnHint;
 
 		HintStatus.OnChallengeGraphHint += OnChallengeGraphHint;
+	}
+
+	protected void OnDestroy()
+	{
+		HintStatus.OnHint -= OnHint;
+		HintStatus.OnChallengeGraphHint -= OnChallengeGraphHint;
 	}
 
     protected override void Update()

@@ -108,6 +108,7 @@ public class HintHandler : MonoBehaviour
         if( s_instance == null )
         {
             s_instance = this;   
+            s_bHintPlaying = false;
         }
         else
         {

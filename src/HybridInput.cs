@@ -6,10 +6,11 @@ using UnityEngine;
 /// the front one first, on the input layers) and sends it OnInputDown when the left button goes
 /// down, OnInputUp when it comes up, with the world position; while the button is held the
 /// pressed object gets OnInputDrag. An interloper sees each of these first and may swallow it.
-/// One instance lives in the title scene and is kept across scene loads.
+/// A press in progress when the skippable lockout begins is let go: its drag and release are not
+/// sent. One instance lives in the title scene and is kept across scene loads.
 /// </summary>
 [AddComponentMenu("Input/Hybrid Input")]
-public class HybridInput : MonoBehaviour
+public class HybridInput : MonoBehaviour, ILockoutWatcher
 {
 	private static HybridInput s_instance;
 
@@ -24,7 +25,7 @@ public class HybridInput : MonoBehaviour
 	#region Properties
 
 	/// <summary>
-	/// True from the frame the left button goes down until the frame it comes up.
+	/// True from the frame the left button goes down until the frame it comes up or is let go.
 	/// </summary>
 	public static bool Dragging
 	{
@@ -81,6 +82,17 @@ public class HybridInput : MonoBehaviour
 
 		s_instance = this;
 		DontDestroyOnLoad(gameObject);
+		SkippableLockout.RegisterWatcher(this);
+	}
+
+	public void OnLockoutEnable()
+	{
+		s_dragging = false;
+		s_pressed = null;
+	}
+
+	public void OnLockoutDisable()
+	{
 	}
 
 	protected void Update()

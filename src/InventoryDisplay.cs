@@ -246,7 +246,7 @@ public class InventoryDisplay : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Owned (a piece of it is, and has arrived) and not used.
+	/// Owned (a piece of it is, and has been presented and arrived) and not used.
 	/// </summary>
 	private static bool InBar(InventoryItem item)
 	{
@@ -257,7 +257,7 @@ public class InventoryDisplay : MonoBehaviour
 
 		foreach (StateBool enabler in item.m_enablers)
 		{
-			if (enabler.Value && !s_arriving.Contains(enabler))
+			if (enabler.Value && !s_arriving.Contains(enabler) && !ItemPresentation.IsPresenting(enabler))
 			{
 				return true;
 			}

@@ -75,6 +75,14 @@ public class ItemPresentation : MonoBehaviour
 	{
 		return s_runningPresentation;
 	}
+
+	/// <summary>
+	/// Whether the item of the state bool is being presented or waits for its turn.
+	/// </summary>
+	public static bool IsPresenting(StateBool sBool)
+	{
+		return s_stateBools.Contains(sBool);
+	}
 	
 	private IEnumerator _RunPresentation()
 	{

@@ -79,6 +79,8 @@ public class ObjectSpawner : MonoBehaviour, IMetaStateControlled
     /// </summary>
     IEnumerator _WaitToInstantiate(GameObject objectToSpawn)
     {
+        // Checked at the frame's end: a GetItemAction sets its state before it presents the item.
+        yield return new WaitForEndOfFrame();
         while (ItemPresentation.IsRunning())
         {
             yield return null;

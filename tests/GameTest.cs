@@ -251,6 +251,19 @@ public abstract class GameTest : IDisposable
 		return queue;
 	}
 
+	/// <summary>
+	/// Adds a step getting the item (none: a journal picture) that sets the variable.
+	/// </summary>
+	protected static ActionQueue GetItem(ActionQueue queue, InventoryItem item, StateBool var)
+	{
+		GetItemAction get = AddStep<GetItemAction>(queue);
+		get.m_sprite = Picture(var.name + " In Scene", new Vector3(200f, 100f, 0f)).AddComponent<Sprite>();
+		get.m_sprite.m_spriteUV = Asset<SpriteUV>(var.name + "Picture");
+		get.m_item = item;
+		get.m_stateVar = var;
+		return queue;
+	}
+
 	protected static bool Plays(PlayAnimationAction step)
 	{
 		return step.m_animation.IsPlaying(step.m_clip.name);

@@ -26,9 +26,7 @@ public class HintAndZoomupTests : GameTest
 	#region Scene
 
 	/// <summary>
-	/// A game scene: the camera, the game state the world map and challenges name, the HUD
-	/// (difficulty, hint meter, finder and handler, subtitles, the inventory bar, the hint button
-	/// with its puppet, the clock, the skip button and the minigame help), then its objects.
+	/// A game scene: the game state the world map and challenges name, the HUD, then its objects.
 	/// </summary>
 	private void BuildScene(System.Action objects)
 	{
@@ -37,39 +35,47 @@ public class HintAndZoomupTests : GameTest
 			Asset<StateString>(StateManager.kCurrentLocationName);
 			m_gateOpen = Asset<StateBool>("GateOpen");
 			m_bridgeFixed = Asset<StateBool>("BridgeFixed");
-
-			GameObject hud = MakeHud(kSkipButton);
-			hud.AddComponent<HintFinder>();
-			hud.AddComponent<Subtitles>();
-			m_skipButton = GameObject.Find("Skip");
-			m_hintAnimation = Animated("Hint Animation", 3).gameObject;
-			hud.AddComponent<HintHandler>().m_animation = m_hintAnimation;
-
-			m_hintButton = Box("Hint Button", kHintButton, 50f);
-			m_hintButton.AddComponent<HintButton>();
-			m_head = Picture("Puppet Head", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetHead>();
-			m_mouth = Picture("Puppet Mouth", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetMouth>();
-			m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
-			m_arm = Picture("Clock Arm", Vector3.zero).AddComponent<Sprite>();
-			m_armFrames = Frames("Arm", 9);
-			EngineHost.SetField(m_clock, "m_clockArmSprite", m_arm);
-			EngineHost.SetField(m_clock, "m_clockArmSpriteFrames", m_armFrames);
-			EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
-			EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
-			EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
-			MakeInventoryBar(Vector3.zero, 0);
-			m_help = Picture("Minigame Help", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
-			m_help.m_textMesh = m_help.GetComponent<TextMesh>();
-			EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });
-			EngineHost.SetField(m_help, "m_fadeSpeedInSeconds", 0.5f);
-			m_controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
-			EngineHost.SetField(m_controller, "m_observers", new HintButtonObserver[] { m_hintButton.GetComponent<HintButton>(), m_clock, m_skipButton.GetComponent<SkipMinigameButton>(), m_help });
+			BuildHud();
 			if (objects != null)
 			{
 				objects();
 			}
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
+	}
+
+	/// <summary>
+	/// The camera and the HUD (difficulty, hint meter, finder and handler, subtitles, the inventory
+	/// bar, the hint button with its puppet, the clock, the skip button and the minigame help).
+	/// </summary>
+	private void BuildHud()
+	{
+		GameObject hud = MakeHud(kSkipButton);
+		hud.AddComponent<HintFinder>();
+		hud.AddComponent<Subtitles>();
+		m_skipButton = GameObject.Find("Skip");
+		m_hintAnimation = Animated("Hint Animation", 3).gameObject;
+		hud.AddComponent<HintHandler>().m_animation = m_hintAnimation;
+
+		m_hintButton = Box("Hint Button", kHintButton, 50f);
+		m_hintButton.AddComponent<HintButton>();
+		m_head = Picture("Puppet Head", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetHead>();
+		m_mouth = Picture("Puppet Mouth", Vector3.zero, m_hintButton.transform).AddComponent<HintPuppetMouth>();
+		m_clock = Box("Clock", new Vector3(450f, -300f, 0f), 10f).AddComponent<HintClock>();
+		m_arm = Picture("Clock Arm", Vector3.zero).AddComponent<Sprite>();
+		m_armFrames = Frames("Arm", 9);
+		EngineHost.SetField(m_clock, "m_clockArmSprite", m_arm);
+		EngineHost.SetField(m_clock, "m_clockArmSpriteFrames", m_armFrames);
+		EngineHost.SetField(m_clock, "m_clockChargedAnim", Animated("Charged", 3));
+		EngineHost.SetField(m_clock, "m_clockLoopAnim", Animated("Loop", 3));
+		EngineHost.SetField(m_clock, "m_clockUsedAnim", Animated("Used", 3));
+		MakeInventoryBar(Vector3.zero, 0);
+		m_help = Picture("Minigame Help", Vector3.zero).AddComponent<TextMesh>().gameObject.AddComponent<MinigameHelp>();
+		m_help.m_textMesh = m_help.GetComponent<TextMesh>();
+		EngineHost.SetField(m_help, "m_renderer", new Renderer[] { m_help.renderer });
+		EngineHost.SetField(m_help, "m_fadeSpeedInSeconds", 0.5f);
+		m_controller = new GameObject("Hint Controller").AddComponent<HintButtonController>();
+		EngineHost.SetField(m_controller, "m_observers", new HintButtonObserver[] { m_hintButton.GetComponent<HintButton>(), m_clock, m_skipButton.GetComponent<SkipMinigameButton>(), m_help });
 	}
 
 	private static SpriteUV[] Frames(string name, int count)
@@ -211,6 +217,38 @@ public class HintAndZoomupTests : GameTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(HintButtonState.ChargingHint, m_controller.State);
 		Assert.True(m_hintButton.active);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AFreeHintFromAQueueShowsWhereThePlayerIsAndHintsGoOnInTheNextLocation()
+	{
+		EngineHost.RegisterScene("Gate", delegate
+		{
+			BuildHud();
+			new GameObject("Node", typeof(Node));
+			HintPosition("GateLock", new Vector3(200f, 100f, 0f));
+		});
+		BuildScene(delegate { HintPosition("hint-House", new Vector3(-200f, 0f, 0f)); });
+		Location = "Garden";
+
+		// Played before any press of the button: the way on from here.
+		ActionQueue queue = MakeQueue("Free Hint");
+		AddStep<GiveDagHintAction>(queue);
+		queue.StartActionQueue();
+		Assert.Equal(new Vector3(-200f, 0f, -2250f), m_hintAnimation.transform.position);
+		Assert.True(m_hintAnimation.renderer.enabled);
+
+		// Leaving while it shows: skipped there, a free hint shows the gate's challenge on the new
+		// scene's clock.
+		Node.LoadNode("Gate");
+		EngineHost.RunFrames(2, 1f / 30f);
+		queue = MakeQueue("Free Hint");
+		AddStep<GiveDagHintAction>(queue);
+		queue.Skip();
+		Assert.Equal(new Vector3(200f, 100f, -2250f), m_hintAnimation.transform.position);
+		Assert.True(m_hintAnimation.renderer.enabled);
+		Assert.True(ClockShows("Used"));
 		NoErrors();
 	}
 

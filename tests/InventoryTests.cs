@@ -165,28 +165,21 @@ public class InventoryTests : GameTest
 		return presentation;
 	}
 
-	private static ActionQueue GetItemQueue(InventoryItem item, StateBool var)
-	{
-		ActionQueue queue = MakeQueue("Get " + var.name);
-		GetItemAction get = AddStep<GetItemAction>(queue);
-		get.m_sprite = Picture(var.name + " In Scene", new Vector3(200f, 100f, 0f)).AddComponent<Sprite>();
-		get.m_sprite.m_spriteUV = Asset<SpriteUV>(var.name + "Picture");
-		get.m_item = item;
-		get.m_stateVar = var;
-		return queue;
-	}
-
 	[Fact]
 	public void APickedUpItemIsPresentedThenFliesIntoTheBarOrWithoutAnItemIntoTheJournal()
 	{
 		InventoryItem key = Item("Key");
 		key.m_largeIcon = Asset<SpriteUV>("KeyLarge");
+		InventoryItem ring = Item("Ring");
 		InventoryItem gem = Item("Gem");
-		BuildBar(key, gem);
+		BuildBar(key, ring, gem);
 		ItemPresentation presentation = BuildPresentation();
-		GetItemQueue(key, key.m_enablers[0]).StartActionQueue();
+
+		// A chest gives the key, then the ring, which stays out of the bar until its own turn.
+		GetItem(GetItem(MakeQueue("Chest"), key, key.m_enablers[0]), ring, ring.m_enablers[0]).StartActionQueue();
 		EngineHost.RunSeconds(0.8f);
 		Assert.True(key.m_enablers[0].Value);
+		Assert.True(ring.m_enablers[0].Value);
 		Assert.True(presentation.s_window.active);
 		Assert.Same(key.m_largeIcon, presentation.s_activeItem.GetComponent<Sprite>().GetSpriteUV());
 		Assert.Equal("Key", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
@@ -198,12 +191,16 @@ public class InventoryTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Null(GameObject.Find("Inventory Pickup Actor"));
 		Assert.Equal("Key", Shown(0));
+		Assert.Null(Shown(1));
+		Assert.Equal("Ring", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
+		EngineHost.RunSeconds(4f);
+		Assert.Equal("Ring", Shown(1));
 		Assert.False(presentation.s_window.active);
 		Assert.False(ItemPresentation.IsRunning());
 
 		// Without an item the picture flies into the journal button.
 		StateBool letter = Asset<StateBool>("LetterFound");
-		GetItemQueue(null, letter).StartActionQueue();
+		GetItem(MakeQueue("Letter"), null, letter).StartActionQueue();
 		EngineHost.RunSeconds(0.1f);
 		Assert.True(letter.Value);
 		Assert.NotNull(GameObject.Find("Journal Pickup Actor"));
@@ -212,13 +209,13 @@ public class InventoryTests : GameTest
 
 		// A variable that is not the item's enabler is reported; the item shows and, unclicked,
 		// goes after 2 s, but its own enabler is not set.
-		GetItemQueue(gem, letter).StartActionQueue();
+		GetItem(MakeQueue("Gem"), gem, letter).StartActionQueue();
 		EngineHost.RunSeconds(1f);
 		Assert.Contains("Error: Variable LetterFound is not an enabler for Gem", EngineHost.Log);
 		Assert.Equal("Gem", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
 		EngineHost.RunSeconds(3f);
 		Assert.False(presentation.s_window.active);
-		Assert.Null(Shown(1));
+		Assert.Null(Shown(2));
 	}
 
 	/// <summary>

@@ -339,7 +339,7 @@ public class SceneStateTests : GameTest
 		Assert.NotNull(GameObject.Find("Key On Desk(Clone)"));
 
 		// Taking the key, the bare desk waits for the presentation's end.
-		ItemPresentation.DisplayItem(key, taken);
+		GetItem(MakeQueue("Take Key"), key, taken).StartActionQueue();
 		EngineHost.RunSeconds(0.7f);
 		EngineHost.ClickWorld(Vector3.zero);
 		EngineHost.RunSeconds(0.2f);

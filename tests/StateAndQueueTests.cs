@@ -282,13 +282,19 @@ public class StateAndQueueTests : GameTest
 		Assert.False(skip.renderer.enabled);
 		Assert.Equal(Layer.kIgnore, skip.gameObject.layer);
 
+		// A hotspot's queue under the lockout: the click that starts it does not skip it.
 		ActionQueue locked = MakeQueue("Locked");
 		locked.m_skippable = true;
 		locked.m_lockout = true;
 		PlayAnimationAction close = AddAnimation(locked, "Close", 3f);
-		locked.StartActionQueue();
+		MultiItemHotspot door = Box("Door", new Vector3(-300f, 200f, 0f), 100f).AddComponent<MultiItemHotspot>();
+		door.m_inventoryItems = new InventoryItem[] { Asset<InventoryItem>("Key") };
+		door.m_inventoryItems[0].m_disablers = new StateBool[] { Asset<StateBool>("KeyUsed") };
+		door.m_onClickedActionQueue = locked;
+		EngineHost.ClickWorld(door.transform.position);
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(SkippableLockout.Active);
+		Assert.Null(Posed(close.m_animation));
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Empty(hotspot.m_messages);
@@ -297,6 +303,11 @@ public class StateAndQueueTests : GameTest
 		EngineHost.ClickWorld(hotspot.transform.position);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Contains("Up 0,0", hotspot.m_messages);
+
+		// Played again, the skipped step holds its queue.
+		EngineHost.ClickWorld(door.transform.position);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(SkippableLockout.Active);
 	}
 
 	[Fact]

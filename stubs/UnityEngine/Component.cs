@@ -351,6 +351,7 @@ namespace UnityEngine
 		internal bool m_done;
 		internal int m_frame;
 		internal float m_resumeTime;
+		internal bool m_endOfFrame;
 		internal Coroutine m_waitingFor;
 
 		internal Coroutine()

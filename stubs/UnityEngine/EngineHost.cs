@@ -92,8 +92,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame of the given length: Start, Update, coroutines, LateUpdate, OnGUI, then the
-		/// destroys and the level load that the frame asked for.
+		/// One frame of the given length: Start, Update, coroutines, LateUpdate, OnGUI, the
+		/// coroutines waiting for the frame's end, then the destroys and the level load that the
+		/// frame asked for.
 		/// </summary>
 		public static void Step(float seconds)
 		{
@@ -109,11 +110,12 @@ namespace UnityEngine
 			}
 
 			Send("Update");
-			ResumeCoroutines();
+			ResumeCoroutines(false);
 			Send("LateUpdate");
 			BeginGUIFrame();
 			Send("OnGUI");
 			EndGUIFrame();
+			ResumeCoroutines(true);
 			DestroyDue();
 			LoadPendingLevel();
 		}
@@ -205,6 +207,7 @@ namespace UnityEngine
 			object current = coroutine.m_routine.Current;
 			coroutine.m_frame = Time.frameCount;
 			coroutine.m_waitingFor = current as Coroutine;
+			coroutine.m_endOfFrame = current is WaitForEndOfFrame;
 			coroutine.m_resumeTime = current is WaitForSeconds ? Time.time + ((WaitForSeconds)current).m_seconds : 0f;
 			if (coroutine.m_waitingFor != null && coroutine.m_waitingFor.m_done)
 			{
@@ -235,7 +238,10 @@ namespace UnityEngine
 			}
 		}
 
-		private static void ResumeCoroutines()
+		/// <summary>
+		/// After Update, those whose wait is over; at the frame's end, those waiting for it.
+		/// </summary>
+		private static void ResumeCoroutines(bool endOfFrame)
 		{
 			foreach (Coroutine coroutine in s_coroutines.ToArray())
 			{
@@ -252,7 +258,8 @@ namespace UnityEngine
 					continue;
 				}
 
-				if (coroutine.m_waitingFor == null && coroutine.m_frame < Time.frameCount && Time.time >= coroutine.m_resumeTime - 0.00001f)
+				if (coroutine.m_waitingFor == null && coroutine.m_endOfFrame == endOfFrame
+					&& (endOfFrame || coroutine.m_frame < Time.frameCount && Time.time >= coroutine.m_resumeTime - 0.00001f))
 				{
 					Advance(coroutine);
 				}
