@@ -31,7 +31,7 @@ public class InventoryDisplay : MonoBehaviour
 	private static bool s_usedSelectedItem;
 	private static bool s_hidden;
 	private static int s_pickedSlot;
-	// Pieces being presented or flying in: their slots wait for them.
+	// Pieces flying in: their slots wait for them.
 	private static List<StateBool> s_arriving = new List<StateBool>();
 
 	public static event SelectedItemChangedHandler SelectedItemChanged;
@@ -157,16 +157,14 @@ public class InventoryDisplay : MonoBehaviour
 	#region Acquisition
 
 	/// <summary>
-	/// The piece is being presented: its slot waits for it.
+	/// The piece is being presented: nothing to do, as the bar asks ItemPresentation.IsPresenting.
 	/// </summary>
 	public static void ForceAnimate(InventoryItem item, StateBool sb)
 	{
-		s_arriving.Add(sb);
 	}
 
 	public static void ForceStopAnimate(InventoryItem item, StateBool sb)
 	{
-		s_arriving.Remove(sb);
 	}
 
 	/// <summary>
