@@ -308,7 +308,7 @@ public class ActionQueue : MonoBehaviour, ISkippable
 		{
 			ActionCriticality next = a.CheckCriticality(criticalityLevel, visited);
 			
-			if(criticalityLevel > next)
+			if(next > criticalityLevel)
 			{
 				criticalityLevel = next;
 			}
@@ -444,7 +444,10 @@ public class ActionQueue : MonoBehaviour, ISkippable
 		{
 			Debug.LogWarning("Skippable ActionQueue " + name + "  did not get a chance to clean up after itself");
 			SkipManager.RemoveSkippable(this);
+			m_registeredSkippable = false;
 		}
+		// Undone: a later Cleanup or OnDisable does not undo it again.
+		m_isPlaying = false;
 	}
 
 	protected void Reset()

@@ -379,14 +379,14 @@ public class JournalPageData
 	}
 	
 	/// <summary>
-	/// Negative recency counts as greater than anything, so locked entries go last. When two locked
-	/// entries meet, the first one compared wins, so their order among themselves is not fixed.
+	/// Negative recency counts as greater than anything, so locked entries go last. Two locked
+	/// entries compare equal, so their order among themselves is not fixed.
 	/// </summary>
 	public int CompareTo(JournalPageData other)
 	{
 		if (Recency < 0)
 		{
-			return 1;
+			return (other.Recency < 0) ? 0 : 1;
 		}
 		if (other.Recency < 0)
 		{

@@ -16,6 +16,8 @@ public class HintDisplay : MonoBehaviour
 		get;set;
 	}
 	
+	private static PopupMessage s_message;
+	
 	static public void Show()
 	{
 		if (CurrentChallenge == null)
@@ -24,11 +26,13 @@ public class HintDisplay : MonoBehaviour
 			return;
 		}
 		
-		Debug.LogWarning("This is leaking your memory");
-		// A new PopupMessage asset is created on every call and never destroyed.
-		PopupMessage message = ScriptableObject.CreateInstance(typeof(PopupMessage)) as PopupMessage;
-		message.key = CurrentChallenge.Hint;
-		PopupMessageDisplay.ShowMessage(message, null);
+		// One PopupMessage asset is made on the first call and reused.
+		if (s_message == null)
+		{
+			s_message = ScriptableObject.CreateInstance(typeof(PopupMessage)) as PopupMessage;
+		}
+		s_message.key = CurrentChallenge.Hint;
+		PopupMessageDisplay.ShowMessage(s_message, null);
 	}
 
 	protected void Awake()

@@ -79,8 +79,12 @@ public class HintHandler : MonoBehaviour
 	
 	public static void ShowHint( Vector3 hintPosition )
 	{
-		s_instance.m_animation.transform.position = hintPosition;
-		s_instance.StartCoroutine( _ShowHint() );
+		// Calls while a hint is playing are ignored, as in ShowHint().
+		if( !s_bHintPlaying )
+		{
+			s_instance.m_animation.transform.position = hintPosition;
+			s_instance.StartCoroutine( _ShowHint() );
+		}
 	}
 	
 	/// <summary>

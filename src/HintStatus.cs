@@ -255,5 +255,7 @@ public class HintStatus : MonoBehaviour, IProfileDependent, IDifficultyListener
     protected virtual void OnDestroy()
     {
         DifficultyManager.RemoveListener( this );
+        SystemGUI.OnExitToTitleCleanup -= ResetStatus;
+        ProfileManager.RemoveDependent(this);
     }
 }

@@ -86,9 +86,10 @@ public class InventoryTab : MonoBehaviour
         }
         else
         {
-            // A zero fade-out time hides the tooltip at once but leaves the alpha as it was.
+            // A zero fade-out time hides the tooltip at once.
             if ( m_tooltipFadeOutTime <= 0f )
             {
+                m_tooltipAlpha = 0f;
                 SetTooltip( null );
             }
             else

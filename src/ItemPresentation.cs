@@ -113,11 +113,12 @@ public class ItemPresentation : MonoBehaviour
 			
 			InventoryDisplay.ForceAnimate(s_items[0], s_stateBools[0]);
 
-			if (s_items[0].m_largeIcon != null)
+			// A null item (the journal's) has no icon or name of its own.
+			if ((bool)s_items[0] && s_items[0].m_largeIcon != null)
 			{
 				s_activeItem.GetComponent<Sprite>().SetSpriteUV(s_items[0].m_largeIcon);
 			}
-			else
+			else if ((bool)s_items[0])
 			{
 				s_activeItem.GetComponent<Sprite>().SetSpriteUV(s_items[0].m_icon);
 			}
@@ -125,7 +126,7 @@ public class ItemPresentation : MonoBehaviour
 			// The name is set only after the delay; with the default 0.56 s the icon glows before
 			// its label appears.
 			yield return new WaitForSeconds(m_itemDisplayDelay);
-			s_itemName.GetComponent<PixelCorrectSpriteText>().Text = LocalText.Get(s_items[0].m_name);
+			s_itemName.GetComponent<PixelCorrectSpriteText>().Text = (bool)s_items[0] ? LocalText.Get(s_items[0].m_name) : string.Empty;
 			
 			s_activeItem.renderer.enabled = true;
 			s_itemName.SampleAnimation(s_itemName.animation.clip, 0.0f);
@@ -143,6 +144,12 @@ public class ItemPresentation : MonoBehaviour
 		Layer.SetLayerRecursive(s_instance.gameObject, 2);
 		s_glow.active = s_window.active = s_activeItem.active = false;
 		s_runningPresentation = false;
+		
+		// Items queued while the window closed start the next run.
+		if (s_items.Count > 0)
+		{
+			StartCoroutine(_RunPresentation());
+		}
 	}
 	
 	/// <summary>

@@ -42,12 +42,12 @@ public class LaunchActionAction : Action
 			}
 			// The profile is saved only when this queue held criticality and the launched queue
 			// does not need it.
-			if( hasCritical && !launchRequiresCritical && RemovesCritical && ProfileManager.CurrentProfile != null ) {
+			if( hasCritical && !launchRequiresCritical && ProfileManager.CurrentProfile != null ) {
 				Debug.Log("Crit-removing launch action saving [Launched AQ noncritical]! "+name);
 				ProfileManager.CurrentProfile.Save();
 			}
 		}
-		else if( RemovesCritical && ProfileManager.CurrentProfile != null ) {
+		else if( hasCritical && ProfileManager.CurrentProfile != null ) {
 			Debug.Log("Crit-removing launch action saving [No launched AQ]! "+name);
 			ProfileManager.CurrentProfile.Save();
 		}

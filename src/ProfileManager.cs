@@ -107,6 +107,11 @@ public static class ProfileManager
 		}
 	}
 
+	public static void RemoveDependent(IProfileDependent d)
+	{
+		s_dependents.Remove(d);
+	}
+
 	public static void ResetDependents()
 	{
 		foreach (IProfileDependent d in s_dependents.ToArray())

@@ -53,7 +53,7 @@ public class TaskDisplay : GameGUIItem
         while (t < m_fadeTime)
         {
             // Any newer text stops this fade so the next coroutine drives the colour.
-            if (m_text.text != m_newText)
+            if (text != m_newText)
                 yield break;
             // Fades from clear up to the colour stored in Start over m_fadeTime seconds.
             renderer.material.color = Color.Lerp(downColour, upColour, t / m_fadeTime);

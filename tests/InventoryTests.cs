@@ -75,6 +75,7 @@ public class InventoryTests : GameTest
 		Assert.Same(rope.m_icon, m_bar.m_selectedItem.GetSpriteUV());
 		Assert.Equal(new Vector3(40f, 100f, -10f), m_bar.m_selectedItem.transform.position);
 		Assert.Equal(string.Empty, m_tab.m_tooltipTextMesh.Text);
+		Assert.Equal(0f, m_tab.m_tooltipBacking.renderer.material.color.a);
 
 		// The door does not want the rope: it stays selected and unused.
 		EngineHost.ClickWorld(new Vector3(40f, 100f, 0f));
@@ -193,12 +194,25 @@ public class InventoryTests : GameTest
 		Assert.Equal("Key", Shown(0));
 		Assert.Null(Shown(1));
 		Assert.Equal("Ring", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
-		EngineHost.RunSeconds(4f);
+		while (!presentation.s_window.animation.isPlaying)
+		{
+			EngineHost.RunFrames(1, 1f / 30f);
+		}
+
+		// Got while the window closes, the gem is presented after it. Its variable is not its
+		// enabler, which is reported; unclicked, it goes after 2 s, but its own enabler is not set.
+		GetItem(MakeQueue("Gem"), gem, Asset<StateBool>("CoinFound")).StartActionQueue();
+		EngineHost.RunSeconds(1.5f);
 		Assert.Equal("Ring", Shown(1));
+		Assert.Contains("Error: Variable CoinFound is not an enabler for Gem", EngineHost.Log);
+		Assert.Equal("Gem", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
+		EngineHost.RunSeconds(3f);
 		Assert.False(presentation.s_window.active);
 		Assert.False(ItemPresentation.IsRunning());
+		Assert.Null(Shown(2));
 
-		// Without an item the picture flies into the journal button.
+		// Without an item the picture flies into the journal button, from the scene or from the
+		// presentation.
 		StateBool letter = Asset<StateBool>("LetterFound");
 		GetItem(MakeQueue("Letter"), null, letter).StartActionQueue();
 		EngineHost.RunSeconds(0.1f);
@@ -206,16 +220,11 @@ public class InventoryTests : GameTest
 		Assert.NotNull(GameObject.Find("Journal Pickup Actor"));
 		EngineHost.RunSeconds(1.5f);
 		Assert.Null(GameObject.Find("Journal Pickup Actor"));
-
-		// A variable that is not the item's enabler is reported; the item shows and, unclicked,
-		// goes after 2 s, but its own enabler is not set.
-		GetItem(MakeQueue("Gem"), gem, letter).StartActionQueue();
+		ItemPresentation.DisplayItem(null, Asset<StateBool>("NoteFound"));
+		EngineHost.RunSeconds(2.7f);
+		Assert.NotNull(GameObject.Find("Journal Pickup Actor"));
 		EngineHost.RunSeconds(1f);
-		Assert.Contains("Error: Variable LetterFound is not an enabler for Gem", EngineHost.Log);
-		Assert.Equal("Gem", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
-		EngineHost.RunSeconds(3f);
-		Assert.False(presentation.s_window.active);
-		Assert.Null(Shown(2));
+		Assert.False(ItemPresentation.IsRunning());
 	}
 
 	/// <summary>

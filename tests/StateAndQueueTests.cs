@@ -152,6 +152,17 @@ public class StateAndQueueTests : GameTest
 		EngineHost.RunSeconds(0.7f);
 		Assert.True(Plays(after));
 		Assert.Contains("CurrentLocation=Garden", SavedState("Ann"));
+
+		// A critical queue launching one that needs no criticality saves once that has played.
+		ActionQueue door = MakeQueue("Door");
+		door.m_requiresCritical = true;
+		AddStep<LaunchActionAction>(door).m_actionQueueToLaunch = Queue("Creak", 1f);
+		AddAnimation(door, "Swing", 5f);
+		StateManager.CurrentLocationVar().Value = "Hall";
+		door.MakeCritical();
+		door.StartActionQueue();
+		EngineHost.RunSeconds(1.5f);
+		Assert.Contains("CurrentLocation=Hall", SavedState("Ann"));
 	}
 
 	[Fact]
