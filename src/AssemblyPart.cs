@@ -40,6 +40,11 @@ public class AssemblyPart : MonoBehaviour, IStateListener
 	protected Vector3 m_restPosition;
 	
 	/// <summary>
+	/// Whether Start has run, so that a re-enabled part subscribes again
+	/// </summary>
+	protected bool m_started;
+	
+	/// <summary>
 	/// Apply the part state visibly
 	/// </summary>
 	public void OnStateChange()
@@ -104,12 +109,23 @@ public class AssemblyPart : MonoBehaviour, IStateListener
 		{
 			foreach( StateBool sb in ps.m_requirements )
 			{
-				// Each requirement subscription is balanced by an unsubscribe in OnDisable.
+				// Each requirement subscription is balanced by an unsubscribe in OnDisable, and made
+				// again when the part is re-enabled.
 				StateManager.Subscribe(sb,this);
 			}
 		}
 		
 		OnStateChange();
+		m_started = true;
+	}
+	
+	/// <summary>
+	/// Re-enabled after Start: subscribe and apply the state again, as OnDisable removed the subscriptions
+	/// </summary>
+	protected void OnEnable()
+	{
+		if( m_started )
+			Start();
 	}
 	
 	/// <summary>

@@ -13,10 +13,11 @@ public class ClockHand : MonoBehaviour
 
     public bool IsAtVictoryAngle()
     {
-		// True when the angle is within the tolerance of the victory angle, either directly or
-		// after subtracting 360. E.g. 355 matches 0 with tolerance 10, since 355-360 is -5.
+		// True when the angle is within the tolerance of the victory angle, directly or after
+		// subtracting or adding 360. E.g. 355 matches 0 with tolerance 10, since 355-360 is -5.
 		return !(System.Math.Abs(m_rotationStateVar.Value - m_victoryAngle) > m_tolerance
-			&& System.Math.Abs((m_rotationStateVar.Value - 360) - m_victoryAngle) > m_tolerance);
+			&& System.Math.Abs((m_rotationStateVar.Value - 360) - m_victoryAngle) > m_tolerance
+			&& System.Math.Abs((m_rotationStateVar.Value + 360) - m_victoryAngle) > m_tolerance);
     }
     // Use this for initialization
     void Start () 

@@ -42,7 +42,11 @@ public class Glint : MonoBehaviour, IMetaStateControlled
 		{
 			// RemoveGlints drops every glint whose current state is disabled, not only this one.
 			GlintController.RemoveGlints();
-			curGlint.managed = false;
+			// Out of the controller's list: no state's glint is managed any more.
+			foreach(GlintInfo info in m_glintInfo)
+			{
+				info.managed = false;
+			}
 		}
 	}
 

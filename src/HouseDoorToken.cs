@@ -168,9 +168,10 @@ public class HouseDoorToken : MonoBehaviour
 				m_hover.renderer.material.color = c;
 			}
 		}
-		else if (m_parentPuzzle.CanMoveToken(this))
+		else
 		{
-			if (HybridInput.LastHovered == gameObject)
+			// A token that cannot move cools as an unhovered one does.
+			if (HybridInput.LastHovered == gameObject && m_parentPuzzle.CanMoveToken(this))
 			{
 				m_hover.renderer.enabled = true;
 

@@ -60,7 +60,11 @@ public class HouseInsideRing : MonoBehaviour
 			m_hover.renderer.enabled = false;
 		}
 
-        SetupOpenSocket();
+        // The open socket's marble takes input only once the puzzle enables the ring.
+        if (m_bEnabled)
+        {
+            SetupOpenSocket();
+        }
     }
 
     public bool IsWin()

@@ -8,6 +8,8 @@ public class NodeComplete : MonoBehaviour, IStateListener
 {
 	public StateVariableChecker[] m_checks = new StateVariableChecker[0];
 	
+	protected bool m_started;
+	
 	public void OnStateChange()
 	{
 		CheckStatus(true);
@@ -26,6 +28,19 @@ public class NodeComplete : MonoBehaviour, IStateListener
 		{
 			CheckStatus(false);
 		}
+		m_started = true;
+	}
+	
+	/// <summary>
+	/// Re-enabled after Start: subscribe and check the badge again, as OnDisable removed the
+	/// subscriptions.
+	/// </summary>
+	protected void OnEnable()
+	{
+		if (m_started)
+		{
+			Start();
+		}
 	}
 	
     protected void Reset()
@@ -34,8 +49,7 @@ public class NodeComplete : MonoBehaviour, IStateListener
     }
 
     /// <summary>
-    /// Subscriptions are removed on disable but made again only in Start, so a re-enabled node
-    /// stays unsubscribed.
+    /// Subscriptions are removed on disable and made again on enable.
     /// </summary>
     protected void OnDisable()
     {

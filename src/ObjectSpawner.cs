@@ -8,6 +8,8 @@ using UnityEngine;
 public class ObjectSpawner : MonoBehaviour, IMetaStateControlled
 {
     private GameObject m_currentGO = null;
+    // Counts the changes, so a spawn still waiting for an earlier state is dropped.
+    private int m_spawnID = 0;
 
     //Metastate Information, array with each slot corresponding to the controller's index
     public ObjectSpawnerInfo[] m_stateInfo = new ObjectSpawnerInfo[0];
@@ -56,10 +58,11 @@ public class ObjectSpawner : MonoBehaviour, IMetaStateControlled
         }
 
         ObjectSpawnerInfo osi = CurrentStateInfo();
+        ++m_spawnID;
 
         if (osi.ObjectToSpawn != null)
         {
-            StartCoroutine(_WaitToInstantiate(osi.ObjectToSpawn));
+            StartCoroutine(_WaitToInstantiate(osi.ObjectToSpawn, m_spawnID));
         }
     }
 
@@ -75,15 +78,20 @@ public class ObjectSpawner : MonoBehaviour, IMetaStateControlled
 
     /// <summary>
     /// Spawning waits until ItemPresentation is no longer running, and m_currentGO changes only
-    /// once the object is created.
+    /// once the object is created; a later change drops it.
     /// </summary>
-    IEnumerator _WaitToInstantiate(GameObject objectToSpawn)
+    IEnumerator _WaitToInstantiate(GameObject objectToSpawn, int id)
     {
         // Checked at the frame's end: a GetItemAction sets its state before it presents the item.
         yield return new WaitForEndOfFrame();
         while (ItemPresentation.IsRunning())
         {
             yield return null;
+        }
+
+        if (id != m_spawnID)
+        {
+            yield break;
         }
 
         // Uses the prefab's own position and rotation, with no parent.

@@ -54,9 +54,8 @@ public class PaintingPuzzle : Puzzle, IStateListener
         bool victory = true;
         foreach (PaintingPiece piece in m_pieces)
         {
-            // Victory is hard-coded as state 1 on every piece; each piece's m_victoryState is not
-            // read here.
-            if (piece.m_intState.Value != 1)
+            // Each piece wins at its own m_victoryState.
+            if (piece.m_intState.Value != piece.m_victoryState)
             {
                 victory = false;
                 break;

@@ -60,11 +60,12 @@ public class SFXController : MonoBehaviour, IMetaStateControlled
 	
 	/// <summary>
 	/// Looping sources would otherwise keep playing after the zoomup closes; the object is
-	/// destroyed after 5 seconds.
+	/// destroyed after 5 seconds. A running sequence quits at its next step.
 	/// </summary>
 	public void OnZoomupStartedClosing()
 	{
 		m_zoomupIsOpen = false;
+		GetNewCoroutineID();
 		
 		if(m_currentSource != null && m_currentSource.loop)
 		{
@@ -95,7 +96,7 @@ public class SFXController : MonoBehaviour, IMetaStateControlled
 	{	
 		SFXControllerInfo sfxci = CurrentStateInfo();
 	
-		if(sfxci.m_clips[sfxci.TotalClips - 1] != null && sfxci.m_loop[sfxci.TotalClips - 1])
+		if(sfxci.TotalClips > 0 && sfxci.m_clips[sfxci.TotalClips - 1] != null && sfxci.m_loop[sfxci.TotalClips - 1])
 		{
 			switch(audioType)
 			{

@@ -169,9 +169,10 @@ public class ShelfPuzzle : Puzzle, IStateListener
 	public override void Skip()
 	{
 		base.Skip();
-		// Only the visuals are lit here; m_lightStates is left unchanged.
+		// Every light is lit and kept lit in m_lightStates.
 		foreach ( ShelfPuzzleLight light in m_lights )
 		{
+			m_lightStates.Value[ light.GetLightIndex() ] = true;
 			light.SetLit( true );
 		}
 	}

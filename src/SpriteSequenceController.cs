@@ -14,6 +14,7 @@ public class SpriteSequenceController : MonoBehaviour, IMetaStateControlled
 	
 	protected bool m_useAltState;
 	protected int m_currentCoroutineID;
+	protected int m_loopWatchID;
 	protected int m_prevStateIndex;
 	protected bool m_allowTransition = true;
 	
@@ -122,12 +123,15 @@ public class SpriteSequenceController : MonoBehaviour, IMetaStateControlled
     /// </summary>
     private IEnumerator _LoopWatch()
     {
+		// A newer watcher takes over from this one.
+		int id = ++m_loopWatchID;
 		AnimationState playingState =
 			m_spriteAnimation.m_syncAnim[m_spriteAnimation.m_syncClip.name];
 		
 		bool isPlaying = m_spriteAnimation.m_syncAnim.IsPlaying(playingState.name);
 		
-		while(m_spriteAnimation.m_loop
+		while(id == m_loopWatchID
+			&& m_spriteAnimation.m_loop
 			&& m_spriteAnimation.m_syncAnim != null
 			&& m_spriteAnimation.m_syncClip != null)
 		{
@@ -268,9 +272,11 @@ public class SpriteSequenceController : MonoBehaviour, IMetaStateControlled
 			
 			int targetIndex = ssci.TotalSpriteSequences - 1;
 			
-			setCurrentSpriteAnimationState(targetIndex);
+			// A state with no sequences has nothing to show.
+			if(targetIndex >= 0)
+				setCurrentSpriteAnimationState(targetIndex);
 			
-			if(ssci.m_spriteSequences[targetIndex] != null)
+			if(targetIndex >= 0 && ssci.m_spriteSequences[targetIndex] != null)
 			{
 				if(!ssci.m_loop[targetIndex])
 				{					

@@ -129,15 +129,14 @@ public class StarLockGame : Puzzle, IMetaStateControlled {
 		}
 		
 		StarLockTile[] tilesToSwap = unsolvedTiles.ToArray();
-		// Randomly swap the empty tile with another tile
-		if ( tilesToSwap.Length > 0 )
+		// Randomly swap the empty tile with another tile; a single unsolved tile is already home
+		if ( tilesToSwap.Length > 1 )
 		{
 			// Seeded from StateManager so the same seed gives the same shuffle.
 			int seed = StateManager.HOSeed();
 			System.Random random = new System.Random( seed );
 			
-			// Reshuffles until no unsolved tile lands on its home spot. With a single unsolved
-			// tile no swap happens, so this would never end.
+			// Reshuffles until no unsolved tile lands on its home spot.
 			do
 			{
 				// Do a silly brute-force shuffle

@@ -54,6 +54,7 @@ public class ZoomupCloseButton : MonoBehaviour {
 			if( (int)(10.0f * (targetAlpha - m_color.a)) == 0)
 			{
 				m_color.a = targetAlpha;	
+				renderer.material.color = m_color;
 			}
 		}
 	}

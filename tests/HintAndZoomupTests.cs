@@ -376,6 +376,11 @@ public class HintAndZoomupTests : GameTest
 		plays = Plays(glints[0]);
 		EngineHost.RunSeconds(10f);
 		Assert.Equal(plays, Plays(glints[0]));
+		// Its state turned back on, it is taken back.
+		taken.Value = false;
+		EngineHost.RunSeconds(10f);
+		Assert.True(Plays(glints[0]) > plays);
+		plays = Plays(glints[0]);
 		plays += Plays(glints[1]);
 
 		// None plays with glints off in the difficulty.

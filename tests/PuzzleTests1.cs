@@ -126,9 +126,15 @@ public class PuzzleTests1 : GameTest
 		BuildAssembly();
 		Assert.Equal("Shut", Find("Box").GetComponent<Sprite>().GetSpriteUV().name);
 		Assert.False(Find("Lid").renderer.enabled);
+		// Hidden and shown again, the box still follows its states.
+		Sprite boxSprite = Find("Box").GetComponent<Sprite>();
+		boxSprite.gameObject.active = false;
+		boxSprite.gameObject.active = true;
 		EngineHost.DragWorld(new Vector3(0f, -150f, 0f), box, 4);
 		Assert.True(Bool("BoxLocked").Value);
 		Assert.True(Plays(m_completed));
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal("Locked", boxSprite.GetSpriteUV().name);
 
 		Restart();
 		BuildAssembly();
@@ -409,6 +415,9 @@ public class PuzzleTests1 : GameTest
 	{
 		Vector3 northEast = new Vector3(190f, 120f, 0f);
 		BuildInsideDoor();
+		// Until the missing pieces are placed, the marble at the open socket takes no click.
+		Press(Find("topLeft Ring Marble").position, 1);
+		Assert.Equal(0, Int("topLeft Marble"));
 		Bool("InsideDoorPlaced").Value = true;
 
 		// The north-west ring's red marble drops into the connector's slot beside it; the connector

@@ -188,6 +188,7 @@ public class PuzzleTests2 : GameTest
 				Piece(root, "Hotspot " + i, new Vector3(100f * i, 0f, 0f)).AddComponent<PaintingPieceHotspot>().m_paintingPiece = pieces[i];
 			}
 
+			pieces[1].m_victoryState = 2;
 			puzzle.m_pieces = pieces;
 			EngineHost.SetField(puzzle, "m_actionQueueOnCompleted", m_completed);
 		};
@@ -210,6 +211,9 @@ public class PuzzleTests2 : GameTest
 		SaveAndRestart();
 		BuildPuzzleScene(build, true);
 		Assert.Equal(1, pieces[0].m_intState.Value);
+		// The second limb is right at its own victory state, 2.
+		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
+		Assert.False(Plays(m_completed));
 		EngineHost.ClickWorld(new Vector3(100f, 0f, 0f));
 		Assert.True(Plays(m_completed));
 	}

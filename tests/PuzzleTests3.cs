@@ -104,6 +104,11 @@ public class PuzzleTests3 : GameTest
 		SkipPuzzle();
 		Assert.Equal("111", Lit(lights));
 		Assert.True(Plays(m_completed));
+		SaveAndRestart();
+		lights = BuildShelf();
+		Assert.Equal("111", Lit(lights));
+		OpenZoomup();
+		Assert.Null(Puzzle.ActivePuzzle);
 		NoErrors();
 	}
 
@@ -555,6 +560,19 @@ public class PuzzleTests3 : GameTest
 		Bool("LockOpened").Value = true;
 		Assert.Equal("1111111111111111", Placed(tiles));
 		Assert.Null(Puzzle.ActivePuzzle);
+
+		// Saved with one tile left out (a swap can place one of its two tiles), that tile is home.
+		NewProfile();
+		BuildStarLock();
+		bool[] states = new bool[16];
+		for (int i = 0; i < 16; i++)
+		{
+			states[i] = i != 3;
+		}
+
+		((StateBoolArray)StateManager.FindVariable("StarLockTiles")).Value = states;
+		SaveAndRestart();
+		Assert.Equal("1111111111111111", Placed(BuildStarLock()));
 		NoErrors();
 	}
 

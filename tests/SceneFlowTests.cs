@@ -196,6 +196,10 @@ public class SceneFlowTests : GameTest
 		Assert.Equal(0f, EngineHost.GetField(badge, "m_sampledTime"));
 		crate.Value = true;
 		Assert.False(badge.isPlaying);
+		// Disabled and enabled again, the node still hears its states.
+		Behaviour complete = (Behaviour)Object.FindObjectOfType(typeof(NodeComplete));
+		complete.enabled = false;
+		complete.enabled = true;
 		key.Value = true;
 		Assert.True(badge.isPlaying);
 

@@ -201,17 +201,20 @@ public class SceneStateTests : GameTest
 	public void SpriteSequencesFollowTheStateFrameByFrameFadingAndRestartingWithTheirClip()
 	{
 		StateBool lit = Asset<StateBool>("LampLit");
+		StateBool bright = Asset<StateBool>("LampBright");
 		SpriteUV dark = Asset<SpriteUV>("Dark");
 		SpriteUV a = Asset<SpriteUV>("A");
 		SpriteUV b = Asset<SpriteUV>("B");
 		SpriteUV c = Asset<SpriteUV>("C");
 		SpriteUV d = Asset<SpriteUV>("D");
+		SpriteUV e = Asset<SpriteUV>("E");
+		SpriteUV f = Asset<SpriteUV>("F");
 		SpriteSequenceController lamp = null;
 		Animation flame = null;
 		EngineHost.BuildScene(delegate
 		{
 			GameObject post = new GameObject("Post");
-			AddMetaState(post, lit);
+			AddMetaState(post, lit, bright);
 			GameObject go = Picture("Lamp", Vector3.zero, post.transform);
 			go.AddComponent<Sprite>();
 			go.AddComponent<SpriteAnimation>();
@@ -219,13 +222,19 @@ public class SceneStateTests : GameTest
 			flame = new GameObject("Flame", typeof(Animation)).animation;
 			AnimationClip pulse = EngineHost.CreateAnimationClip("Pulse", 1f);
 			flame.AddClip(pulse, "Pulse");
+			AnimationClip flicker = EngineHost.CreateAnimationClip("Flicker", 1f);
+			flame.AddClip(flicker, "Flicker");
+			SpriteSequenceControllerInfo brighter = Sequences(12, Sequence(null, e, f));
+			brighter.m_loop[0] = true;
+			brighter.m_syncAnim[0] = flame;
+			brighter.m_syncClip[0] = flicker;
 			SpriteSequenceControllerInfo on = Sequences(11, Sequence(null, a, b), Sequence(null, c, d));
 			on.m_secondsPerFrame[1] = 0.3f;
 			on.m_fadingFactor[1] = 0.5f;
 			on.m_loop[1] = true;
 			on.m_syncAnim[1] = flame;
 			on.m_syncClip[1] = pulse;
-			lamp.m_stateInfo = new SpriteSequenceControllerInfo[] { Sequences(10, Sequence(new Vector2[] { new Vector2(5f, 5f) }, dark)), on };
+			lamp.m_stateInfo = new SpriteSequenceControllerInfo[] { Sequences(10, Sequence(new Vector2[] { new Vector2(5f, 5f) }, dark)), on, brighter };
 			lamp.m_stateInfo[0].m_useOffsets[0] = true;
 			lamp.m_isBiDirectional = true;
 			lamp.m_altStateInfo = new SpriteSequenceControllerInfo[] { Sequences(10, (SpriteSequence)null) };
@@ -255,6 +264,16 @@ public class SceneStateTests : GameTest
 		EngineHost.RunSeconds(0.1f);
 		Assert.Null(sprite.GetSpriteUV());
 		Assert.False(sprite.renderer.enabled);
+
+		// Brighter, only its own clip starts it over, not the glow's.
+		lit.Value = true;
+		EngineHost.RunSeconds(1f);
+		bright.Value = true;
+		EngineHost.RunSeconds(1f);
+		Assert.Same(f, sprite.GetSpriteUV());
+		flame.Play("Pulse");
+		EngineHost.RunSeconds(0.05f);
+		Assert.Same(f, sprite.GetSpriteUV());
 	}
 
 	[Fact]
@@ -281,6 +300,8 @@ public class SceneStateTests : GameTest
 			SFXController air = Child<SFXController>("Air", cave.transform);
 			air.audioType = AudioType.AMB;
 			air.m_stateInfo = new SFXControllerInfo[] { Clips(10, drip), Clips(11, gust) };
+			SFXController still = Child<SFXController>("Still", cave.transform);
+			still.m_stateInfo = new SFXControllerInfo[] { new SFXControllerInfo(), Clips(11, gust) };
 		});
 		EngineHost.RunFrames(1, 1f / 30f);
 		Assert.Same(drip, AudioManager.AmbClip);
@@ -308,6 +329,16 @@ public class SceneStateTests : GameTest
 
 		zoomups.BroadcastMessage("OnZoomupStartedClosing", null, SendMessageOptions.DontRequireReceiver);
 		Assert.False(Plays(tick));
+
+		// Closing while the wind plays, the clock does not go on to its tick.
+		zoomups.BroadcastMessage("OnZoomupFinishedOpening", null, SendMessageOptions.DontRequireReceiver);
+		wound.Value = false;
+		wound.Value = true;
+		EngineHost.RunSeconds(0.5f);
+		zoomups.BroadcastMessage("OnZoomupStartedClosing", null, SendMessageOptions.DontRequireReceiver);
+		EngineHost.RunSeconds(1f);
+		Assert.False(Plays(tick));
+		NoErrors();
 	}
 
 	[Fact]
@@ -347,6 +378,9 @@ public class SceneStateTests : GameTest
 		Assert.True(ItemPresentation.IsRunning());
 		Assert.Null(GameObject.Find("Key On Desk(Clone)"));
 		Assert.Null(GameObject.Find("Bare Desk(Clone)"));
+		// Changed away and back meanwhile, the desk still gets one object.
+		burnt.Value = true;
+		burnt.Value = false;
 		EngineHost.RunSeconds(0.6f);
 		Assert.False(ItemPresentation.IsRunning());
 		Assert.NotNull(GameObject.Find("Bare Desk(Clone)"));
