@@ -194,7 +194,7 @@ public class InventoryTests : GameTest
 		Assert.Equal("Key", Shown(0));
 		Assert.Null(Shown(1));
 		Assert.Equal("Ring", presentation.s_itemName.GetComponent<PixelCorrectSpriteText>().Text);
-		while (!presentation.s_window.animation.isPlaying)
+		for (int frame = 0; !presentation.s_window.animation.isPlaying && frame < 300; frame++)
 		{
 			EngineHost.RunFrames(1, 1f / 30f);
 		}
