@@ -86,11 +86,10 @@ public class InventoryTab : MonoBehaviour
         }
         else
         {
-            // A zero fade-out time hides the tooltip at once.
+            // A zero fade-out time hides the tooltip at once, through the zero-alpha check below.
             if ( m_tooltipFadeOutTime <= 0f )
             {
                 m_tooltipAlpha = 0f;
-                SetTooltip( null );
             }
             else
             {
