@@ -15,12 +15,12 @@ public class BookPageButton : MonoBehaviour
 			{
 				m_sprite.SetSpriteUV(m_spriteUV);
 				// Layer 2 is Unity's Ignore Raycast layer, so a hidden button can't be clicked.
-				gameObject.layer = 0;
+				gameObject.layer = Layer.kDefault;
 			}
 			else
 			{
 				m_sprite.SetSpriteUV((SpriteUV)null);
-				gameObject.layer = 2;
+				gameObject.layer = Layer.kIgnore;
 			}
 		}
 	}

@@ -28,6 +28,6 @@ public class FadingGUIItem : GameGUIItem
 			text.Visible = GameGUIManager.Visible && !FullscreenFader.Visible;
 
         // While the GUI is not interactive it uses layer 2, Ignore Raycast, so it can't be hit.
-        gameObject.layer = GameGUIManager.Interactive ? 0 : 2;
+        gameObject.layer = GameGUIManager.Interactive ? Layer.kDefault : Layer.kIgnore;
     }
 }
