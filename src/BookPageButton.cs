@@ -19,7 +19,7 @@ public class BookPageButton : MonoBehaviour
 			}
 			else
 			{
-				m_sprite.SetSpriteUV((SpriteUV)null);
+				m_sprite.SetSpriteUV(null);
 				gameObject.layer = Layer.kIgnore;
 			}
 		}

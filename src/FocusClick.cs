@@ -16,7 +16,7 @@ public class FocusClick : MonoBehaviour, IInputInterloper
 	{
 		// Input is released only if this object still holds it, so another interloper is not
 		// unregistered.
-		if (HybridInput.CurrentInterloper != null && HybridInput.CurrentInterloper == (this as IInputInterloper))
+		if (HybridInput.CurrentInterloper != null && HybridInput.CurrentInterloper == this)
 		{
 			HybridInput.RegisterInterloper(null);
 		}
