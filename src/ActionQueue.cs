@@ -313,7 +313,7 @@ public class ActionQueue : MonoBehaviour, ISkippable
 				criticalityLevel = next;
 			}
 			
-			if(next > 0)
+			if(next > ActionCriticality.NONE)
 			{
 				return true;
 			}
