@@ -370,25 +370,25 @@ public class ActionQueue : MonoBehaviour, ISkippable
 		{
 			if(m_actions[i] is PlayAnimationAction)
 			{
-				PlayAnimationAction mi = ((PlayAnimationAction)m_actions[i]);
+				PlayAnimationAction playAnimation = (PlayAnimationAction)m_actions[i];
 				
-				if(mi == null)
+				if(playAnimation == null)
 					continue;
 					
-				if(m_skipping && mi.m_persistIfSkipped)
+				if(m_skipping && playAnimation.m_persistIfSkipped)
 					continue;
 					
-				if(!m_skipping && mi.m_persistIfNotSkipped)
+				if(!m_skipping && playAnimation.m_persistIfNotSkipped)
 					continue;
 				
-				mi.m_animation.clip = mi.m_clip;
+				playAnimation.m_animation.clip = playAnimation.m_clip;
 				
-				mi.m_animation.Play();
-				mi.m_animation.Rewind();
+				playAnimation.m_animation.Play();
+				playAnimation.m_animation.Rewind();
 				
-				mi.m_animation.Sample();
+				playAnimation.m_animation.Sample();
 				
-				mi.m_animation.Stop();
+				playAnimation.m_animation.Stop();
 			}
 		}
 		
