@@ -29,8 +29,7 @@ public class CinematicAction : Action
 	/// </summary>
 	void  Start(){
 		m_renderTarget.material.mainTexture = m_movieClip;
-		Color c = m_renderTarget.material.color;
-		Color newc=c;
+		Color newc = m_renderTarget.material.color;
 		newc.a = 0;
 		m_renderTarget.material.color = newc;
 	}
@@ -41,8 +40,7 @@ public class CinematicAction : Action
 		m_movieClip.Play();
 		m_startTime = Time.time;
 		m_endTime   = m_startTime + m_movieClip.duration;
-		Color c = m_renderTarget.material.color;
-		Color newc=c;
+		Color newc = m_renderTarget.material.color;
 		newc.a = 0;
 		m_renderTarget.material.color = newc;
 		while( m_movieClip.isPlaying && !m_skipping )
