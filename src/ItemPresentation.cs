@@ -52,7 +52,7 @@ public class ItemPresentation : MonoBehaviour
 			s_glow.active = s_window.active = s_activeItem.active = false;
 			
 			// Layer 2 keeps the popup out of input until a presentation starts.
-			Layer.SetLayerRecursive(s_instance.gameObject, 2);
+			Layer.SetLayerRecursive(s_instance.gameObject, Layer.kIgnore);
 		}
 	}
 	
@@ -98,7 +98,7 @@ public class ItemPresentation : MonoBehaviour
 		s_window.SampleAnimation(s_window.animation.clip, 0.0f);
 		
 		// Back on layer 0 so the popup can receive the tap that collects the item.
-		Layer.SetLayerRecursive(s_instance.gameObject, 0);
+		Layer.SetLayerRecursive(s_instance.gameObject, Layer.kDefault);
 		s_glow.renderer.enabled = true;
 		s_glow.GetComponent<SpriteAnimation>().Play();
 		StartCoroutine(_FadeBG(m_targetAlpha, m_fadeInTime, true));
@@ -141,7 +141,7 @@ public class ItemPresentation : MonoBehaviour
 			yield return null;
 		}
 
-		Layer.SetLayerRecursive(s_instance.gameObject, 2);
+		Layer.SetLayerRecursive(s_instance.gameObject, Layer.kIgnore);
 		s_glow.active = s_window.active = s_activeItem.active = false;
 		s_runningPresentation = false;
 		
