@@ -54,7 +54,7 @@ public class InventoryAutoHide : MonoBehaviour
 					currentWaitTime = 0;
 					fixPos = false;
 					
-					if((bool)m_hideSFX)
+					if(m_hideSFX)
 					{
 						AudioManager.PlaySFX(m_hideSFX);
 					}
@@ -110,7 +110,7 @@ public class InventoryAutoHide : MonoBehaviour
         inventoryUp = true;
         fixPos = false;
         currentWaitTime = 0;
-        if ((bool)m_showSFX)
+        if (m_showSFX)
         {
             AudioManager.PlaySFX(m_showSFX);
         }

@@ -114,11 +114,11 @@ public class ItemPresentation : MonoBehaviour
 			InventoryDisplay.ForceAnimate(s_items[0], s_stateBools[0]);
 
 			// A null item (the journal's) has no icon or name of its own.
-			if ((bool)s_items[0] && s_items[0].m_largeIcon != null)
+			if (s_items[0] && s_items[0].m_largeIcon != null)
 			{
 				s_activeItem.GetComponent<Sprite>().SetSpriteUV(s_items[0].m_largeIcon);
 			}
-			else if ((bool)s_items[0])
+			else if (s_items[0])
 			{
 				s_activeItem.GetComponent<Sprite>().SetSpriteUV(s_items[0].m_icon);
 			}
@@ -126,7 +126,7 @@ public class ItemPresentation : MonoBehaviour
 			// The name is set only after the delay; with the default 0.56 s the icon glows before
 			// its label appears.
 			yield return new WaitForSeconds(m_itemDisplayDelay);
-			s_itemName.GetComponent<PixelCorrectSpriteText>().Text = (bool)s_items[0] ? LocalText.Get(s_items[0].m_name) : string.Empty;
+			s_itemName.GetComponent<PixelCorrectSpriteText>().Text = s_items[0] ? LocalText.Get(s_items[0].m_name) : string.Empty;
 			
 			s_activeItem.renderer.enabled = true;
 			s_itemName.SampleAnimation(s_itemName.animation.clip, 0.0f);
@@ -184,7 +184,7 @@ public class ItemPresentation : MonoBehaviour
 		s_activeItem.renderer.enabled = false;
 		s_itemName.GetComponent<Animation>().Play();
 		// A null or destroyed item takes the journal path instead of the inventory path.
-		if ((bool)s_items[0])
+		if (s_items[0])
 		{
 			InventoryDisplay.AnimateItemAcquisition(s_items[0], s_activeItem.transform, uv, mat, s_stateBools[0]);
 		}
