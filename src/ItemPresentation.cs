@@ -160,12 +160,12 @@ public class ItemPresentation : MonoBehaviour
 	{
 		s_collectedItem = false;
 		
-		float startTime = 0.0f;
+		float elapsedTime = 0.0f;
 		
 		while (!s_collectedItem)
 		{
-			startTime += Time.deltaTime;
-			if (startTime >= 2.0f)
+			elapsedTime += Time.deltaTime;
+			if (elapsedTime >= 2.0f)
 			{
 				CollectItem();
 				// CollectItem sets the flag, so the loop exits without yielding another frame.
