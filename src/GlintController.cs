@@ -37,12 +37,12 @@ public class GlintController : MonoBehaviour, IDifficultyListener
 	/// <summary>
 	/// Glints registered from a previous level are dropped when the level index changes.
 	/// </summary>
-	public static void AddGlint(Glint g, int l)
+	public static void AddGlint(Glint g, int levelIndex)
 	{
-		if(l != s_curLevelIndex)
+		if(levelIndex != s_curLevelIndex)
 		{
 			s_glints.Clear();
-			s_curLevelIndex = l;
+			s_curLevelIndex = levelIndex;
 		}
 		s_glints.Add(g);
 		s_glinting = true;
@@ -70,8 +70,8 @@ public class GlintController : MonoBehaviour, IDifficultyListener
 		if(s_glinting && Time.time >= s_endTime)
 		{
 			s_endTime = Time.time + m_glintDelay;
-			int numGlints = Random.Range(0, s_glints.Count);
-			s_glints[numGlints].Play();
+			int index = Random.Range(0, s_glints.Count);
+			s_glints[index].Play();
 		}
 	}
 	
