@@ -14,7 +14,7 @@ public class HintFinder : MonoBehaviour
 	private static WorldNode		m_startNode;
 	
 	protected static ChallengeNode	m_currentChallengeNode;
-	protected static bool			m_currentChallengeNodeCost;
+	protected static bool			m_currentChallengeNodeFree;
 	
 	#endregion Static
 
@@ -23,9 +23,9 @@ public class HintFinder : MonoBehaviour
 		get { return m_currentChallengeNode; }
 	}
 	
-	public static bool CurrentCost
+	public static bool CurrentIsFree
 	{
-		get { return m_currentChallengeNodeCost; }
+		get { return m_currentChallengeNodeFree; }
 	}
 	
 	public static void InitNextChallengeNode()
@@ -55,11 +55,11 @@ public class HintFinder : MonoBehaviour
 				Debug.Log( "Couldn't Find Next Location" );
 		    }
 			m_currentChallengeNode = cn;
-			m_currentChallengeNodeCost = true;
+			m_currentChallengeNodeFree = true;
 		}
 		else
 		{
-			m_currentChallengeNodeCost = false;
+			m_currentChallengeNodeFree = false;
 		}
 		
 		Debug.Log( "Next Hint: " + CurrentChallenge.Name + " Loc: " + CurrentChallenge.Location + " Obj: " + CurrentChallenge.ObjectName );

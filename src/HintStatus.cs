@@ -142,7 +142,7 @@ public class HintStatus : MonoBehaviour, IProfileDependent, IDifficultyListener
 		// Selects the next node before its cost is read; reversing the order reads the cost of the
 		// previous node.
 		HintFinder.InitNextChallengeNode();
-		GiveChallengeGraphHint(HintFinder.CurrentCost);
+		GiveChallengeGraphHint(HintFinder.CurrentIsFree);
 		
 		if(s_instance.m_hintPressedSFX)
 		{
