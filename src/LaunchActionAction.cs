@@ -78,8 +78,8 @@ public class LaunchActionAction : Action
 		}
 		// A copy of visited is passed so branches do not share marks; only the caller's chain
 		// counts as visited.
-		HashSet<ActionQueue> v2 = new HashSet<ActionQueue>(visited);
-		if(ActionQueueToLaunch.RecursiveRequiresCritical(incoming, v2)) {
+		HashSet<ActionQueue> visitedCopy = new HashSet<ActionQueue>(visited);
+		if(ActionQueueToLaunch.RecursiveRequiresCritical(incoming, visitedCopy)) {
 			return true;
 		}
 		return false;
