@@ -146,10 +146,10 @@ public class WorldNode : AStarNode
         //Calculates the Euclidian distance estimate to the goal state
         if (GoalNode != null)
         {
-            double x1 = x - ((WorldNode)GoalNode).x;
-            double y1 = y - ((WorldNode)GoalNode).y;
+            double dx = x - ((WorldNode)GoalNode).x;
+            double dy = y - ((WorldNode)GoalNode).y;
 
-            GoalEstimate = (double)Mathf.Sqrt((float)(x1 * x1 + y1 * y1));
+            GoalEstimate = Mathf.Sqrt((float)(dx * dx + dy * dy));
         }
         else
         {
