@@ -82,9 +82,9 @@ public class MultiItemHotspot : MonoBehaviour, ICaughtItemUser
 	
 	private bool IsItemDesired( InventoryItem item )
 	{
-		foreach( InventoryItem foo in m_inventoryItems )
+		foreach( InventoryItem desiredItem in m_inventoryItems )
 		{
-			if( item == foo )
+			if( item == desiredItem )
 			{
 				return( true );
 			}
