@@ -33,11 +33,11 @@ public class Scrollbar : MonoBehaviour
 
 		// A press jumps the slider to the point's projection onto the track. With a track of
 		// length 200, a press 50 along it gives 0.25.
-		Vector3 maxSlider2 = m_maxSliderPosition.position - m_minSliderPosition.position;
-		Vector2 maxSlider2N = maxSlider2.normalized;
+		Vector3 maxSlide = m_maxSliderPosition.position - m_minSliderPosition.position;
+		Vector2 maxSlideN = maxSlide.normalized;
 		
 		Vector2 comp = position - (Vector2)m_minSliderPosition.position;
-		Value = Vector2.Dot(maxSlider2N, comp) / ((Vector2)maxSlider2).magnitude;
+		Value = Vector2.Dot(maxSlideN, comp) / ((Vector2)maxSlide).magnitude;
     }
 
     protected void Update()
