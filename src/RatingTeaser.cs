@@ -25,7 +25,7 @@ public class RatingTeaser : MonoBehaviour
 
     public static void ShowTeaser()
     {
-        if ((bool)m_instance)
+        if (m_instance)
         {
             // Clearing the stack first makes the main menu fade out, so the two menus are not
             // drawn together.
@@ -65,14 +65,14 @@ public class RatingTeaser : MonoBehaviour
             GUILayout.Label(LocalText.Get(m_teaserText.text));
             GUILayout.FlexibleSpace();
             GUILayout.BeginHorizontal();
-            if (GUILayout.Button(LocalText.Get("Not Now")))
+            if (GUILayout.Button(LocalText.Get(kNotNowText)))
             {
                 StopShowing();
             }
 
             GUILayout.FlexibleSpace();
             // Clicking Rate does nothing here; only Not Now closes the prompt.
-            if (GUILayout.Button(LocalText.Get("Rate")))
+            if (GUILayout.Button(LocalText.Get(kRateText)))
             {
             }
 
