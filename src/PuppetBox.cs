@@ -25,7 +25,7 @@ public class PuppetBox : MonoBehaviour
 			// open it if it's not open
 			if(value && !m_bVisible)
 			{
-                if ((bool)m_instance.m_boxOpenSound)
+                if (m_instance.m_boxOpenSound)
                 {
                     AudioManager.PlaySFX(m_instance.m_boxOpenSound);
                 }
@@ -34,7 +34,7 @@ public class PuppetBox : MonoBehaviour
 			// close it if it is currently open
 			if(!value && m_bVisible)
 			{
-                if ((bool)m_instance.m_boxCloseSound)
+                if (m_instance.m_boxCloseSound)
                 {
                     AudioManager.PlaySFX(m_instance.m_boxCloseSound);
                 }
@@ -66,7 +66,7 @@ public class PuppetBox : MonoBehaviour
             return;
         }
 
-        if ((bool)m_instance.m_newElementSound)
+        if (m_instance.m_newElementSound)
         {
             AudioManager.PlaySFX(m_instance.m_newElementSound);
         }

@@ -29,7 +29,7 @@ public class PuppetBoxButton : MonoBehaviour
 	public static float PlayOpenAnimation()
 	{
 		m_instance.m_openAnimation.Play();
-		if((bool)m_instance.m_animationSound)
+		if(m_instance.m_animationSound)
 		{
 			AudioManager.PlaySFX(m_instance.m_animationSound);
 		}
