@@ -52,7 +52,7 @@ public class SkipButton : MonoBehaviour
     {
         // Layer 0 lets input reach the button; InstanceHide uses layer 2 so input skips it while
         // hidden.
-        Layer.SetLayerRecursive(gameObject, 0);
+        Layer.SetLayerRecursive(gameObject, Layer.kDefault);
 		
         m_enabled = true;
         Sprite sprite = GetComponent<Sprite>();
@@ -74,7 +74,7 @@ public class SkipButton : MonoBehaviour
     }
     protected void InstanceHide()
     {		
-        Layer.SetLayerRecursive(gameObject, 2);
+        Layer.SetLayerRecursive(gameObject, Layer.kIgnore);
 		
         m_enabled = false;
         Sprite sprite = GetComponent<Sprite>();

@@ -35,7 +35,7 @@ public class SkippableLockout : MonoBehaviour
         m_instance.m_count++;
         // The layer is set on every Add, not only the first, so it stays correct even after an
         // unbalanced Subtract.
-        Layer.SetLayerRecursive(m_instance.gameObject, 0);
+        Layer.SetLayerRecursive(m_instance.gameObject, Layer.kDefault);
         if (m_instance.m_count == 1)
         {
             foreach (ILockoutWatcher m_watcher in m_watchers)
@@ -55,7 +55,7 @@ public class SkippableLockout : MonoBehaviour
         m_instance.m_count--;
         if (m_instance.m_count == 0)
         {
-            Layer.SetLayerRecursive(m_instance.gameObject, 2);
+            Layer.SetLayerRecursive(m_instance.gameObject, Layer.kIgnore);
             // Recorded only when the count reaches exactly zero, so extra Subtracts below zero
             // leave it unchanged.
             LastLockoutEndTime = Time.time;

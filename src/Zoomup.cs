@@ -65,7 +65,7 @@ public class Zoomup : MonoBehaviour
 		}
 		
 		// Ignore Raycast layer
-		m_closeButton.layer = m_catcher.layer = m_blocker.layer = 2;
+		m_closeButton.layer = m_catcher.layer = m_blocker.layer = Layer.kIgnore;
 		// Moves the whole subtree onto the closed layers (10/11) so nothing inside draws or is hit
 		// before opening.
 		SwitchFromZoomupLayer( m_root );
@@ -133,7 +133,7 @@ public class Zoomup : MonoBehaviour
 		m_root.BroadcastMessage( "OnZoomupBeganOpening", null, SendMessageOptions.DontRequireReceiver );
 		
 		// Default layer
-		m_closeButton.layer = m_catcher.layer = m_blocker.layer = 0;
+		m_closeButton.layer = m_catcher.layer = m_blocker.layer = Layer.kDefault;
 		// Pulled far forward during the transition so clicks are swallowed; moved back to -1000
 		// once open.
 		SetBlockerZ(-2000);
@@ -206,15 +206,15 @@ public class Zoomup : MonoBehaviour
 	{	
 		// Layers 0, 8 and 10 count as active and map to 8; everything else maps to 9, so the
 		// active or inactive split survives repeated open and close.
-		if( parent.gameObject.layer == 0 || parent.gameObject.layer == 8 || parent.gameObject.layer == 10 )
+		if( parent.gameObject.layer == Layer.kDefault || parent.gameObject.layer == Layer.kZoomup || parent.gameObject.layer == Layer.kZoomupClosed )
 		{
 			// It was an active layer
-			parent.gameObject.layer = 8;
+			parent.gameObject.layer = Layer.kZoomup;
 		}
 		else
 		{
 			// It was an inactive layer
-			parent.gameObject.layer = 9;
+			parent.gameObject.layer = Layer.kZoomupIgnore;
 		}
 		
 		foreach( Transform child in parent )
@@ -294,7 +294,7 @@ public class Zoomup : MonoBehaviour
 		camera.enabled = false;
 		
 		// Ignore Raycast layer
-		m_closeButton.layer = m_catcher.layer = m_blocker.layer = 2;
+		m_closeButton.layer = m_catcher.layer = m_blocker.layer = Layer.kIgnore;
 		
 		SwitchFromZoomupLayer( m_root );
 		m_root.BroadcastMessage( "OnZoomupFinishedClosing", null, SendMessageOptions.DontRequireReceiver );
@@ -304,15 +304,15 @@ public class Zoomup : MonoBehaviour
 	protected void SwitchFromZoomupLayer( Transform parent )
 	{	
 		// Mirror of SwitchToZoomupLayer: active objects go to 10, inactive ones to 11.
-		if( parent.gameObject.layer == 0 || parent.gameObject.layer == 8 || parent.gameObject.layer == 10 )
+		if( parent.gameObject.layer == Layer.kDefault || parent.gameObject.layer == Layer.kZoomup || parent.gameObject.layer == Layer.kZoomupClosed )
 		{
 			// It was an active layer
-			parent.gameObject.layer = 10;
+			parent.gameObject.layer = Layer.kZoomupClosed;
 		}
 		else
 		{
 			// It was an inactive layer
-			parent.gameObject.layer = 11;
+			parent.gameObject.layer = Layer.kZoomupClosedIgnore;
 		}
 		
 		foreach( Transform child in parent )
