@@ -36,7 +36,7 @@ public class SystemGUI : MonoBehaviour
     {
         get
         {
-            if ((bool)s_instance)
+            if (s_instance)
             {
                 return s_instance._IsOpen;
             }
@@ -102,7 +102,7 @@ public class SystemGUI : MonoBehaviour
 
     public static void PushState(string state)
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             s_instance._PushState(state);
         }
@@ -110,7 +110,7 @@ public class SystemGUI : MonoBehaviour
 
     public static void PopState()
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             s_instance._PopState();
         }
@@ -118,7 +118,7 @@ public class SystemGUI : MonoBehaviour
 
     public static void SetStateStack(params string[] newStack)
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             s_instance._SetStateStack(newStack);
         }
@@ -134,7 +134,7 @@ public class SystemGUI : MonoBehaviour
 
     public static string GetCurrentMode()
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             return s_instance.CurrentMode;
         }
@@ -145,7 +145,7 @@ public class SystemGUI : MonoBehaviour
 
     public static string GetTitleSceneName()
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             return s_instance.m_titleSceneName;
         }
@@ -156,7 +156,7 @@ public class SystemGUI : MonoBehaviour
 
     public static GUISkin GetGUISkin()
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             return s_instance.m_guiSkin;
         }
@@ -167,7 +167,7 @@ public class SystemGUI : MonoBehaviour
 
     public static void PlayButtonSound()
     {
-        if ((bool)s_instance)
+        if (s_instance)
         {
             AudioManager.PlaySFX(s_instance.m_buttonClickSounds);
         }
