@@ -16,7 +16,7 @@ public class SkippableLockout : MonoBehaviour
     {
         get
         {
-            if ((bool)m_instance)
+            if (m_instance)
             {
                 return m_instance.m_count > 0;
             }
@@ -38,9 +38,9 @@ public class SkippableLockout : MonoBehaviour
         Layer.SetLayerRecursive(m_instance.gameObject, Layer.kDefault);
         if (m_instance.m_count == 1)
         {
-            foreach (ILockoutWatcher m_watcher in m_watchers)
+            foreach (ILockoutWatcher watcher in m_watchers)
             {
-                m_watcher.OnLockoutEnable();
+                watcher.OnLockoutEnable();
             }
         }
     }
@@ -59,9 +59,9 @@ public class SkippableLockout : MonoBehaviour
             // Recorded only when the count reaches exactly zero, so extra Subtracts below zero
             // leave it unchanged.
             LastLockoutEndTime = Time.time;
-            foreach (ILockoutWatcher m_watcher in m_watchers)
+            foreach (ILockoutWatcher watcher in m_watchers)
             {
-                m_watcher.OnLockoutDisable();
+                watcher.OnLockoutDisable();
             }
         }
 
