@@ -325,21 +325,20 @@ public class SystemGUI : MonoBehaviour
     protected virtual void OnGUI()
     {
         OnGUI_Predisplay();
-        bool flag = false;
-        SystemGUIModule[] guiModules = m_guiModules;
-        foreach (SystemGUIModule systemGUIModule in guiModules)
+        bool drawn = false;
+        foreach (SystemGUIModule systemGUIModule in m_guiModules)
         {
             // A module draws when any of its ActiveModes matches the mode on screen, which is not
             // always the top of the stack while a fade is running.
             if (Array.Exists(systemGUIModule.ActiveModes, (string x) => x == m_currentModeDisplayed))
             {
                 systemGUIModule.DrawGUI();
-                flag = true;
+                drawn = true;
             }
         }
 
         // This fallback makes a mode with no module show up on screen instead of showing nothing.
-        if (!flag && m_currentModeDisplayed != null)
+        if (!drawn && m_currentModeDisplayed != null)
         {
             StartFlexibleCenteredBox(400f);
             GUILayout.Label("Mode " + m_currentModeDisplayed + " has no GUI defined");
@@ -411,13 +410,13 @@ public class SystemGUI : MonoBehaviour
 
     protected virtual void StackTrace()
     {
-        string[] array = m_stateStack.ToArray();
+        string[] states = m_stateStack.ToArray();
         string text = string.Empty;
         // Stack.ToArray returns the top first, so walking backward prints the stack from bottom to
         // top.
-        for (int num = array.Length - 1; num >= 0; num--)
+        for (int i = states.Length - 1; i >= 0; i--)
         {
-            text = text + " > " + array[num];
+            text = text + " > " + states[i];
         }
 
         GUI.Label(new Rect(0f, 0f, Screen.width, 32f), text);
