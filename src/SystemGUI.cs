@@ -391,8 +391,7 @@ public class SystemGUI : MonoBehaviour
         }
         else if (ProfileManager.CurrentProfile == null)
         {
-            UserProfile[] profiles = ProfileManager.Profiles;
-            foreach (UserProfile userProfile in profiles)
+            foreach (UserProfile userProfile in ProfileManager.Profiles)
             {
                 if (userProfile != null)
                 {

@@ -78,8 +78,7 @@ public class CorruptProfileWindow : SystemGUIModule
             // the chooser opens.
             if (ProfileManager.Profiles.Length > 0)
             {
-                UserProfile[] profiles = ProfileManager.Profiles;
-                foreach (UserProfile userProfile in profiles)
+                foreach (UserProfile userProfile in ProfileManager.Profiles)
                 {
                     if (userProfile != null)
                     {
