@@ -18,18 +18,18 @@ public class CELockedWindow : SystemGUIModule
 
     public override void DrawGUI()
     {
-        GUISkin gUISkin = SystemGUI.GetGUISkin();
+        GUISkin skin = SystemGUI.GetGUISkin();
         // The window size comes from the skin style's fixed size, so changing the skin resizes the
         // window.
-        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(gUISkin.GetStyle("GenericContinue_Window").fixedWidth, gUISkin.GetStyle("GenericContinue_Window").fixedHeight)));
-        GUILayout.BeginVertical(gUISkin.GetStyle("GenericContinue_Window"));
+        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(skin.GetStyle("GenericContinue_Window").fixedWidth, skin.GetStyle("GenericContinue_Window").fixedHeight)));
+        GUILayout.BeginVertical(skin.GetStyle("GenericContinue_Window"));
         GUILayout.Space(140f);
-        GUILayout.Label(LocalText.Get("Complete the main game to unlock the bonus content."), gUISkin.GetStyle("GenericContinue_Text"), GUILayout.Width(gUISkin.GetStyle("GenericContinue_Window").fixedWidth - 20f));
+        GUILayout.Label(LocalText.Get("Complete the main game to unlock the bonus content."), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 20f));
         GUILayout.EndVertical();
         GUILayout.EndArea();
         // The button is placed at fixed coordinates in normalized screen space, outside the layout
         // area, so it must be moved by hand if the window style changes.
-        if (GUI.Button(new Rect(435f, 487f, gUISkin.GetStyle("GenericContinue_Button").fixedWidth, gUISkin.GetStyle("GenericContinue_Button").fixedHeight), string.Empty, gUISkin.GetStyle("GenericContinue_Button")))
+        if (GUI.Button(new Rect(435f, 487f, skin.GetStyle("GenericContinue_Button").fixedWidth, skin.GetStyle("GenericContinue_Button").fixedHeight), string.Empty, skin.GetStyle("GenericContinue_Button")))
         {
             SystemGUI.PopState();
         }
@@ -53,17 +53,17 @@ public class CorruptProfileWindow : SystemGUIModule
 
     public override void DrawGUI()
     {
-        GUISkin gUISkin = SystemGUI.GetGUISkin();
-        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(gUISkin.GetStyle("GenericContinue_Window").fixedWidth, gUISkin.GetStyle("GenericContinue_Window").fixedHeight)));
-        GUILayout.BeginVertical(gUISkin.GetStyle("GenericContinue_Window"));
+        GUISkin skin = SystemGUI.GetGUISkin();
+        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(skin.GetStyle("GenericContinue_Window").fixedWidth, skin.GetStyle("GenericContinue_Window").fixedHeight)));
+        GUILayout.BeginVertical(skin.GetStyle("GenericContinue_Window"));
         GUILayout.Space(140f);
         GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
-        GUILayout.Label(LocalText.Get("One or more profiles are corrupted. The corrupted profiles have been lost."), gUISkin.GetStyle("GenericContinue_Text"), GUILayout.Width(gUISkin.GetStyle("GenericContinue_Window").fixedWidth - 50f));
+        GUILayout.Label(LocalText.Get("One or more profiles are corrupted. The corrupted profiles have been lost."), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 50f));
         GUILayout.EndHorizontal();
         GUILayout.EndVertical();
         GUILayout.EndArea();
-        if (GUI.Button(new Rect(435f, 487f, gUISkin.GetStyle("GenericContinue_Button").fixedWidth, gUISkin.GetStyle("GenericContinue_Button").fixedHeight), string.Empty, gUISkin.GetStyle("GenericContinue_Button")))
+        if (GUI.Button(new Rect(435f, 487f, skin.GetStyle("GenericContinue_Button").fixedWidth, skin.GetStyle("GenericContinue_Button").fixedHeight), string.Empty, skin.GetStyle("GenericContinue_Button")))
         {
             SystemGUI.NotifyProfilesCorrupted = false;
             // When a profile is still selected, the game returns to main without going to the
@@ -108,11 +108,11 @@ public class DifficultyMenu : SystemGUIModule
 
     public override void DrawGUI()
     {
-        GUISkin gUISkin = SystemGUI.GetGUISkin();
-        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(gUISkin.GetStyle("Difficulty_Window").fixedWidth, gUISkin.GetStyle("Difficulty_Window").fixedHeight)));
-        GUILayout.BeginVertical(gUISkin.GetStyle("Difficulty_Window"));
+        GUISkin skin = SystemGUI.GetGUISkin();
+        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(skin.GetStyle("Difficulty_Window").fixedWidth, skin.GetStyle("Difficulty_Window").fixedHeight)));
+        GUILayout.BeginVertical(skin.GetStyle("Difficulty_Window"));
         GUILayout.BeginHorizontal();
-        if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Options_SettingsButton")))
+        if (GUILayout.Button(string.Empty, skin.GetStyle("Options_SettingsButton")))
         {
             SystemGUI.PlayButtonSound();
             // Pop before push, so the tab swap replaces "difficulty" with "settings" and does not
@@ -122,18 +122,18 @@ public class DifficultyMenu : SystemGUIModule
         }
 
         // This tab header always looks selected and clicking it does nothing.
-        GUILayout.Button(string.Empty, gUISkin.GetStyle("Options_DifficultyButton_AlwaysOn"));
+        GUILayout.Button(string.Empty, skin.GetStyle("Options_DifficultyButton_AlwaysOn"));
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
         if (DifficultyManager.GetDifficulty() == DifficultyType.Casual)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_CasualButton_AlwaysOn")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_CasualButton_AlwaysOn")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.SetDefault();
             }
         }
-        else if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_CasualButton")))
+        else if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_CasualButton")))
         {
             SystemGUI.PlayButtonSound();
             DifficultyManager.SetDefault();
@@ -141,13 +141,13 @@ public class DifficultyMenu : SystemGUIModule
 
         if (DifficultyManager.GetDifficulty() == DifficultyType.Advanced)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_AdvancedButton_AlwaysOn")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_AdvancedButton_AlwaysOn")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.SetAdvanced();
             }
         }
-        else if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_AdvancedButton")))
+        else if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_AdvancedButton")))
         {
             SystemGUI.PlayButtonSound();
             DifficultyManager.SetAdvanced();
@@ -155,13 +155,13 @@ public class DifficultyMenu : SystemGUIModule
 
         if (DifficultyManager.GetDifficulty() == DifficultyType.Custom)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_CustomButton_AlwaysOn")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_CustomButton_AlwaysOn")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.SetCustom();
             }
         }
-        else if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_CustomButton")))
+        else if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_CustomButton")))
         {
             SystemGUI.PlayButtonSound();
             DifficultyManager.SetCustom();
@@ -196,30 +196,30 @@ public class DifficultyMenu : SystemGUIModule
         // nor medium is shown as fast.
         if (DifficultyManager.s_hintRecharge == DifficultyManager.s_slowHintTime)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_FastButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_FastButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_fastHintTime;
             }
 
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_MediumButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_MediumButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_mediumHintTime;
             }
 
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_SlowButton_AlwaysOn"));
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_SlowButton_AlwaysOn"));
         }
         else if (DifficultyManager.s_hintRecharge == DifficultyManager.s_mediumHintTime)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_FastButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_FastButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_fastHintTime;
             }
 
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_MediumButton_AlwaysOn"));
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_SlowButton")))
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_MediumButton_AlwaysOn"));
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_SlowButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_slowHintTime;
@@ -227,14 +227,14 @@ public class DifficultyMenu : SystemGUIModule
         }
         else
         {
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_FastButton_AlwaysOn"));
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_MediumButton")))
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_FastButton_AlwaysOn"));
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_MediumButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_mediumHintTime;
             }
 
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_HintRecharge_SlowButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_HintRecharge_SlowButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_hintRecharge = DifficultyManager.s_slowHintTime;
@@ -246,14 +246,14 @@ public class DifficultyMenu : SystemGUIModule
         // Any value other than the short or long preset, including 0, is shown as Off.
         if (DifficultyManager.s_minigameTime == DifficultyManager.s_minigameShortTime)
         {
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_ShortButton_AlwaysOn"));
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_LongButton")))
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_ShortButton_AlwaysOn"));
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_LongButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_minigameTime = DifficultyManager.s_minigameLongTime;
             }
 
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_OffButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_OffButton")))
             {
                 SystemGUI.PlayButtonSound();
                 // Zero is the Off value for skip recharge.
@@ -262,14 +262,14 @@ public class DifficultyMenu : SystemGUIModule
         }
         else if (DifficultyManager.s_minigameTime == DifficultyManager.s_minigameLongTime)
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_ShortButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_ShortButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_minigameTime = DifficultyManager.s_minigameShortTime;
             }
 
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_LongButton_AlwaysOn"));
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_OffButton")))
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_LongButton_AlwaysOn"));
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_OffButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_minigameTime = 0f;
@@ -277,25 +277,25 @@ public class DifficultyMenu : SystemGUIModule
         }
         else
         {
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_ShortButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_ShortButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_minigameTime = DifficultyManager.s_minigameShortTime;
             }
 
-            if (GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_LongButton")))
+            if (GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_LongButton")))
             {
                 SystemGUI.PlayButtonSound();
                 DifficultyManager.s_minigameTime = DifficultyManager.s_minigameLongTime;
             }
 
-            GUILayout.Button(string.Empty, gUISkin.GetStyle("Difficulty_SkipRecharge_OffButton_AlwaysOn"));
+            GUILayout.Button(string.Empty, skin.GetStyle("Difficulty_SkipRecharge_OffButton_AlwaysOn"));
         }
 
         GUILayout.EndHorizontal();
         GUILayout.EndVertical();
         GUILayout.EndArea();
-        if (GUI.Button(new Rect(647f, 492f, gUISkin.GetStyle("General_OK_Button").fixedWidth, gUISkin.GetStyle("General_OK_Button").fixedHeight), string.Empty, gUISkin.GetStyle("General_OK_Button")))
+        if (GUI.Button(new Rect(647f, 492f, skin.GetStyle("General_OK_Button").fixedWidth, skin.GetStyle("General_OK_Button").fixedHeight), string.Empty, skin.GetStyle("General_OK_Button")))
         {
             SystemGUI.PlayButtonSound();
             GameSettings.SaveSettings();
@@ -318,18 +318,18 @@ public class InGameMenu : SystemGUIModule
 
     public override void DrawGUI()
     {
-        GUISkin gUISkin = SystemGUI.GetGUISkin();
-        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(gUISkin.GetStyle("InGame_Menu").fixedWidth, gUISkin.GetStyle("InGame_Menu").fixedHeight)));
-        GUILayout.BeginVertical(gUISkin.GetStyle("InGame_Menu"));
+        GUISkin skin = SystemGUI.GetGUISkin();
+        GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(skin.GetStyle("InGame_Menu").fixedWidth, skin.GetStyle("InGame_Menu").fixedHeight)));
+        GUILayout.BeginVertical(skin.GetStyle("InGame_Menu"));
         GUILayout.EndVertical();
         GUILayout.EndArea();
-        if (GUI.Button(new Rect(446f, 339f, gUISkin.GetStyle("InGame_OptionsOver").fixedWidth, gUISkin.GetStyle("InGame_OptionsOver").fixedHeight), string.Empty, gUISkin.GetStyle("InGame_OptionsOver")))
+        if (GUI.Button(new Rect(446f, 339f, skin.GetStyle("InGame_OptionsOver").fixedWidth, skin.GetStyle("InGame_OptionsOver").fixedHeight), string.Empty, skin.GetStyle("InGame_OptionsOver")))
         {
             SystemGUI.PlayButtonSound();
             SystemGUI.PushState("settings");
         }
 
-        if (GUI.Button(new Rect(478f, 385f, gUISkin.GetStyle("InGame_ExitOver").fixedWidth, gUISkin.GetStyle("InGame_ExitOver").fixedHeight), string.Empty, gUISkin.GetStyle("InGame_ExitOver")))
+        if (GUI.Button(new Rect(478f, 385f, skin.GetStyle("InGame_ExitOver").fixedWidth, skin.GetStyle("InGame_ExitOver").fixedHeight), string.Empty, skin.GetStyle("InGame_ExitOver")))
         {
             SystemGUI.PlayButtonSound();
             // The pause state is popped before the scene change, so the stack is empty when the
@@ -340,7 +340,7 @@ public class InGameMenu : SystemGUIModule
             SceneLoader.LoadSceneThroughBlack(SystemGUI.GetTitleSceneName());
         }
 
-        if (GUI.Button(new Rect(436f, 449f, gUISkin.GetStyle("InGame_ResumeOver").fixedWidth, gUISkin.GetStyle("InGame_ResumeOver").fixedHeight), string.Empty, gUISkin.GetStyle("InGame_ResumeOver")))
+        if (GUI.Button(new Rect(436f, 449f, skin.GetStyle("InGame_ResumeOver").fixedWidth, skin.GetStyle("InGame_ResumeOver").fixedHeight), string.Empty, skin.GetStyle("InGame_ResumeOver")))
         {
             SystemGUI.PlayButtonSound();
             SystemGUI.PopState();
