@@ -24,7 +24,7 @@ public class CELockedWindow : SystemGUIModule
         GUILayout.BeginArea(SystemGUI.CenteredRectFromSize(new Vector2(skin.GetStyle("GenericContinue_Window").fixedWidth, skin.GetStyle("GenericContinue_Window").fixedHeight)));
         GUILayout.BeginVertical(skin.GetStyle("GenericContinue_Window"));
         GUILayout.Space(140f);
-        GUILayout.Label(LocalText.Get("Complete the main game to unlock the bonus content."), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 20f));
+        GUILayout.Label(LocalText.Get(kCELockedKey), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 20f));
         GUILayout.EndVertical();
         GUILayout.EndArea();
         // The button is placed at fixed coordinates in normalized screen space, outside the layout
@@ -59,7 +59,7 @@ public class CorruptProfileWindow : SystemGUIModule
         GUILayout.Space(140f);
         GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
-        GUILayout.Label(LocalText.Get("One or more profiles are corrupted. The corrupted profiles have been lost."), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 50f));
+        GUILayout.Label(LocalText.Get(kCorruptProfileKey), skin.GetStyle("GenericContinue_Text"), GUILayout.Width(skin.GetStyle("GenericContinue_Window").fixedWidth - 50f));
         GUILayout.EndHorizontal();
         GUILayout.EndVertical();
         GUILayout.EndArea();
