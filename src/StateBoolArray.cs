@@ -51,15 +51,15 @@ public class StateBoolArray : StateVariable
             return;
         }
 
-        string[] array = s.Split(' ');
-        bool[] array2 = new bool[array.Length];
-        for (int i = 0; i < array.Length; i++)
+        string[] tokens = s.Split(' ');
+        bool[] values = new bool[tokens.Length];
+        for (int i = 0; i < tokens.Length; i++)
         {
             // Any token that is not a bool throws FormatException, and Value is not changed.
-            array2[i] = bool.Parse(array[i]);
+            values[i] = bool.Parse(tokens[i]);
         }
 
-        Value = array2;
+        Value = values;
     }
 
     public override void Reset()
