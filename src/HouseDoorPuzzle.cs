@@ -104,7 +104,7 @@ public class HouseDoorPuzzle : Puzzle, IStateListener
 		if (bWin)
 		{
 			Active = false;
-			if ((bool)m_actionQueueOnCompleted)
+			if (m_actionQueueOnCompleted)
 			{
 				if (m_actionQueueOnCompleted.RequiresCritical)
 				{

@@ -116,7 +116,7 @@ public class HouseDoorToken : MonoBehaviour
     {
         SkippableLockout.Add();
 
-        if ((bool)m_tokenAudioClip)
+        if (m_tokenAudioClip)
         {
             AudioManager.PlaySFX(m_tokenAudioClip);
         }

@@ -130,7 +130,7 @@ public class HouseInsideConnector : MonoBehaviour
     {
         SkippableLockout.Add();
 
-        if ((bool)m_turnAudioClip)
+        if (m_turnAudioClip)
         {
             AudioManager.PlaySFX(m_turnAudioClip);
         }

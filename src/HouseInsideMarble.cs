@@ -164,7 +164,7 @@ public class HouseInsideMarble : MonoBehaviour
         {
             if (m_parentConnector.CanPushMarble(GetIdInRing()))
             {
-                if ((bool)m_marbleAudioClip)
+                if (m_marbleAudioClip)
                 {
                     AudioManager.PlaySFX(m_marbleAudioClip);
                 }
@@ -180,7 +180,7 @@ public class HouseInsideMarble : MonoBehaviour
         {
             if (m_parentRing.CanPopMarble())
             {
-                if ((bool)m_marbleAudioClip)
+                if (m_marbleAudioClip)
                 {
                     AudioManager.PlaySFX(m_marbleAudioClip);
                 }

@@ -168,7 +168,7 @@ public class HouseInsideRing : MonoBehaviour
         SkippableLockout.Add();
 
 
-        if ((bool)m_turnAudioClip)
+        if (m_turnAudioClip)
         {
             AudioManager.PlaySFX(m_turnAudioClip);
         }
