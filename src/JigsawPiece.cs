@@ -242,7 +242,7 @@ public class JigsawPiece : MonoBehaviour
 				{
 						// Quirk of different transform methods and API here -- comparing the difference in the rest positions absolutely against the difference in the group local positions
 						Vector2 dg = GoalPoint - m_joinsWith[i].GoalPoint;
-						Vector2 dt = transform.position-(Vector3)m_joinsWith[i].transform.position;
+						Vector2 dt = transform.position-m_joinsWith[i].transform.position;
 						// Pieces join when their offset is within 24 units of the offset between
 						// their goals.
 						if ((dg - dt).magnitude < m_threshold)
