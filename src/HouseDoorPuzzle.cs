@@ -157,13 +157,13 @@ public class HouseDoorPuzzle : Puzzle, IStateListener
 		return Vector3.zero;
 	}
 
-	public void		SetOccupied(int id, bool b)
+	public void		SetOccupied(int id, bool occupied)
 	{
 		foreach (HouseDoorSlot slot in m_houseDoorSlots)
 		{
 			if (id == slot.Id)
 			{
-				slot.IsOccupied = b;
+				slot.IsOccupied = occupied;
 			}
 		}
 	}
