@@ -195,8 +195,7 @@ public class AssemblyPuzzle : Puzzle
 	{
 		for( int i = 0; i < m_reactions.Length; i++ )
 		{
-			AssemblyReaction ar = m_reactions[i];
-			ar.AutoName();
+			m_reactions[i].AutoName();
 		}
 	}
 }
