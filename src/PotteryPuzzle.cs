@@ -85,16 +85,16 @@ public class PotteryPuzzle : Puzzle, IStateListener
 
         // True when any reward is still missing; only then are items handed out before the base
         // skip.
-        bool rewardsEarned = false;
+        bool rewardMissing = false;
         foreach (InventoryItem item in m_rewardItems)
         {
             if (!item.m_enablers[0].Value)
             {
-                rewardsEarned = true;
+                rewardMissing = true;
                 break;
             }
         }
-        if (rewardsEarned)
+        if (rewardMissing)
         {
             StartCoroutine(_AwardItems());
         }
