@@ -48,23 +48,23 @@ public class SliderPuzzle : Puzzle, IStateListener
 		StateManager.Subscribe(m_puzzleEnableState, this);
 		
 		// If no tile state has been set yet, start from a fixed scrambled layout.
-		bool	bInited = true;
+		bool	bUnset = true;
 		// All-zero states mean the board has never been written.
 		foreach(StateInt tileState in m_tileStates)
 		{
 			if (tileState.Value != 0)
 			{
-				bInited = false;
+				bUnset = false;
 				break;
 			}
 		}
-		if (bInited)
+		if (bUnset)
 		{
-			int[] arr = {1, 5, 3, 7, 8, 10, 2, 0, 13, 4, 12, 15, 6, 14, 11, 9};
+			int[] layout = {1, 5, 3, 7, 8, 10, 2, 0, 13, 4, 12, 15, 6, 14, 11, 9};
 			// Assumes m_tileStates has at most 16 entries, the length of the layout array.
 			for (int i = 0; i < m_tileStates.Length; ++i)
 			{
-				m_tileStates[i].Value = arr[i];
+				m_tileStates[i].Value = layout[i];
 			}
 		}
 		
