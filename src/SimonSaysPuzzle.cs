@@ -209,7 +209,7 @@ public class SimonSaysPuzzle : Puzzle
 			// Fail
 			ResetPuzzle();
 			m_evilEagle.Show();
-			((Animation)Camera.main.GetComponent<Animation>()).Play();
+			Camera.main.GetComponent<Animation>().Play();
 		}
 	}
 	
