@@ -13,9 +13,9 @@ public class Sewer3Light : MonoBehaviour
     {
 	}
 
-    public void SetLight(bool b)
+    public void SetLight(bool lit)
     {
-        if(b)
+        if(lit)
         {
             renderer.enabled = true;
         }

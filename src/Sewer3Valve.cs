@@ -89,10 +89,10 @@ public class Sewer3Valve : MonoBehaviour
         return m_valveId;
     }
 
-    public void SetLight(bool b)
+    public void SetLight(bool lit)
     {
         // Saved first so the light survives reloads.
-        m_lightActive.Value = b;
+        m_lightActive.Value = lit;
         UpdateLight();
     }
 
