@@ -69,8 +69,7 @@ public class SteamClockPuzzle : MonoBehaviour
 		// Victory needs every listed steam state on; an empty list wins on the first toggle.
 		foreach( StateBool stateBool in m_steamStates )
 		{
-			bool bVal = stateBool.Value;
-			if( bVal == false )
+			if( stateBool.Value == false )
 			{
 				bAllOn = false;
 				break;
