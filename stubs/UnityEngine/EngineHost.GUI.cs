@@ -202,7 +202,7 @@ namespace UnityEngine
 			float end = Time.time + kAnswerSeconds;
 			while (!request.m_answered && Time.time < end - 0.0001f && !QuitRequested)
 			{
-				Step(1f / 30f);
+				Step(kInputFrameSeconds);
 			}
 
 			if (!request.m_answered)
