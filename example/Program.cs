@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const float kFrame = 1f / 30f;
-
 	private static int s_logShown;
 	private static int s_requestsShown;
 
