@@ -379,14 +379,14 @@ public class SystemGUI : MonoBehaviour
         {
             if (CurrentMode != "corruptedProfile")
             {
-                SetStateStack(new string[1] { "corruptedProfile" });
+                SetStateStack(new string[] { "corruptedProfile" });
             }
         }
         else if (ProfileManager.Profiles.Length == 0)
         {
             if (CurrentMode != "profiles/createNew")
             {
-                SetStateStack(new string[2] { "main", "profiles/createNew" });
+                SetStateStack(new string[] { "main", "profiles/createNew" });
             }
         }
         else if (ProfileManager.CurrentProfile == null)
@@ -402,7 +402,7 @@ public class SystemGUI : MonoBehaviour
 
             if (CurrentMode != "profiles")
             {
-                SetStateStack(new string[2] { "main", "profiles" });
+                SetStateStack(new string[] { "main", "profiles" });
             }
         }
     }

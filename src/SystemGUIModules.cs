@@ -12,7 +12,7 @@ public class CELockedWindow : SystemGUIModule
     {
         get
         {
-            return new string[1] { "CELocked" };
+            return new string[] { "CELocked" };
         }
     }
 
@@ -47,7 +47,7 @@ public class CorruptProfileWindow : SystemGUIModule
     {
         get
         {
-            return new string[1] { "corruptedProfile" };
+            return new string[] { "corruptedProfile" };
         }
     }
 
@@ -70,7 +70,7 @@ public class CorruptProfileWindow : SystemGUIModule
             // profile screens.
             if (ProfileManager.CurrentProfile != null)
             {
-                SystemGUI.SetStateStack(new string[1] { "main" });
+                SystemGUI.SetStateStack(new string[] { "main" });
                 return;
             }
 
@@ -87,11 +87,11 @@ public class CorruptProfileWindow : SystemGUIModule
                     }
                 }
 
-                SystemGUI.SetStateStack(new string[2] { "main", "profiles" });
+                SystemGUI.SetStateStack(new string[] { "main", "profiles" });
             }
             else
             {
-                SystemGUI.SetStateStack(new string[2] { "main", "profiles/createNew" });
+                SystemGUI.SetStateStack(new string[] { "main", "profiles/createNew" });
             }
         }
     }
@@ -102,7 +102,7 @@ public class DifficultyMenu : SystemGUIModule
     {
         get
         {
-            return new string[1] { "difficulty" };
+            return new string[] { "difficulty" };
         }
     }
 
@@ -312,7 +312,7 @@ public class InGameMenu : SystemGUIModule
     {
         get
         {
-            return new string[1] { "ingame" };
+            return new string[] { "ingame" };
         }
     }
 
